@@ -1,0 +1,7 @@
+namespace Mivotor.Common.Controls
+{
+	public interface IChromeleonHelpProvider
+	{
+		void InvokeHelp(HelpTopic topic);
+	}
+}

@@ -1,0 +1,4 @@
+using System.Reflection;
+
+
+[assembly: AssemblyVersion( "7.2.5.0" )]
