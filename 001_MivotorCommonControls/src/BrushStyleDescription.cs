@@ -1,3 +1,4 @@
+using Mivotor.Common.Controls.PlotGridControls;
 using Mivotor.Common.Plotting.Model;
 using System;
 using System.Drawing;

@@ -72,6 +72,7 @@ namespace Mivotor.Common.Controls
     DesignerMode,
     PrintMode,
     PrintPreviewMode,
+    NormalMode,
   }
 
   /// <summary>
@@ -241,7 +242,8 @@ namespace Mivotor.Common.Controls
 
   public enum SheetFileFormat
   {
-    Text
+    Text,
+    Excel
   }
 
   public enum ShiftType
@@ -275,6 +277,7 @@ namespace Mivotor.Common.Controls
 
   public enum WorkbookFileFormat
   {
-    Excel5
+    Excel5,
+    Pdc
   }
 }

@@ -71,7 +71,8 @@ namespace Mivotor.Common.Controls
 	{
 		NoChange,
 		Removed,
-		Added
+		Added,
+		Unknown
 	}
 
 	public enum ErrorReportMode

@@ -748,7 +748,7 @@ namespace Mivotor.Common.Controls
             FormulaOneSheet formulaOneSheet = this.Sheet as FormulaOneSheet;
             if (formulaOneSheet != null)
             {
-                RangeMovedEventArgs eRangeMoved = new RangeMovedEventArgs(startRange, endRange);
+                RangeMovedEventArgs eRangeMoved = new RangeMovedEventArgs(startRange, endRange, null, false);
                 formulaOneSheet.OnRangeMoved(eRangeMoved);
                 formulaOneSheet.FormulaOneWorkbook.OnRangeMoved(new WorkbookRangeMovedEventArgs(this.Sheet, eRangeMoved));
             }

@@ -827,7 +827,7 @@ namespace Mivotor.Common.Controls
 
             int objId = F1Book.ObjNameToID(objName);
 
-            if (selectionType == SelectionType.New)
+            if (selectionType == SelectionType.Exclusive)
             {
                 F1Book.ObjSetSelection(objId);
             }

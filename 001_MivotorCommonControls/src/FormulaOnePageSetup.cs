@@ -7,8 +7,6 @@ using System.Collections.Generic;
 using System.Text;
 
 using Mivotor.Common.Controls.SpreadsheetControl;
-using Mivotor.Common.Print;
-using Mivotor.Common.LogManager;
 
 using AxCM7RE;
 

@@ -175,7 +175,7 @@ namespace Mivotor.Common.Controls
                     // overwritten.
                     foreach (ISheet sheet in m_Workbook.SheetList)
                     {
-                        ((sheet.PageSetup as FormulaOnePageSetup).WriteDevMode(false));
+                        (sheet.PageSetup as FormulaOnePageSetup).WriteDevMode(false);
                     }
                 }
                 else // reset the m_PrintSettings

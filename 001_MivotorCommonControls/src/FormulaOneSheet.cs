@@ -7,7 +7,6 @@ using AxCM7RE;
 using CM7RE;
 using Mivotor.Common.Serialization;
 using Mivotor.Common.Controls.SpreadsheetControl;
-using Mivotor.LogicUtil;
 namespace Mivotor.Common.Controls
 {
     /// <summary>
@@ -405,19 +404,19 @@ namespace Mivotor.Common.Controls
             // skipped. An option not listed here also does nothing.
             try
             {
-                if (pasteOption == Mivotor.Common.Controls.SpreadsheetControl.PasteOption.All)
+                if (pasteOption == PasteOption.All)
                 {
                     if (F1Book.CanEditPaste) F1Book.EditPaste();
                 }
-                else if (pasteOption == Mivotor.Common.Controls.SpreadsheetControl.PasteOption.Formats)
+                else if (pasteOption == PasteOption.Formats)
                 {
                     if (F1Book.CanEditPasteSpecial) F1Book.EditPasteSpecial(F1PasteWhatConstants.F1PasteOnlyFormat, F1PasteOpConstants.F1PasteOpNone);
                 }
-                else if (pasteOption == Mivotor.Common.Controls.SpreadsheetControl.PasteOption.Formulas)
+                else if (pasteOption == PasteOption.Formulas)
                 {
                     if (F1Book.CanEditPasteSpecial) F1Book.EditPasteSpecial(F1PasteWhatConstants.F1PasteOnlyFormulas, F1PasteOpConstants.F1PasteOpNone);
                 }
-                else if (pasteOption == Mivotor.Common.Controls.SpreadsheetControl.PasteOption.Values)
+                else if (pasteOption == PasteOption.Values)
                 {
                     // Pasting values is gated on CanEditPaste, not on CanEditPasteSpecial.
                     if (F1Book.CanEditPaste) F1Book.EditPasteValues();
@@ -434,9 +433,8 @@ namespace Mivotor.Common.Controls
         /// </summary>
         public ICellRangeRenderer CreateRangeRenderer(CellRange cellRange)
         {
-            // Each call builds its own full-sheet renderer instead of reusing the cached
-            // CellRenderer.
-            return new ShiftedCellRangeRenderer(new FormulaOneFullSheetRenderer(this, this.F1Book), cellRange);
+            // Each call builds its own renderer instead of reusing the cached CellRenderer.
+            return new FormulaOneCellRangeRenderer(cellRange, this, this.F1Book);
         }
 
         #region Events

@@ -174,7 +174,27 @@ namespace Mivotor.Common.Controls
             }
         }
 
-        public static GradientType ConvertToGradientType(LinearGradientMode linGradientMode)
+        /// <summary>
+        /// A brush does not keep the mode it was made with; the mode shows in the angle by which
+        /// the brush's transform turns the gradient axis: 0 horizontal, 90 vertical, between them
+        /// forward diagonal, beyond 90 backward diagonal.
+        /// </summary>
+        public static LinearGradientMode GetLinearGradientMode(this LinearGradientBrush brush)
+        {
+            float[] elements = brush.Transform.Elements;
+            double angle = Math.Atan2(elements[1], elements[0]) * 180 / Math.PI;
+            if (Math.Abs(angle) < 1)
+            {
+                return LinearGradientMode.Horizontal;
+            }
+            if (Math.Abs(angle - 90) < 1)
+            {
+                return LinearGradientMode.Vertical;
+            }
+            return angle > 0 && angle < 90 ? LinearGradientMode.ForwardDiagonal : LinearGradientMode.BackwardDiagonal;
+        }
+
+        public static GradientType ConvertToGradientType(this LinearGradientMode linGradientMode)
         {
             switch (linGradientMode)
             {

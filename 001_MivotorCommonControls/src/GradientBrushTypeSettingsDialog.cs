@@ -71,9 +71,9 @@ namespace Mivotor.Common.Controls
             System.ComponentModel.TypeConverter converter = System.ComponentModel.TypeDescriptor.GetConverter(typeof(GradientType));
             foreach (GradientType gradientType in Enum.GetValues(typeof(GradientType)))
             {
-                // NoneGradient is never offered. The items are the converter's strings, and
+                // UnknownEnumValue is never offered. The items are the converter's strings, and
                 // buttonOk_Click parses the selection back with the same converter.
-                if (gradientType != GradientType.NoneGradient)
+                if (gradientType != GradientType.UnknownEnumValue)
                 {
                     comboBoxAdvGradientType.Items.Add(converter.ConvertToString(gradientType));
                 }

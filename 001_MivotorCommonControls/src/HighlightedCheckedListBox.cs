@@ -18,7 +18,7 @@ namespace Mivotor.Common.Controls
         }
     }
 
-    public class HighlightedCheckedListBox : CheckedListBox
+    public class HighlightedCheckedListBox : System.Windows.Forms.CheckedListBox
     {
         private IList<int> m_HighlightedItems = new List<int>();
         private Color m_HighlightColor = Color.Tomato;

@@ -127,7 +127,7 @@ namespace Mivotor.Common.Controls
 		/// test is strict. For example 0.3 mm is 0.04 from 0.26 and 0.053 from 0.353, so it gives
 		/// ThreeQuarterPt.
 		/// </summary>
-		public static LineWidth ConvertToLineWidth(double widthMM)
+		public static LineWidth ConvertToLineWidth(this float widthMM)
 		{
 			double minDifference = double.MaxValue;
 			LineWidth lineWidth = LineWidth.ThreeQuarterPt;
@@ -147,7 +147,7 @@ namespace Mivotor.Common.Controls
 		/// Compares against the point table, so the argument is taken in points; 1.2 gives OnePt
 		/// since 1.333 is nearer than 0.75 or 1.5.
 		/// </summary>
-		public static LineWidth ConvertToLineWidthUsingPoints(double widthPixel)
+		public static LineWidth ConvertToLineWidthUsingPoints(this float widthPixel)
 		{
 			double minDifference = double.MaxValue;
 			LineWidth lineWidth = LineWidth.ThreeQuarterPt;

@@ -1,4 +1,3 @@
-using Mivotor.Common.Controls.PlotControls.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design.Serialization;

@@ -3,7 +3,6 @@ using System.Drawing;
 using Mivotor.Common.Plotting.Model;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
-using Syncfusion.Windows.Forms.Tools.ColorPickerUIAdv;
 
 
 namespace Mivotor.Common.Controls.PlotGridControls

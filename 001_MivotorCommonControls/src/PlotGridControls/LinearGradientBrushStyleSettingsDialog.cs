@@ -310,7 +310,7 @@ namespace Mivotor.Common.Controls.PlotGridControls
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LinearGradientBrushStyleSettingsDialog));
             Syncfusion.Windows.Forms.Grid.Grouping.GridColumnDescriptor gridColumnDescriptor1 = new Syncfusion.Windows.Forms.Grid.Grouping.GridColumnDescriptor();
-            this.formBackgroundPanel = new Mivotor.Common.Controls.PlotGridControls.FormBackgroundPanel(this.components);
+            this.formBackgroundPanel = new Mivotor.Common.Controls.FormBackgroundPanel(this.components);
             this.gridGroupingControl = new Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl();
             this.buttonRemove = new System.Windows.Forms.Button();
             this.buttonAdd = new System.Windows.Forms.Button();
@@ -318,7 +318,7 @@ namespace Mivotor.Common.Controls.PlotGridControls
             this.buttonUp = new System.Windows.Forms.Button();
             this.buttonCancel = new System.Windows.Forms.Button();
             this.buttonOk = new System.Windows.Forms.Button();
-            this.separatorLineColors = new Mivotor.Common.Controls.PlotGridControls.SeparatorLine();
+            this.separatorLineColors = new Mivotor.Common.Controls.SeparatorLine();
             this.labelGradientType = new System.Windows.Forms.Label();
             this.comboBoxAdvLinearGradientDirection = new Syncfusion.Windows.Forms.Tools.ComboBoxAdv();
             ((System.ComponentModel.ISupportInitialize)(this.formBackgroundPanel)).BeginInit();

@@ -11,9 +11,7 @@ using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Grid.Grouping;
 using Mivotor.Common.Controls.Properties;
 using Mivotor.Common.Plotting.Model;
-using Mivotor.Common.MultichartControls;
 using Mivotor.Common.Plotting;
-using Mivotor.Utils;
 #endregion
 
 namespace Mivotor.Common.Controls.PlotGridControls

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Mivotor.Common.Controls.PlotControls;
 using Syncfusion.Windows.Forms.Grid;
-using Syncfusion.Windows.Forms.Tools.ColorPickerUIAdv;
 
 namespace Mivotor.Common.Controls.PlotGridControls
 {
@@ -63,7 +62,7 @@ namespace Mivotor.Common.Controls.PlotGridControls
        }
      }
 
-     protected override void ColorPicker_Picked(object sender, ColorPickedEventArgs args)
+     protected override void ColorPicker_Picked(object sender, Syncfusion.Windows.Forms.Tools.ColorPickerUIAdv.ColorPickedEventArgs args)
      {
        if (ColorPicker.SelectedItem != null)
        {

@@ -378,9 +378,9 @@ namespace Mivotor.Common.Controls.SpreadsheetControl
             // unset alignment is written as that member's localized name.
             target.WriteProperty(
                     SpreadsheetControlResources.FormulaOneFullSheetRenderer_HorizontalCellAlign_DisplayName,
-                    LocalizedEnumNames.ToLocalizedString<CellHorizontalAlign>(m_HorizontalAlign));
+                    LocalizedEnumNames.ToLocalizedString(m_HorizontalAlign));
             target.WriteProperty(SpreadsheetControlResources.FormulaOneFullSheetRenderer_VerticalCellAlign_DisplayName,
-                    LocalizedEnumNames.ToLocalizedString<CellVerticalAlign>(m_VerticalAlign));
+                    LocalizedEnumNames.ToLocalizedString(m_VerticalAlign));
             // m_WordWrap is written whatever m_WordWrapInvalid holds, so an unset word wrap is
             // written as its default, false.
             target.WriteYesNo(SpreadsheetControlResources.FormulaOneFullSheetRenderer_WordWrap_DisplayName, m_WordWrap);

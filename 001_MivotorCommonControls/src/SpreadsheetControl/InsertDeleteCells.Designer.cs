@@ -105,7 +105,7 @@ namespace Mivotor.Common.Controls.SpreadsheetControl
             this.buttonOkay = new System.Windows.Forms.Button();
             this.radioButtonEntireColumn = new Syncfusion.Windows.Forms.Tools.RadioButtonAdv();
             this.radioButtonEntireRow = new Syncfusion.Windows.Forms.Tools.RadioButtonAdv();
-            this.formBackgroundPanel1 = new Mivotor.Common.Controls.SpreadsheetControl.FormBackgroundPanel(this.components);
+            this.formBackgroundPanel1 = new Mivotor.Common.Controls.FormBackgroundPanel(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.radioButtonEntireColumn)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.radioButtonEntireRow)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.formBackgroundPanel1)).BeginInit();

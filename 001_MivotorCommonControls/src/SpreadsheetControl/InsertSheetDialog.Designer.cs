@@ -26,7 +26,7 @@ namespace Mivotor.Common.Controls.SpreadsheetControl
         private System.Windows.Forms.Button buttonOK;
         private System.Windows.Forms.Button buttonCancel;
         private ErrorProvider errorProvider;
-        private SimpleBackgroundPanel simpleBackgroundPanel;
+        private FormBackgroundPanel simpleBackgroundPanel;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="InsertSheetDialog"/> class.
@@ -186,7 +186,7 @@ namespace Mivotor.Common.Controls.SpreadsheetControl
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(InsertSheetDialog));
             this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
-            this.simpleBackgroundPanel = new Mivotor.Common.Controls.SpreadsheetControl.SimpleBackgroundPanel();
+            this.simpleBackgroundPanel = new Mivotor.Common.Controls.FormBackgroundPanel();
             this.buttonCancel = new System.Windows.Forms.Button();
             this.buttonOK = new System.Windows.Forms.Button();
             this.textBoxSheetName = new System.Windows.Forms.TextBox();

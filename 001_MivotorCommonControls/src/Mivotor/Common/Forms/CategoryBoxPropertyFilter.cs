@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 
-using Mivotor.Common.PropertiesHelper;
 using Mivotor.Common.Globalization;
 
 

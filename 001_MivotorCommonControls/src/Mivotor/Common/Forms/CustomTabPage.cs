@@ -142,7 +142,7 @@ namespace Mivotor.Common.Forms
 			{
 				if ((BasicPropertyFilter)null == (BasicPropertyFilter)this.m_PropertyFilter)
 				{
-					this.m_PropertyFilter = new TabPagePropertyFilter( this );
+					this.m_PropertyFilter = new PanelPropertyFilter( this );
 				}
 				return this.m_PropertyFilter;
 			}

@@ -9,7 +9,7 @@ namespace Mivotor.Common.Forms
   /// Combines designer hosting with serialisation, so serialisable controls must also accept a
   /// designer host.
   /// </summary>
-  public interface IControlCmSerializable : IHostableControl, ICmSerializable
+  public interface IControlCmSerializable : IHostableControl, ICmSerializable, ICmExtensibleDataObject
   {
     /// <summary>
     /// Hidden from property grids because it is an identifier, not a user setting.

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Mivotor.Common.PropertiesHelper;
 using Mivotor.Common.Globalization;
 
 
