@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Reflection;
+
+namespace Mivotor.Common.Utilities
+{
+	/// <summary>
+	/// An activation context built from a side-by-side manifest file, under which COM classes named
+	/// in that manifest are created.
+	/// </summary>
+	/// <remarks>
+	/// This host has no side-by-side activation: activating the context only records that it is
+	/// active, and COM classes are found as registered.
+	/// </remarks>
+	public sealed class ComActivationContext
+	{
+		private readonly string m_ManifestPath;
+		private Activation m_Current;
+
+		/// <summary>
+		/// One activation of a context, returned by <see cref="Activate"/> and handed back to <see cref="Deactivate"/>.
+		/// </summary>
+		public sealed class Activation
+		{
+			internal Activation(Activation previous)
+			{
+				Previous = previous;
+			}
+
+			internal Activation Previous { get; private set; }
+		}
+
+		/// <summary>
+		/// Creates the context described by the manifest at <paramref name="manifestPath"/>.
+		/// </summary>
+		public ComActivationContext(string manifestPath)
+		{
+			m_ManifestPath = manifestPath;
+		}
+
+		/// <summary>
+		/// The manifest the context was built from.
+		/// </summary>
+		public string ManifestPath
+		{
+			get { return m_ManifestPath; }
+		}
+
+		/// <summary>
+		/// Whether the application's own manifest (the file "&lt;program&gt;.manifest" beside the
+		/// program) names the COM class <paramref name="clsid"/>.
+		/// </summary>
+		public static bool IsReferencedInApplicationManifest(Guid clsid)
+		{
+			Assembly program = Assembly.GetEntryAssembly();
+			if (program == null)
+				return false;
+
+			string manifest = program.Location + ".manifest";
+			if (!File.Exists(manifest))
+				return false;
+
+			return File.ReadAllText(manifest).IndexOf(clsid.ToString("B"), StringComparison.OrdinalIgnoreCase) >= 0;
+		}
+
+		/// <summary>
+		/// Makes this context the active one until the returned activation is deactivated.
+		/// </summary>
+		public Activation Activate()
+		{
+			m_Current = new Activation(m_Current);
+			return m_Current;
+		}
+
+		/// <summary>
+		/// Ends <paramref name="activation"/>; the activation before it becomes current again.
+		/// </summary>
+		public void Deactivate(Activation activation)
+		{
+			m_Current = activation.Previous;
+		}
+	}
+}
