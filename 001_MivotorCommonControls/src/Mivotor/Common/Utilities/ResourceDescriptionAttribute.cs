@@ -15,7 +15,6 @@ namespace Mivotor.Common.Utilities
 
 		private readonly string m_ResourceName;
 		private readonly Type m_ResourceType;
-		private bool m_IsLoaded;
 
 		/// <summary>
 		/// Names the string resource <paramref name="resourceName"/> of the resource class <paramref name="resourceType"/>.
@@ -47,15 +46,7 @@ namespace Mivotor.Common.Utilities
 		/// </summary>
 		public override string Description
 		{
-			get
-			{
-				if (!m_IsLoaded)
-				{
-					DescriptionValue = LookUp();
-					m_IsLoaded = true;
-				}
-				return DescriptionValue;
-			}
+			get { return LookUp(); }
 		}
 
 		/// <summary>
