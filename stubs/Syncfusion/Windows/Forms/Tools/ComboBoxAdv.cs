@@ -315,6 +315,13 @@ namespace Syncfusion.Windows.Forms.Tools
 			}
 		}
 
+		/// <summary>Up, Down and F4 are handled by the combo box.</summary>
+		protected override bool IsInputKey(Keys keyData)
+		{
+			Keys key = keyData & Keys.KeyCode;
+			return key == Keys.Up || key == Keys.Down || key == Keys.F4 || base.IsInputKey(keyData);
+		}
+
 		/// <summary>Opens the drop-down on a click on the button (or anywhere in DropDownList style).</summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
@@ -408,7 +415,6 @@ namespace Syncfusion.Windows.Forms.Tools
 		protected override void OnResize(EventArgs e)
 		{
 			base.OnResize(e);
-			m_NeedLayout = true;
 			Layout(null);
 			Invalidate();
 		}
