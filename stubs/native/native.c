@@ -7,6 +7,7 @@
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
+#include <stddef.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -298,6 +299,8 @@ BOOL LockWindowUpdate(void *hWnd)
 
 typedef int (*GdipFunc)();
 
+#define PIXEL_FORMAT_32BPP_ARGB 0x0026200A
+
 static GdipFunc gdip(const char *name)
 {
 	static void *lib = NULL;
@@ -346,6 +349,16 @@ static void put32(uint8_t **p, uint32_t v)
 	put16(p, (uint16_t)(v >> 16));
 }
 
+typedef struct
+{
+	unsigned width, height;
+	int stride, format;
+	uint8_t *scan0;
+	uintptr_t reserved;
+	/* room for the fields of its own that the graphics library writes after these */
+	uint8_t spare[256];
+} BitmapData;
+
 /* Renders the metafile into 32-bit BGRA rows, top row first, on white. */
 static uint8_t *render(void *hemf, unsigned *w, unsigned *h)
 {
@@ -353,18 +366,17 @@ static uint8_t *render(void *hemf, unsigned *w, unsigned *h)
 	GdipFunc create = gdip("GdipCreateBitmapFromScan0"), context = gdip("GdipGetImageGraphicsContext");
 	GdipFunc clear = gdip("GdipGraphicsClear"), draw = gdip("GdipDrawImageRectI");
 	GdipFunc delG = gdip("GdipDeleteGraphics"), dispose = gdip("GdipDisposeImage");
+	GdipFunc lock = gdip("GdipBitmapLockBits"), unlock = gdip("GdipBitmapUnlockBits");
 	void *bitmap = NULL, *graphics = NULL;
-	uint8_t *bits;
-	int ok;
-	if (!getW || !getH || !create || !context || !clear || !draw || !delG || !dispose
-		|| getW(hemf, w) != 0 || getH(hemf, h) != 0 || *w == 0 || *h == 0 || *w > 0x7FFF || *h > 0x7FFF)
+	uint8_t *bits = NULL;
+	int rect[4], ok;
+	unsigned y;
+	BitmapData data;
+	if (!getW || !getH || !create || !context || !clear || !draw || !delG || !dispose || !lock || !unlock
+		|| getW(hemf, w) != 0 || getH(hemf, h) != 0 || *w == 0 || *h == 0 || *w > 0x7FFF || *h > 0x7FFF
+		|| (uint64_t)*w * *h * 4 > 0x7FFF0000u
+		|| create((int)*w, (int)*h, (int)*w * 4, PIXEL_FORMAT_32BPP_ARGB, NULL, &bitmap) != 0)
 	{
-		return NULL;
-	}
-	bits = malloc((size_t)*w * *h * 4);
-	if (create((int)*w, (int)*h, (int)*w * 4, 0x0026200A, bits, &bitmap) != 0)
-	{
-		free(bits);
 		return NULL;
 	}
 	ok = context(bitmap, &graphics) == 0;
@@ -373,12 +385,20 @@ static uint8_t *render(void *hemf, unsigned *w, unsigned *h)
 		ok = clear(graphics, 0xFFFFFFFFu) == 0 && draw(graphics, hemf, 0, 0, (int)*w, (int)*h) == 0;
 		delG(graphics);
 	}
-	dispose(bitmap);
-	if (!ok)
+	rect[0] = 0;
+	rect[1] = 0;
+	rect[2] = (int)*w;
+	rect[3] = (int)*h;
+	if (ok && lock(bitmap, rect, 1, PIXEL_FORMAT_32BPP_ARGB, &data) == 0)
 	{
-		free(bits);
-		return NULL;
+		bits = malloc((size_t)*w * *h * 4);
+		for (y = 0; y < *h; y++)
+		{
+			memcpy(bits + (size_t)y * *w * 4, data.scan0 + (ptrdiff_t)y * data.stride, (size_t)*w * 4);
+		}
+		unlock(bitmap, &data);
 	}
+	dispose(bitmap);
 	return bits;
 }
 
