@@ -2134,7 +2134,7 @@ namespace Mivotor.Common.Controls
                                             F1BorderConstants.F1BorderInteriorVertical),
                                             (uint)format.get_BorderColor(F1BorderConstants.F1BorderInteriorVertical));
             }
-            Marshal.ReleaseComObject(format);
+            if (Marshal.IsComObject(format)) Marshal.ReleaseComObject(format);
             return borders;
         }
 
@@ -2208,7 +2208,7 @@ namespace Mivotor.Common.Controls
                 cellFormat.set_BorderColor(F1BorderConstants.F1BorderInteriorVertical, color);
             }
             this.m_F1Book.SetCellFormat(cellFormat);
-            Marshal.ReleaseComObject(cellFormat);
+            if (Marshal.IsComObject(cellFormat)) Marshal.ReleaseComObject(cellFormat);
         }
 
         /// <summary>
@@ -2527,7 +2527,7 @@ namespace Mivotor.Common.Controls
                     // The search creates only this one COM object, which is released here however
                     // the getter returns.
                     if (format != null)
-                        Marshal.ReleaseComObject(format);
+                        if (Marshal.IsComObject(format)) Marshal.ReleaseComObject(format);
                 }
             }
 
@@ -2588,7 +2588,7 @@ namespace Mivotor.Common.Controls
                 if (value != CellHorizontalAlign.Unknown)
                     format.AlignHorizontal = ConvertHorizontalAlignment(value);
                 this.F1Book.SetCellFormat(format);
-                Marshal.ReleaseComObject(format);
+                if (Marshal.IsComObject(format)) Marshal.ReleaseComObject(format);
             }
         }
 
@@ -2616,7 +2616,7 @@ namespace Mivotor.Common.Controls
                     IF1CellFormat format = this.m_F1Book.CreateNewCellFormat();
                     format.AlignVertical = ConvertVerticalAlignment(value);
                     this.F1Book.SetCellFormat(format);
-                    Marshal.ReleaseComObject(format);
+                    if (Marshal.IsComObject(format)) Marshal.ReleaseComObject(format);
                 }
             }
         }
@@ -2684,7 +2684,7 @@ namespace Mivotor.Common.Controls
                 Byte r = (byte)(color >> 16);
                 Byte g = (byte)(color >> 8);
                 Byte b = (byte)(color);
-                Marshal.ReleaseComObject(format);
+                if (Marshal.IsComObject(format)) Marshal.ReleaseComObject(format);
                 return Color.FromArgb(b, g, r);
             }
             set
@@ -2708,7 +2708,7 @@ namespace Mivotor.Common.Controls
                     format.PatternStyle = (Int16)F1PatternConstants.F1PatternFill;
                 }
                 this.m_F1Book.SetCellFormat(format);
-                Marshal.ReleaseComObject(format);
+                if (Marshal.IsComObject(format)) Marshal.ReleaseComObject(format);
             }
         }
 
@@ -2800,7 +2800,7 @@ namespace Mivotor.Common.Controls
                         m_F1Book.SetActiveCell(r + 1, c + 1);
                         IF1CellFormat format = m_F1Book.GetCellFormat();
                         bool locked = format.ProtectionLocked;
-                        Marshal.ReleaseComObject(format);
+                        if (Marshal.IsComObject(format)) Marshal.ReleaseComObject(format);
                         if (locked)
                             return true;
                     }

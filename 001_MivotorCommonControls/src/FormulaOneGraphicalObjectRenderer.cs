@@ -924,7 +924,7 @@ namespace Mivotor.Common.Controls
                 F1Rect result = F1Book.ObjPosToTwipsEx(left, top, width, height);
                 Rectangle rect = GraphicsHelper.TwipsToPixel(new Rectangle(result.Left, result.Top, result.Width, result.Height));
                 // The F1Rect is released at once rather than waiting for finalization.
-                Marshal.ReleaseComObject(result); // it is a COM object
+                if (Marshal.IsComObject(result)) Marshal.ReleaseComObject(result); // it is a COM object
                 return new Size(rect.Width, rect.Height);
             }
             finally
@@ -1026,7 +1026,7 @@ namespace Mivotor.Common.Controls
 
             F1Rect result = F1Book.ObjPosToTwipsEx(left, top, width, height);
             Rectangle rect = GraphicsHelper.TwipsToPixel(new Rectangle(result.Left, result.Top, result.Width, result.Height));
-            Marshal.ReleaseComObject(result); // it is a COM object
+            if (Marshal.IsComObject(result)) Marshal.ReleaseComObject(result); // it is a COM object
 
             return new Point(rect.Left, rect.Top);
         }
