@@ -1,0 +1,265 @@
+// Stand-in for the Formula One spreadsheet ActiveX (AxCM7RE.AxF1Book), written from this library's calls.
+// Page setup, page breaks, printing and preview (a plain grid of cell texts), dialogs.
+
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Text;
+
+namespace AxCM7RE
+{
+	public partial class AxF1Book
+	{
+		#region Page setup (current sheet)
+
+		/// <summary>Top margin in inches.</summary>
+		public double PrintTopMargin { get { return Cur.TopMargin; } set { Cur.TopMargin = value; } }
+		/// <summary>Bottom margin in inches.</summary>
+		public double PrintBottomMargin { get { return Cur.BottomMargin; } set { Cur.BottomMargin = value; } }
+		/// <summary>Left margin in inches.</summary>
+		public double PrintLeftMargin { get { return Cur.LeftMargin; } set { Cur.LeftMargin = value; } }
+		/// <summary>Right margin in inches.</summary>
+		public double PrintRightMargin { get { return Cur.RightMargin; } set { Cur.RightMargin = value; } }
+		/// <summary>Header margin in inches.</summary>
+		public double PrintHeaderMargin { get { return Cur.HeaderMargin; } set { Cur.HeaderMargin = value; } }
+		/// <summary>Footer margin in inches.</summary>
+		public double PrintFooterMargin { get { return Cur.FooterMargin; } set { Cur.FooterMargin = value; } }
+		/// <summary>Center horizontally.</summary>
+		public bool PrintHCenter { get { return Cur.HCenter; } set { Cur.HCenter = value; } }
+		/// <summary>Center vertically.</summary>
+		public bool PrintVCenter { get { return Cur.VCenter; } set { Cur.VCenter = value; } }
+		/// <summary>Print grid lines.</summary>
+		public bool PrintGridLines { get { return Cur.PrintGridLines; } set { Cur.PrintGridLines = value; } }
+		/// <summary>Print row headings.</summary>
+		public bool PrintRowHeading { get { return Cur.PrintRowHeading; } set { Cur.PrintRowHeading = value; } }
+		/// <summary>Print column headings.</summary>
+		public bool PrintColHeading { get { return Cur.PrintColHeading; } set { Cur.PrintColHeading = value; } }
+		/// <summary>Page order left to right.</summary>
+		public bool PrintLeftToRight { get { return Cur.LeftToRight; } set { Cur.LeftToRight = value; } }
+		/// <summary>Print without colours.</summary>
+		public bool PrintNoColor { get { return Cur.NoColor; } set { Cur.NoColor = value; } }
+		/// <summary>Landscape orientation.</summary>
+		public bool PrintLandscape { get { return Cur.Landscape; } set { Cur.Landscape = value; } }
+		/// <summary>Fit to pages.</summary>
+		public bool PrintScaleFitToPage { get { return Cur.FitToPage; } set { Cur.FitToPage = value; } }
+		/// <summary>Print scale in percent.</summary>
+		public int PrintScale { get { return Cur.PrintScale; } set { Cur.PrintScale = value; } }
+		/// <summary>Pages tall when fitting.</summary>
+		public int PrintScaleFitVPages { get { return Cur.FitVPages; } set { Cur.FitVPages = value; } }
+		/// <summary>Pages wide when fitting.</summary>
+		public int PrintScaleFitHPages { get { return Cur.FitHPages; } set { Cur.FitHPages = value; } }
+		/// <summary>Header text.</summary>
+		public string PrintHeader { get { return Cur.Header; } set { Cur.Header = value ?? ""; } }
+		/// <summary>Footer text.</summary>
+		public string PrintFooter { get { return Cur.Footer; } set { Cur.Footer = value ?? ""; } }
+		/// <summary>Print area ("" or null clears it).</summary>
+		public string PrintArea { get { return Cur.PrintArea; } set { Cur.PrintArea = value ?? ""; } }
+
+		/// <summary>Print titles; setting defines the name "Print_Titles".</summary>
+		public string PrintTitles
+		{
+			get { return Cur.PrintTitles; }
+			set
+			{
+				Cur.PrintTitles = value ?? "";
+				Cur.DefinedNames.Remove("Print_Titles");
+				if (Cur.PrintTitles.Length > 0) Cur.DefinedNames.Add("Print_Titles");
+			}
+		}
+
+		/// <summary>Number of defined names.</summary>
+		public int DefinedNameCount() { return Cur.DefinedNames.Count; }
+		/// <summary>Defined name i (1-based).</summary>
+		public string get_DefinedNameByIndex(short index) { return Cur.DefinedNames[index - 1]; }
+
+		/// <summary>Deletes a defined name ("Print_Titles" clears the print titles).</summary>
+		public void DeleteDefinedName(string name)
+		{
+			if (!Cur.DefinedNames.Remove(name)) throw new ArgumentException("Unknown name.", "name");
+			if (name == "Print_Titles") Cur.PrintTitles = "";
+		}
+
+		/// <summary>The loaded DEVMODE handle, 0 when none.</summary>
+		public int PrintDevMode { get { return Cur.DevMode; } }
+
+		/// <summary>Keeps a DEVMODE handle and the printer name.</summary>
+		public void SetDevModeWEx(int hDevMode, string printerName)
+		{
+			Cur.DevMode = hDevMode;
+			Cur.PrinterName = printerName;
+		}
+
+		#endregion
+
+		#region Page breaks
+
+		/// <summary>Smallest manual row break at or after a row, 0 when none.</summary>
+		public int NextRowPageBreak(int row) { return Cur.RowBreaks.FirstOrDefault(r => r >= row); }
+		/// <summary>Smallest manual column break at or after a column, 0 when none.</summary>
+		public int NextColPageBreak(int col) { return Cur.ColBreaks.FirstOrDefault(c => c >= col); }
+		/// <summary>Adds a manual break before a row.</summary>
+		public void AddRowPageBreak(int row) { Cur.RowBreaks.Add(row); Invalidate(); }
+		/// <summary>Removes a manual row break.</summary>
+		public void RemoveRowPageBreak(int row) { Cur.RowBreaks.Remove(row); Invalidate(); }
+		/// <summary>Adds a manual break before a column.</summary>
+		public void AddColPageBreak(int col) { Cur.ColBreaks.Add(col); Invalidate(); }
+		/// <summary>Removes a manual column break.</summary>
+		public void RemoveColPageBreak(int col) { Cur.ColBreaks.Remove(col); Invalidate(); }
+
+		/// <summary>Adds breaks at the selection: before its top row, and before its left column unless whole rows are selected.</summary>
+		public void AddPageBreak()
+		{
+			int[] b = Cur.Selection[0];
+			if (!(b[0] == 1 && b[2] == RowCount)) Cur.RowBreaks.Add(b[0]);
+			if (!(b[1] == 1 && b[3] == ColCount)) Cur.ColBreaks.Add(b[1]);
+			Invalidate();
+		}
+
+		/// <summary>Removes the breaks at the selection's top row and left column.</summary>
+		public void RemovePageBreak()
+		{
+			int[] b = Cur.Selection[0];
+			Cur.RowBreaks.Remove(b[0]);
+			Cur.ColBreaks.Remove(b[1]);
+			Invalidate();
+		}
+
+		/// <summary>First rows (or columns) of each page after the first: manual breaks plus breaks where the page is full.</summary>
+		private List<int> Breaks(bool rows, int last)
+		{
+			SheetData s = Cur;
+			double inches = rows ? (s.Landscape ? 8.5 : 11) - s.TopMargin - s.BottomMargin : (s.Landscape ? 11 : 8.5) - s.LeftMargin - s.RightMargin;
+			int page = (int)(Math.Max(1, inches) * 1440 * 100 / Math.Max(10, s.PrintScale)), used = 0;
+			List<int> result = new List<int>();
+			for (int i = 1; i <= last; i++)
+			{
+				int size = rows ? (s.HiddenRows.Contains(i) ? 0 : s.RowHeight(i)) : (s.HiddenCols.Contains(i) ? 0 : s.ColWidth(i));
+				if (i > 1 && ((rows ? s.RowBreaks : s.ColBreaks).Contains(i) || used + size > page))
+				{
+					result.Add(i);
+					used = 0;
+				}
+				used += size;
+			}
+			return result;
+		}
+
+		/// <summary>The page breaks of the current sheet as XML with 1-based comma lists.</summary>
+		public string GetPageBreaks(int hdc, bool considerLastRowColumn)
+		{
+			int lastRow = Math.Max(LastRow, considerLastRowColumn ? 0 : Cur.RowBreaks.DefaultIfEmpty().Max());
+			int lastCol = Math.Max(LastCol, considerLastRowColumn ? 0 : Cur.ColBreaks.DefaultIfEmpty().Max());
+			return "<PageBreaks><Rows>" + string.Join(",", Breaks(true, lastRow)) + "</Rows><Cols>" + string.Join(",", Breaks(false, lastCol)) + "</Cols></PageBreaks>";
+		}
+
+		#endregion
+
+		#region Printing
+
+		private int m_PrintedPages;
+		private bool m_InPrintJob;
+
+		/// <summary>Starts a print job.</summary>
+		public void StartPrintJob() { m_InPrintJob = true; }
+
+		/// <summary>Prints the selected sheets: counts their pages (the stand-in has no printer of its own).</summary>
+		public void FilePrint(bool showDialog)
+		{
+			int current = m_Book.Current;
+			for (int i = 1; i <= m_Book.Sheets.Count; i++)
+			{
+				if (!Sh(i).Selected) continue;
+				m_Book.Current = i;
+				m_PrintedPages += PageCount();
+			}
+			m_Book.Current = current;
+		}
+
+		/// <summary>Ends a print job.</summary>
+		public void EndPrintJob(bool cancel) { m_InPrintJob = false; }
+
+		/// <summary>Pages of the current sheet: row pages times column pages, 0 when empty.</summary>
+		private int PageCount()
+		{
+			if (Cur.Cells.Count == 0) return 0;
+			return (Breaks(true, LastRow).Count + 1) * (Breaks(false, LastCol).Count + 1);
+		}
+
+		/// <summary>Draws one page (1-based) of the current sheet into a device context and returns the page count.</summary>
+		public int PrintPreviewDCEx(int hdc, int page)
+		{
+			int count = PageCount();
+			if (count > 0)
+			{
+				using (Graphics g = Graphics.FromHdc(new IntPtr(hdc)))
+				{
+					DrawPage(g, page);
+				}
+			}
+			return count;
+		}
+
+		/// <summary>Draws one page (1-based) of the current sheet into a window and returns the page count.</summary>
+		public int PrintPreviewEx(int hwnd, int x, int y, int width, int height, short page)
+		{
+			int count = PageCount();
+			if (count > 0)
+			{
+				using (Graphics g = Graphics.FromHwnd(new IntPtr(hwnd)))
+				{
+					g.SetClip(new Rectangle(x, y, width, height));
+					g.TranslateTransform(x, y);
+					g.Clear(Color.White);
+					DrawPage(g, page);
+				}
+			}
+			return count;
+		}
+
+		private void DrawPage(Graphics g, int page)
+		{
+			List<int> rowBreaks = Breaks(true, LastRow), colBreaks = Breaks(false, LastCol);
+			rowBreaks.Insert(0, 1);
+			colBreaks.Insert(0, 1);
+			rowBreaks.Add(LastRow + 1);
+			colBreaks.Add(LastCol + 1);
+			int rowPages = rowBreaks.Count - 1, index = Math.Max(0, page - 1), rp, cp;
+			if (Cur.LeftToRight) { rp = index / (colBreaks.Count - 1); cp = index % (colBreaks.Count - 1); }
+			else { cp = index / rowPages; rp = index % rowPages; }
+			if (rp >= rowPages || cp >= colBreaks.Count - 1) return;
+			float dpiX = g.DpiX, dpiY = g.DpiY;
+			DrawCells(g, rowBreaks[rp], colBreaks[cp], rowBreaks[rp + 1] - 1, colBreaks[cp + 1] - 1, (float)Cur.LeftMargin * dpiX, (float)Cur.TopMargin * dpiY, dpiX / 1440f * Cur.PrintScale / 100f, dpiY / 1440f * Cur.PrintScale / 100f, Cur.PrintGridLines);
+		}
+
+		#endregion
+
+		#region Dialogs
+
+		/// <summary>Paste special dialog (the stand-in shows none).</summary>
+		public void PasteSpecialDlg() { }
+		/// <summary>Find dialog (the stand-in shows none).</summary>
+		public void FindDlg() { }
+		/// <summary>Go to dialog (the stand-in shows none).</summary>
+		public void GotoDlg() { }
+		/// <summary>Replace dialog (the stand-in shows none).</summary>
+		public void ReplaceDlg() { }
+		/// <summary>Row height dialog (the stand-in shows none).</summary>
+		public void RowHeightDlg() { }
+		/// <summary>Column width dialog (the stand-in shows none).</summary>
+		public void ColWidthDlg() { }
+		/// <summary>Sort dialog (the stand-in shows none).</summary>
+		public void SortDlg() { }
+		/// <summary>Insert dialog (the stand-in shows none).</summary>
+		public void InsertDlg() { }
+		/// <summary>Delete dialog (the stand-in shows none).</summary>
+		public void DeleteDlg() { }
+
+		/// <summary>Format object dialog: the stand-in shows none and reports Cancel (2).</summary>
+		public void FormatObjectDlg(int pages, int selectPage, out int result) { result = 2; }
+		/// <summary>Format cells dialog: the stand-in shows none and reports Cancel (2).</summary>
+		public void FormatCellsDlg(int pages, int selectPage, out int result) { result = 2; }
+
+		#endregion
+	}
+}
