@@ -230,11 +230,11 @@ namespace AxCM7RE
 		/// <summary>Formula text in the local form (the stand-in keeps one form).</summary>
 		public string get_FormulaLocalSRC(int sheet, int row, int col) { return get_FormulaSRC(sheet, row, col); }
 
-		/// <summary>Edit text of the active cell; setting writes every selected cell.</summary>
+		/// <summary>Edit text of the active cell; setting writes the active cell as typed input.</summary>
 		public string Entry
 		{
 			get { return get_EntryRC(Cur.ActiveRow, Cur.ActiveCol); }
-			set { ForEachSelectedCell((r, c) => SetEntry(Cur, r, c, value)); }
+			set { SetEntry(Cur, Cur.ActiveRow, Cur.ActiveCol, value); }
 		}
 
 		/// <summary>Display text of the active cell.</summary>
@@ -302,14 +302,6 @@ namespace AxCM7RE
 		public void SetActiveCell(int row, int col)
 		{
 			SetSelection(row, col, row, col);
-		}
-
-		private void ForEachSelectedCell(Action<int, int> action)
-		{
-			foreach (int[] b in Cur.Selection.ToList())
-			{
-				for (int r = b[0]; r <= b[2]; r++) for (int c = b[1]; c <= b[3]; c++) action(r, c);
-			}
 		}
 
 		/// <summary>Keys of existing cells inside a block.</summary>
