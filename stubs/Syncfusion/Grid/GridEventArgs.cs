@@ -75,7 +75,7 @@ namespace Syncfusion.Windows.Forms.Grid
 	public class GridPrepareViewStyleInfoEventArgs : EventArgs
 	{
 		/// <summary>Creates the arguments.</summary>
-		internal GridPrepareViewStyleInfoEventArgs(GridStyleInfo style)
+		public GridPrepareViewStyleInfoEventArgs(GridStyleInfo style)
 		{
 			Style = style;
 		}

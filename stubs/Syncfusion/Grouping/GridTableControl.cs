@@ -136,11 +136,19 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 			}
 			if (mode == SelectionMode.MultiSimple || (mode == SelectionMode.MultiExtended && control))
 				record.SetSelected(!Table.IsSelected(record));
+			else if (mode == SelectionMode.MultiExtended && shift && m_AnchorRow >= 0)
+			{
+				Table.ClearSelectedRecords();
+				for (int r = Math.Min(m_AnchorRow, rowIndex); r <= Math.Max(m_AnchorRow, rowIndex); r++)
+					RecordAt(r)?.SetSelected(true);
+			}
 			else
 			{
 				Table.ClearSelectedRecords();
 				record.SetSelected(true);
 			}
+			if (!shift)
+				m_AnchorRow = rowIndex;
 			Invalidate();
 		}
 
