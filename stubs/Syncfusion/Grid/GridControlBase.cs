@@ -145,15 +145,27 @@ namespace Syncfusion.Windows.Forms.Grid
 			return new Rectangle(ColLeft(colIndex), top, Model.GetColWidth(colIndex), Model.RowHeights[rowIndex]);
 		}
 
+		/// <summary>The rows in view with their top and height: the frozen rows, then the scrolled rows.</summary>
+		IEnumerable<KeyValuePair<int, Rectangle>> VisibleRows()
+		{
+			int y = 0;
+			int frozen = Math.Min(FrozenRows, Model.RowCount + 1);
+			for (int r = frozen == 0 ? m_TopRow : 0; r <= Model.RowCount && y < ClientSize.Height; r = r + 1 == frozen ? frozen + m_TopRow : r + 1)
+			{
+				int height = Model.RowHeights[r];
+				yield return new KeyValuePair<int, Rectangle>(r, new Rectangle(0, y, 0, height));
+				y += height;
+			}
+		}
+
 		internal bool HitTest(Point point, out int rowIndex, out int colIndex)
 		{
 			rowIndex = colIndex = -1;
-			for (int r = 0; r <= Model.RowCount; r++)
+			foreach (var row in VisibleRows())
 			{
-				var rect = GetCellRectangle(r, 0);
-				if (rect.Height > 0 && point.Y >= rect.Top && point.Y < rect.Bottom)
+				if (point.Y >= row.Value.Top && point.Y < row.Value.Bottom)
 				{
-					rowIndex = r;
+					rowIndex = row.Key;
 					break;
 				}
 			}
@@ -226,14 +238,14 @@ namespace Syncfusion.Windows.Forms.Grid
 		{
 			base.OnPaint(e);
 			var g = e.Graphics;
-			for (int r = 0; r <= Model.RowCount; r++)
+			foreach (var row in VisibleRows())
 			{
-				var rowRect = GetCellRectangle(r, 0);
-				if (rowRect.Height <= 0 || rowRect.Top >= ClientSize.Height)
-					continue;
+				int r = row.Key;
+				int x = 0;
 				for (int c = 0; c <= Model.ColCount; c++)
 				{
-					var cell = GetCellRectangle(r, c);
+					var cell = new Rectangle(x, row.Value.Top, Model.GetColWidth(c), row.Value.Height);
+					x += cell.Width;
 					if (cell.Width <= 0 || !cell.IntersectsWith(e.ClipRectangle))
 						continue;
 					var style = GetViewStyle(r, c);
