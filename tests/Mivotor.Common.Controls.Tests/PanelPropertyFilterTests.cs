@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -15,6 +16,30 @@ namespace Mivotor.Common.Controls.Tests
 	/// </summary>
 	public class PanelPropertyFilterTests
 	{
+		/// <summary>
+		/// A designer's site, reduced to the change notifications the component model sends it.
+		/// </summary>
+		private class ChangeRecordingSite : ISite, IComponentChangeService
+		{
+			public string Changed;
+
+			public IComponent Component { get { return null; } }
+			public IContainer Container { get { return null; } }
+			public bool DesignMode { get { return true; } }
+			public string Name { get; set; }
+			public object GetService(Type serviceType) { return serviceType == typeof(IComponentChangeService) ? this : null; }
+
+			public event ComponentEventHandler ComponentAdded;
+			public event ComponentEventHandler ComponentAdding;
+			public event ComponentChangedEventHandler ComponentChanged;
+			public event ComponentChangingEventHandler ComponentChanging;
+			public event ComponentEventHandler ComponentRemoved;
+			public event ComponentEventHandler ComponentRemoving;
+			public event ComponentRenameEventHandler ComponentRename;
+			public void OnComponentChanged(object component, MemberDescriptor member, object oldValue, object newValue) { Changed = member.Name; }
+			public void OnComponentChanging(object component, MemberDescriptor member) { }
+		}
+
 		[Fact]
 		public void FilterShowsLocalizedPropertiesAndSetsThemThroughTheComponentModel()
 		{
@@ -31,15 +56,19 @@ namespace Mivotor.Common.Controls.Tests
 			Assert.Equal("Border Style", shown["BorderStyle"].DisplayName);
 			Assert.Equal("Behavior", shown["TabStop"].Category);
 
-			int changes = 0;
-			TypeDescriptor.GetProperties(panel)["BackColor"].AddValueChanged(panel, (sender, e) => changes++);
+			Panel sited = new Panel();
+			ChangeRecordingSite site = new ChangeRecordingSite();
+			sited.Site = site;
+			new PanelPropertyFilter(sited).BackColor = Color.Red;
+			Assert.Equal(Color.Red, sited.BackColor);
+			Assert.Equal("BackColor", site.Changed);
+
 			filter.BorderStyle = BorderStyle.Fixed3D;
 			filter.BackColor = Color.Red;
 			filter.TabIndex = 4;
 			Assert.Equal(BorderStyle.Fixed3D, panel.BorderStyle);
 			Assert.Equal(Color.Red, filter.BackColor);
 			Assert.Equal(4, panel.TabIndex);
-			Assert.Equal(1, changes);
 		}
 
 		[Fact]
