@@ -29,13 +29,13 @@ namespace Mivotor.Common.Controls.Tests
 			public string Name { get; set; }
 			public object GetService(Type serviceType) { return serviceType == typeof(IComponentChangeService) ? this : null; }
 
-			public event ComponentEventHandler ComponentAdded;
-			public event ComponentEventHandler ComponentAdding;
-			public event ComponentChangedEventHandler ComponentChanged;
-			public event ComponentChangingEventHandler ComponentChanging;
-			public event ComponentEventHandler ComponentRemoved;
-			public event ComponentEventHandler ComponentRemoving;
-			public event ComponentRenameEventHandler ComponentRename;
+			public event ComponentEventHandler ComponentAdded { add { } remove { } }
+			public event ComponentEventHandler ComponentAdding { add { } remove { } }
+			public event ComponentChangedEventHandler ComponentChanged { add { } remove { } }
+			public event ComponentChangingEventHandler ComponentChanging { add { } remove { } }
+			public event ComponentEventHandler ComponentRemoved { add { } remove { } }
+			public event ComponentEventHandler ComponentRemoving { add { } remove { } }
+			public event ComponentRenameEventHandler ComponentRename { add { } remove { } }
 			public void OnComponentChanged(object component, MemberDescriptor member, object oldValue, object newValue) { Changed = member.Name; }
 			public void OnComponentChanging(object component, MemberDescriptor member) { }
 		}
