@@ -8,9 +8,10 @@ using Syncfusion.Windows.Forms.Tools;
 namespace Mivotor.Common.Controls
 {
 	/// <summary>
-	/// A button that shows a colour as a bar below its image. A click opens a colour picker
-	/// below the button; a picked colour becomes <see cref="Color"/>. The empty colour means
-	/// "automatic" and is shown as <see cref="AutomaticColor"/>.
+	/// A button that shows a colour as a bar below its image. A click opens a colour picker in a
+	/// popup below the button; a picked colour becomes <see cref="Color"/> and raises
+	/// <see cref="ColorChanged"/>. The empty colour means "automatic" and is shown as
+	/// <see cref="AutomaticColor"/>.
 	/// </summary>
 	public class ColorPickerButton : ButtonAdv
 	{
@@ -18,11 +19,11 @@ namespace Mivotor.Common.Controls
 		private const int c_BarHeight = 4;
 		private Color m_Color = Color.Empty;
 		private Color m_AutomaticColor = Color.Black;
-		private ToolStripDropDown m_DropDown;
+		private PopupHost m_Popup;
 		private ColorPickerUIAdv m_Picker;
 
 		/// <summary>
-		/// Occurs when <see cref="Color"/> changes, by code or by a pick.
+		/// Occurs when the user picks another colour (not when code sets <see cref="Color"/>).
 		/// </summary>
 		public event EventHandler ColorChanged;
 
@@ -37,12 +38,8 @@ namespace Mivotor.Common.Controls
 			get { return m_Color; }
 			set
 			{
-				if (m_Color != value)
-				{
-					m_Color = value;
-					Invalidate();
-					OnColorChanged(EventArgs.Empty);
-				}
+				m_Color = value;
+				Invalidate();
 			}
 		}
 
@@ -80,26 +77,28 @@ namespace Mivotor.Common.Controls
 		protected override void OnClick(EventArgs e)
 		{
 			base.OnClick(e);
-			if (m_DropDown == null)
+			if (m_Popup == null)
 			{
 				m_Picker = new ColorPickerUIAdv();
 				m_Picker.Picked += OnPickerPicked;
-				ToolStripControlHost host = new ToolStripControlHost(m_Picker);
-				host.Margin = Padding.Empty;
-				host.Padding = Padding.Empty;
-				m_DropDown = new ToolStripDropDown();
-				m_DropDown.Padding = Padding.Empty;
-				m_DropDown.Items.Add(host);
+				m_Popup = new PopupHost();
+				m_Popup.CloseOnEscape = true;
 			}
 			m_Picker.Office2007Theme = Office2007ColorScheme;
 			m_Picker.SelectedColor = m_Color;
-			m_DropDown.Show(this, new Point(0, Height));
+			m_Popup.FormSize = m_Picker.Size;
+			m_Popup.Content = m_Picker;
+			m_Popup.ShowPopup(FindForm(), RectangleToScreen(ClientRectangle));
 		}
 
 		private void OnPickerPicked(object sender, ColorPickerUIAdv.ColorPickedEventArgs e)
 		{
-			m_DropDown.Close(ToolStripDropDownCloseReason.ItemClicked);
-			Color = e.Color;
+			m_Popup.ClosePopup(true);
+			if (m_Color != e.Color)
+			{
+				Color = e.Color;
+				OnColorChanged(EventArgs.Empty);
+			}
 		}
 
 		/// <summary>
@@ -122,14 +121,15 @@ namespace Mivotor.Common.Controls
 		}
 
 		/// <summary>
-		/// Releases the drop-down with the button.
+		/// Releases the picker with the button.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && m_DropDown != null)
+			if (disposing && m_Picker != null)
 			{
-				m_DropDown.Dispose();
-				m_DropDown = null;
+				m_Popup.ClosePopup(false);
+				m_Picker.Dispose();
+				m_Picker = null;
 			}
 			base.Dispose(disposing);
 		}
