@@ -1,0 +1,77 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+using Syncfusion.Windows.Forms;
+using Syncfusion.Windows.Forms.Tools;
+using Xunit;
+
+namespace Mivotor.Common.Controls.Tests
+{
+	/// <summary>
+	/// J09: picking a font (size, style) and its colour in the compact font control.
+	/// </summary>
+	public class SmartFontControlTests
+	{
+		private static T Child<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls[name];
+		}
+
+		[Fact]
+		public void TypedSizeBoldAndPickedColourReachTheFont()
+		{
+			using (Form form = new Form())
+			{
+				SmartFontControl control = new SmartFontControl { ShowColor = true, Width = 400 };
+				form.Controls.Add(control);
+				form.Show();
+				control.ControlledFont = new Font(FontFamily.GenericSansSerif, 10);
+				int fontChanges = 0, colorChanges = 0, propertyChanges = 0;
+				control.ControlledFontChanged += (sender, e) => fontChanges++;
+				control.ControlledColorChanged += (sender, e) => colorChanges++;
+				control.PropertyValueChanged += (sender, e) => propertyChanges++;
+
+				Child<ComboBoxAdv>(control, "comboBoxAdvSize").Text = "12";
+				Assert.True(control.ValidateChildren());
+				Assert.Equal(12, control.ControlledFont.Size);
+				Child<ButtonAdv>(control, "buttonAdvBold").PerformClick();
+				Assert.True(control.ControlledFont.Bold);
+				Assert.Equal(2, fontChanges);
+
+				control.Color = Color.Red;
+				Assert.Equal(Color.Red, control.Color);
+				Assert.Equal(0, colorChanges);
+				ColorPickerButton colorButton = control.Controls.OfType<ColorPickerButton>().Single();
+				Assert.True(colorButton.Visible);
+				colorButton.PerformClick();
+				Application.DoEvents();
+				ColorPickerUIAdv picker = Application.OpenForms.OfType<PopupHostForm>().Select(popup => popup.Content).OfType<ColorPickerUIAdv>().Single();
+				Assert.Equal(Color.Red, picker.SelectedColor);
+				picker.StateButton.PerformClick();
+				Assert.Equal(Color.Empty, control.Color);
+				Assert.Equal(1, colorChanges);
+				Assert.Equal(3, propertyChanges);
+			}
+		}
+
+		[Fact]
+		public void MalformedOrOutOfRangeSizeIsRefusedAndTheFontKept()
+		{
+			using (Form form = new Form())
+			{
+				SmartFontControl control = new SmartFontControl();
+				form.Controls.Add(control);
+				form.Show();
+				control.ControlledFont = new Font(FontFamily.GenericSansSerif, 10);
+				ComboBoxAdv size = Child<ComboBoxAdv>(control, "comboBoxAdvSize");
+				foreach (string text in new[] { "", "big", "12 px", "2000" })
+				{
+					size.Text = text;
+					Assert.False(control.ValidateChildren());
+					Assert.Equal(10, control.ControlledFont.Size);
+				}
+			}
+		}
+	}
+}
