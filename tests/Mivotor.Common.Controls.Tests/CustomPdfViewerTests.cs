@@ -13,31 +13,34 @@ namespace Mivotor.Common.Controls.Tests
 	/// </summary>
 	public class CustomPdfViewerTests
 	{
-		private static string[] TempPdfs()
+		/// <summary>
+		/// The temp PDFs holding the given content (other test runs may share the temp folder).
+		/// </summary>
+		private static string[] TempPdfs(string content)
 		{
-			return Directory.GetFiles(Path.GetTempPath(), "*.pdf");
+			return Directory.GetFiles(Path.GetTempPath(), "*.pdf").Where(path => File.ReadAllText(path) == content).ToArray();
 		}
 
 		[Fact]
 		public void FileIsShownFromANewTempCopyOnlyWhenItExistsAndThePathChanges()
 		{
 			string source = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "-source.pdf");
+			string content = "%PDF-1.4 " + Guid.NewGuid();
 			string[] before;
 			string[] copies;
 			using (CustomPdfViewer viewer = new CustomPdfViewer())
 			{
 				viewer.FilePath = source;
 
-				File.WriteAllText(source, "%PDF-1.4 test");
-				before = TempPdfs();
+				File.WriteAllText(source, content);
+				before = TempPdfs(content);
 				viewer.FilePath = source + "#page=2";
-				copies = TempPdfs().Except(before).ToArray();
+				copies = TempPdfs(content).Except(before).ToArray();
 				viewer.FilePath = source.ToUpperInvariant() + "#PAGE=2";
-				Assert.Equal(copies, TempPdfs().Except(before));
+				Assert.Equal(copies, TempPdfs(content).Except(before));
 			}
 			Assert.Single(copies);
-			Assert.Equal("%PDF-1.4 test", File.ReadAllText(copies[0]));
-			File.Delete(copies[0]);
+						File.Delete(copies[0]);
 			File.Delete(source);
 		}
 	}
