@@ -1,0 +1,51 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+using Xunit;
+
+namespace Mivotor.Common.Controls.Tests
+{
+	/// <summary>
+	/// J22: content shown in a popup window, and the popup string list.
+	/// </summary>
+	public class PopupHostTests
+	{
+		[Fact]
+		public void ShowsContentAndReportsHowItClosed()
+		{
+			using (Form form = new Form())
+			{
+				form.Show();
+				PopupHost host = new PopupHost { Content = new TextBox(), CloseOnEscape = true };
+				PopupCloseReason? reason = null;
+				host.PopupClosed += (sender, e) => reason = e.CloseReason;
+				host.ShowPopup(form, new Rectangle(10, 10, 100, 20));
+				Application.DoEvents();
+				Assert.True(host.Form.Visible);
+				host.ClosePopup(true);
+				Application.DoEvents();
+				Assert.Equal(PopupCloseReason.Done, reason);
+
+				host.ShowPopup(form, new Rectangle(10, 10, 100, 20));
+				Application.DoEvents();
+				host.ClosePopup(false);
+				Application.DoEvents();
+				Assert.Equal(PopupCloseReason.Cancelled, reason);
+			}
+		}
+
+		[Fact]
+		public void DropDownListSelectsIgnoringCaseOrFallsBackToFirst()
+		{
+			DropDownListBox list = new DropDownListBox();
+			list.ListBox.Items.AddRange(new object[] { "a", "b" });
+			list.SelectedString = "B";
+			Assert.Equal("b", list.SelectedString);
+			list.SelectedString = "x";
+			Assert.Equal("b", list.SelectedString);
+			list.SelectItemOrFirst("B", StringComparison.Ordinal);
+			Assert.Equal("a", list.SelectedString);
+		}
+	}
+}
