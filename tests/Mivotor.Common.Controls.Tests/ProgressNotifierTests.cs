@@ -90,7 +90,7 @@ namespace Mivotor.Common.Controls.Tests
 			}
 		}
 
-		[Fact(Skip = "ProgressNotifier.cs:556 reads e.Result, which throws once DoWork failed or was cancelled")]
+		[Fact]
 		public void RejectsBadRangeAndSecondStartAndHandsWorkErrorsToCompletion()
 		{
 			Assert.Throws<ArgumentException>(() => new ProgressNotifier.Range(5, 1));

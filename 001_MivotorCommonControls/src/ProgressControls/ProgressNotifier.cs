@@ -551,9 +551,10 @@ namespace Mivotor.Common.Controls.ProgressControls
 					cancelled = ProgressDialog.HasUserCancelled;
 				}
 
-				//this is needed since the pass through arguments are all readonly
+				//this is needed since the pass through arguments are all readonly; Result throws
+				//when the work failed or was cancelled, so it is passed on only otherwise
 				OperationCompleted(this, new
-					RunWorkerCompletedEventArgs(e.Result, e.Error, cancelled));
+					RunWorkerCompletedEventArgs(e.Error == null && !e.Cancelled ? e.Result : null, e.Error, cancelled));
 			}
 		}
 		#endregion
