@@ -458,7 +458,7 @@ namespace Mivotor.Common.Controls
             // Example: R 0x12, G 0x34, B 0x56 gives 0xFF563412.
             byte r = color.B; // swap r and b because of the difference in register order of Colors Structure.
             byte b = color.R;
-            Color col = Color.FromArgb(b, color.G, r);
+            Color col = Color.FromArgb(r, color.G, b);
             return (UInt32)col.ToArgb();
         }
 
@@ -474,7 +474,7 @@ namespace Mivotor.Common.Controls
             Color col = Color.FromArgb((int)color);
             byte r = col.B;
             byte b = col.R;
-            return Color.FromArgb(b, col.G, r);
+            return Color.FromArgb(r, col.G, b);
         }
 
         /// <summary>
