@@ -186,18 +186,12 @@ namespace AxCM7RE
 			return (Breaks(true, LastRow).Count + 1) * (Breaks(false, LastCol).Count + 1);
 		}
 
-		/// <summary>Draws one page (1-based) of the current sheet into a device context and returns the page count.</summary>
+		/// <summary>Counts the pages of the current sheet (0 when empty) for the given device context.</summary>
+		/// <remarks>The context arrives as an int; on 64-bit Mono the handle from Graphics.GetHdc does not fit
+		/// in one, so nothing is drawn into it (its only caller measures the page count).</remarks>
 		public int PrintPreviewDCEx(int hdc, int page)
 		{
-			int count = PageCount();
-			if (count > 0)
-			{
-				using (Graphics g = Graphics.FromHdc(new IntPtr(hdc)))
-				{
-					DrawPage(g, page);
-				}
-			}
-			return count;
+			return PageCount();
 		}
 
 		/// <summary>Draws one page (1-based) of the current sheet into a window and returns the page count.</summary>
