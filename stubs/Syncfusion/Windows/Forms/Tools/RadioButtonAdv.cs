@@ -29,7 +29,7 @@ namespace Syncfusion.Windows.Forms.Tools
 		public RadioButtonAdv()
 		{
 			SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint, true);
-			SetStyle(ControlStyles.StandardClick | ControlStyles.Selectable, true);
+			SetStyle(ControlStyles.StandardClick | ControlStyles.Selectable | ControlStyles.SupportsTransparentBackColor, true);
 			Size = new Size(120, 21);
 		}
 
