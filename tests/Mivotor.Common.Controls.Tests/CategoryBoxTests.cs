@@ -11,7 +11,7 @@ namespace Mivotor.Common.Controls.Tests
 	/// </summary>
 	public class CategoryBoxTests
 	{
-		[Fact(Skip = "Mono: the constructor's Invalidate(Region) creates the handle while Text is still null (CategoryBox.cs:593, :561), which Mono's X11 driver rejects")]
+		[Fact]
 		public void ChildSitsBelowBannerAndCollapseIsReportedOnce()
 		{
 			using (Form form = new Form())
