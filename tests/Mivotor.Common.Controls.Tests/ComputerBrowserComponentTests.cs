@@ -15,7 +15,7 @@ namespace Mivotor.Common.Controls.Tests
 	public class ComputerBrowserComponentTests
 	{
 		private const string NoDirectoryServices = "Mono: Forest.GetCurrentForest and Domain.GetComputerDomain throw NotImplementedException, "
-			+ "which ComputerBrowserDialog.Designer.cs:145-163 and :67-85 do not catch, so the dialog cannot be created here";
+			+ "which ComputerBrowserDialog.Designer.cs:156 and :71 do not catch, so the dialog cannot be created here";
 
 		private static IEnumerable<Control> AllControls(Control root)
 		{
