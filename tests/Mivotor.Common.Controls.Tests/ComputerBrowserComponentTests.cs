@@ -14,9 +14,6 @@ namespace Mivotor.Common.Controls.Tests
 	/// </summary>
 	public class ComputerBrowserComponentTests
 	{
-		private const string NoDirectoryServices = "Mono: Forest.GetCurrentForest and Domain.GetComputerDomain throw NotImplementedException, "
-			+ "which ComputerBrowserDialog.Designer.cs:156 and :71 do not catch, so the dialog cannot be created here";
-
 		private static IEnumerable<Control> AllControls(Control root)
 		{
 			foreach (Control child in root.Controls)
@@ -52,7 +49,7 @@ namespace Mivotor.Common.Controls.Tests
 			}
 		}
 
-		[Fact(Skip = NoDirectoryServices)]
+		[Fact]
 		public void ChoosesThisComputerFromTheDomainListAndCancelKeepsTheName()
 		{
 			string host = Dns.GetHostName().ToUpperInvariant();
@@ -80,7 +77,7 @@ namespace Mivotor.Common.Controls.Tests
 			}
 		}
 
-		[Fact(Skip = NoDirectoryServices)]
+		[Fact]
 		public void UnknownDomainEmptiesTheListAndDomainsShowOnRequest()
 		{
 			string host = Dns.GetHostName().ToUpperInvariant();
