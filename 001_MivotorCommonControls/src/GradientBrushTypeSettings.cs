@@ -177,13 +177,14 @@ namespace Mivotor.Common.Controls
         /// <summary>
         /// A brush does not keep the mode it was made with; the mode shows in the angle by which
         /// the brush's transform turns the gradient axis: 0 horizontal, 90 vertical, between them
-        /// forward diagonal, beyond 90 backward diagonal.
+        /// forward diagonal, beyond 90 backward diagonal. The sign of the angle is dropped, as
+        /// CreateBrush runs its axes upwards (negative angles) where the modes run downwards.
         /// </summary>
         public static LinearGradientMode GetLinearGradientMode(this LinearGradientBrush brush)
         {
             float[] elements = brush.Transform.Elements;
-            double angle = Math.Atan2(elements[1], elements[0]) * 180 / Math.PI;
-            if (Math.Abs(angle) < 1)
+            double angle = Math.Abs(Math.Atan2(elements[1], elements[0]) * 180 / Math.PI);
+            if (angle < 1)
             {
                 return LinearGradientMode.Horizontal;
             }
@@ -191,7 +192,7 @@ namespace Mivotor.Common.Controls
             {
                 return LinearGradientMode.Vertical;
             }
-            return angle > 0 && angle < 90 ? LinearGradientMode.ForwardDiagonal : LinearGradientMode.BackwardDiagonal;
+            return angle < 90 ? LinearGradientMode.ForwardDiagonal : LinearGradientMode.BackwardDiagonal;
         }
 
         public static GradientType ConvertToGradientType(this LinearGradientMode linGradientMode)
