@@ -19,17 +19,17 @@ namespace Mivotor.Common.Controls.Tests
 	public class BrushGridGroupingControlTests
 	{
 		/// <summary>
-		/// Runs <paramref name="act"/> on the next modal dialog once it is shown; an exception
-		/// closes the dialog and is handed back through the returned holder.
+		/// Runs <paramref name="act"/> on the next modal dialog of type <paramref name="typeName"/>
+		/// once it is shown; an exception closes the dialog and is handed back by the returned check.
 		/// </summary>
-		internal static Func<Exception> WhenDialogShows(Action<Form> act)
+		internal static Func<Exception> WhenDialogShows(string typeName, Action<Form> act)
 		{
 			Exception error = null;
 			bool done = false;
 			Timer timer = new Timer { Interval = 50 };
 			timer.Tick += (sender, e) =>
 			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal);
+				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal && form.GetType().Name == typeName);
 				if (dialog == null || done)
 					return;
 				done = true;
@@ -174,7 +174,7 @@ namespace Mivotor.Common.Controls.Tests
 				GradientBrushTypeSettings settings = (GradientBrushTypeSettings)fill.BrushTypeSettings;
 				Assert.Equal("BrushTypeSettingsCell", grid.TableControl.GetViewStyleInfo(row, 3).CellType);
 
-				Func<Exception> shown = WhenDialogShows(dialog =>
+				Func<Exception> shown = WhenDialogShows("GradientBrushTypeSettingsDialog", dialog =>
 				{
 					Button remove = Find<Button>(dialog, "buttonRemove");
 					GridGroupingControl colors = Find<GridGroupingControl>(dialog, "gridGroupingControl");
@@ -198,7 +198,7 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(new[] { Color.White.ToArgb(), Color.White.ToArgb() }, settings.Colors.Select(color => color.ToArgb()));
 
 				Color[] kept = settings.Colors;
-				shown = WhenDialogShows(dialog =>
+				shown = WhenDialogShows("GradientBrushTypeSettingsDialog", dialog =>
 				{
 					Find<ComboBoxAdv>(dialog, "comboBoxAdvGradientType").SelectedItem = GradientType.Horizontal.ToLocalizedString();
 					Find<Button>(dialog, "buttonCancel").PerformClick();

@@ -37,7 +37,7 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(LinearGradientDirection.Diagonal135, style.GradientDirection);
 				Assert.Equal(2, style.Colors.Length);
 
-				Func<Exception> shown = BrushGridGroupingControlTests.WhenDialogShows(dialog =>
+				Func<Exception> shown = BrushGridGroupingControlTests.WhenDialogShows("LinearGradientBrushStyleSettingsDialog", dialog =>
 				{
 					GridGroupingControl colors = BrushGridGroupingControlTests.Find<GridGroupingControl>(dialog, "gridGroupingControl");
 					Button remove = BrushGridGroupingControlTests.Find<Button>(dialog, "buttonRemove");
