@@ -18,7 +18,7 @@ runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 rm -rf TestResults && mkdir -p TestResults
 status=0
 xvfb-run -a mono "$runner" tests/Mivotor.Common.Controls.Tests/bin/Debug/net48/Mivotor.Common.Controls.Tests.dll \
-	-noshadow -xml TestResults/results.xml || status=$?
+	-noshadow -parallel none -xml TestResults/results.xml || status=$?
 python3 - <<'PY'
 import xml.etree.ElementTree as ET
 a = ET.parse('TestResults/results.xml').getroot().find('assembly')
