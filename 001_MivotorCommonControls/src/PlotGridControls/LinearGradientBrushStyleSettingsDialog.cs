@@ -97,8 +97,9 @@ namespace Mivotor.Common.Controls.PlotGridControls
 
         void RemoveSelectedColors()
         {
-            // At least two colours always remain. Count is checked again inside the loop because
-            // each deletion lowers it. With four colours and all four rows selected, deleting
+            // At least two colours always remain. Rows are deleted from the bottom up, so the
+            // indices of rows not yet visited stay valid. Count is checked again inside the loop
+            // because each deletion lowers it. With four colours and all four rows selected, deleting
             // stops once two remain.
             if (m_ColorItemList.Count > 2)
             {
@@ -107,7 +108,7 @@ namespace Mivotor.Common.Controls.PlotGridControls
                 GridRangeInfo activeRange = selectedRanges.ActiveRange;
                 if (activeRange != null && activeRange.IsRows)
                 {
-                    for (int i = activeRange.Top; i <= activeRange.Bottom; ++i)
+                    for (int i = activeRange.Bottom; i >= activeRange.Top; --i)
                     {
                         // don't delete all colors
                         if (m_ColorItemList.Count > 2 && i >= 0 && i < gridGroupingControl.Table.DisplayElements.Count)
