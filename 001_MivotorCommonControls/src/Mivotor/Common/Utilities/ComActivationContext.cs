@@ -14,7 +14,6 @@ namespace Mivotor.Common.Utilities
 	/// </remarks>
 	public sealed class ComActivationContext
 	{
-		private readonly string m_ManifestPath;
 		private Activation m_Current;
 
 		/// <summary>
@@ -31,19 +30,11 @@ namespace Mivotor.Common.Utilities
 		}
 
 		/// <summary>
-		/// Creates the context described by the manifest at <paramref name="manifestPath"/>.
+		/// Creates the context described by the manifest at <paramref name="manifestPath"/>; with no
+		/// side-by-side activation on this host, the manifest is not read.
 		/// </summary>
 		public ComActivationContext(string manifestPath)
 		{
-			m_ManifestPath = manifestPath;
-		}
-
-		/// <summary>
-		/// The manifest the context was built from.
-		/// </summary>
-		public string ManifestPath
-		{
-			get { return m_ManifestPath; }
 		}
 
 		/// <summary>
