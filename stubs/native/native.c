@@ -226,19 +226,42 @@ BOOL MoveFileEx(const WCHAR *existing, const WCHAR *newName, int flags)
 /* ------------------------------------------------------------------ user32 */
 
 /*
- * The windows here are Mono's own, drawn by its toolkit; they have no native window
- * procedure, style bits, scroll bars or update lock that these calls could reach. Each call
- * answers as a window without that state would.
+ * The windows here are Mono's own, drawn by its toolkit; they have no native style bits,
+ * scroll bars or update lock that these calls could reach. Each such call answers as a window
+ * without that state would. A message is handed to the window's procedure through Mono's own
+ * dispatcher (XplatUI.SendMessage), found with the runtime's embedding functions.
  */
 
-/* A window that does not handle the message: 0, as the default window procedure gives. */
+typedef void *(*MonoFunc)();
+
+static void *mono_func(const char *name)
+{
+	return dlsym(RTLD_DEFAULT, name);
+}
+
+/* The window procedure's answer; 0 when the window is unknown or its procedure throws. */
 intptr_t SendMessage(void *hWnd, int msg, intptr_t wParam, intptr_t lParam)
 {
-	(void)hWnd;
-	(void)msg;
-	(void)wParam;
-	(void)lParam;
-	return 0;
+	static void *method = NULL;
+	void *args[4], *exc = NULL, *result;
+	if (method == NULL)
+	{
+		MonoFunc loaded = (MonoFunc)mono_func("mono_image_loaded"), fromName = (MonoFunc)mono_func("mono_class_from_name");
+		MonoFunc byName = (MonoFunc)mono_func("mono_class_get_method_from_name");
+		void *image = loaded && fromName && byName ? loaded("System.Windows.Forms") : NULL;
+		void *klass = image ? fromName(image, "System.Windows.Forms", "XplatUI") : NULL;
+		method = klass ? byName(klass, "SendMessage", 4) : NULL;
+		if (method == NULL)
+		{
+			return 0;
+		}
+	}
+	args[0] = &hWnd;
+	args[1] = &msg;
+	args[2] = &wParam;
+	args[3] = &lParam;
+	result = ((MonoFunc)mono_func("mono_runtime_invoke"))(method, NULL, args, &exc);
+	return result != NULL && exc == NULL ? *(intptr_t *)((MonoFunc)mono_func("mono_object_unbox"))(result) : 0;
 }
 
 /* A window without a scroll bar is at position 0. */
