@@ -157,27 +157,14 @@ namespace AxCM7RE
 
 		#region Printing
 
-		private int m_PrintedPages;
-		private bool m_InPrintJob;
+		/// <summary>Starts a print job (the stand-in has no printer of its own).</summary>
+		public void StartPrintJob() { }
 
-		/// <summary>Starts a print job.</summary>
-		public void StartPrintJob() { m_InPrintJob = true; }
-
-		/// <summary>Prints the selected sheets: counts their pages (the stand-in has no printer of its own).</summary>
-		public void FilePrint(bool showDialog)
-		{
-			int current = m_Book.Current;
-			for (int i = 1; i <= m_Book.Sheets.Count; i++)
-			{
-				if (!Sh(i).Selected) continue;
-				m_Book.Current = i;
-				m_PrintedPages += PageCount();
-			}
-			m_Book.Current = current;
-		}
+		/// <summary>Prints the selected sheets: the stand-in has no printer of its own and prints nothing.</summary>
+		public void FilePrint(bool showDialog) { }
 
 		/// <summary>Ends a print job.</summary>
-		public void EndPrintJob(bool cancel) { m_InPrintJob = false; }
+		public void EndPrintJob(bool cancel) { }
 
 		/// <summary>Pages of the current sheet: row pages times column pages, 0 when empty.</summary>
 		private int PageCount()

@@ -227,28 +227,19 @@ namespace AxCM7RE
 		/// <summary>Whether the watermark is drawn.</summary>
 		public bool DrawWatermark { get; set; }
 
-		private int m_WatermarkPicture;
-		private string m_WatermarkText;
-
-		/// <summary>Sets the watermark picture (an enhanced metafile handle).</summary>
+		/// <summary>Takes the watermark picture (an enhanced metafile handle); the stand-in draws no watermark.</summary>
 		public void SetWatermarkPicture(int hEnhMetafile, int scalePercent, int width, int height)
 		{
-			m_WatermarkPicture = hEnhMetafile;
 		}
 
-		/// <summary>Sets the watermark text (orientation 0 horizontal, 1 diagonal).</summary>
+		/// <summary>Takes the watermark text (orientation 0 horizontal, 1 diagonal); the stand-in draws no watermark.</summary>
 		public void SetWatermarkText(string text, int orientation)
 		{
-			m_WatermarkText = text;
-			Invalidate();
 		}
 
-		private bool m_LookLikeHasFocus;
-
-		/// <summary>Draws the selection as if the control had the focus.</summary>
+		/// <summary>Asks for the selection to be drawn as if the control had the focus; the stand-in always draws it so.</summary>
 		public void SetLookLikeHasFocus(bool value)
 		{
-			m_LookLikeHasFocus = value;
 		}
 
 		/// <summary>Gets a palette entry (1..56).</summary>
