@@ -6,19 +6,13 @@ namespace Syncfusion.Windows.Forms.Grid
 	/// <summary>Line style of a cell border.</summary>
 	public enum GridBorderStyle
 	{
-		None,
-		Standard,
-		Solid,
-		Double,
+		Double = 3,
 	}
 
 	/// <summary>Line weight of a cell border.</summary>
 	public enum GridBorderWeight
 	{
-		ExtraThin,
-		Thin,
-		Medium,
-		Thick,
+		Thick = 3,
 	}
 
 	/// <summary>What a click on a cell does to the current cell.</summary>

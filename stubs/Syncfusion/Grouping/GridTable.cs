@@ -71,7 +71,6 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 		/// <summary>Setting it rebuilds the rows from the data source.</summary>
 		public bool TableDirty
 		{
-			get { return false; }
 			set
 			{
 				if (value)
@@ -200,7 +199,7 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 	}
 
 	/// <summary>The records of a table.</summary>
-	public class GridTableRecords : IEnumerable<Record>
+	public class GridTableRecords
 	{
 		readonly List<Record> m_Records;
 
@@ -217,10 +216,6 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 		{
 			return m_Records.IndexOf(record);
 		}
-
-		/// <summary>Enumerates the records.</summary>
-		public IEnumerator<Record> GetEnumerator() { return m_Records.GetEnumerator(); }
-		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 	}
 
 	/// <summary>The rows shown by a table.</summary>
