@@ -3,20 +3,13 @@ using System.Drawing;
 
 namespace Syncfusion.Windows.Forms.Grid
 {
-	/// <summary>One border line of a cell.</summary>
+	/// <summary>One border line of a cell (the stand-in draws no cell borders, so nothing of it is read).</summary>
 	public class GridBorder
 	{
 		/// <summary>Creates a border.</summary>
 		public GridBorder(GridBorderStyle style, Color color, GridBorderWeight weight)
 		{
-			Style = style;
-			Color = color;
-			Weight = weight;
 		}
-
-		internal GridBorderStyle Style { get; }
-		internal Color Color { get; }
-		internal GridBorderWeight Weight { get; }
 	}
 
 	/// <summary>The borders of a cell style.</summary>

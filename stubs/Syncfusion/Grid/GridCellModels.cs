@@ -17,15 +17,12 @@ namespace Syncfusion.Windows.Forms.Grid
 		/// <summary>Creates the model for a grid model.</summary>
 		protected GridCellModelBase(GridModel grid)
 		{
-			GridModel = grid;
 		}
 
 		/// <summary>Creates the model from serialized data.</summary>
 		protected GridCellModelBase(SerializationInfo info, StreamingContext context)
 		{
 		}
-
-		internal GridModel GridModel { get; }
 
 		/// <summary>Whether text may float into neighbouring cells (kept as a flag).</summary>
 		public bool AllowFloating { get; set; } = true;

@@ -150,8 +150,6 @@ namespace Syncfusion.Windows.Forms.Grid
 		#endregion
 
 		#region Internal
-		internal bool IsEditing => m_IsEditing;
-
 		bool Fail(Exception exception)
 		{
 			Exception = exception;

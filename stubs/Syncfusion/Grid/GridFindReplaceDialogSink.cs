@@ -11,12 +11,10 @@ namespace Syncfusion.Windows.Forms.Grid
 		public GridFindReplaceEventArgs(string text, string replaceText, GridFindTextOptions options, object target)
 		{
 			Text = text;
-			ReplaceText = replaceText;
 			Options = options;
 		}
 
 		internal string Text { get; }
-		internal string ReplaceText { get; }
 		internal GridFindTextOptions Options { get; }
 	}
 
