@@ -8,7 +8,7 @@ namespace Syncfusion.Windows.Forms.Grid
 	/// The data side of a grid: its cell models by cell type name, its rows and columns, and the
 	/// style of each cell.
 	/// </summary>
-	public class GridModel
+	public abstract class GridModel
 	{
 		internal GridModel()
 		{
@@ -33,10 +33,10 @@ namespace Syncfusion.Windows.Forms.Grid
 		GridModelRowHeights m_RowHeights;
 
 		/// <summary>Index of the last row.</summary>
-		public virtual int RowCount => 0;
+		public abstract int RowCount { get; }
 
 		/// <summary>Index of the last column.</summary>
-		internal virtual int ColCount => 0;
+		internal abstract int ColCount { get; }
 
 		/// <summary>The style of a cell; setting its CellValue writes the value back.</summary>
 		public GridStyleInfo this[int rowIndex, int colIndex] => QueryCellStyle(rowIndex, colIndex);
@@ -46,19 +46,11 @@ namespace Syncfusion.Windows.Forms.Grid
 			return new GridStyleInfo { CellIdentity = new GridStyleInfoIdentity(rowIndex, colIndex) };
 		}
 
-		internal virtual int DefaultRowHeight(int rowIndex)
-		{
-			return 21;
-		}
+		internal abstract int DefaultRowHeight(int rowIndex);
 
-		internal virtual int GetColWidth(int colIndex)
-		{
-			return 100;
-		}
+		internal abstract int GetColWidth(int colIndex);
 
-		internal virtual void SetColWidth(int colIndex, int width)
-		{
-		}
+		internal abstract void SetColWidth(int colIndex, int width);
 
 		/// <summary>Asks whether copying is allowed.</summary>
 		public event GridCutPasteEventHandler ClipboardCanCopy;
