@@ -193,6 +193,7 @@ namespace Mivotor.Common.Controls
             {
                 Form = new PopupHostForm(ShowWithoutActivation);
                 Form.FormBorderStyle = FormBorderStyle;
+                Form.SizeGripStyle = SizeGripStyle;
                 Form.DestroyFormOnClose = DestroyFormOnClose;
                 Form.CloseOnEscape = CloseOnEscape;
                 // The form's close notification is routed back through this host, which records

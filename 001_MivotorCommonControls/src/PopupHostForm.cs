@@ -289,10 +289,14 @@ namespace Mivotor.Common.Controls
                 RaiseCancelled();
             }
 
-            // If the popup was not being open, proceed with closing it
+            // If the popup was not being open, proceed with closing it; otherwise ShowPopup closes it when done opening
             if (!m_IsOpeningPopup)
             {
                 CloseOrHideForm();
+            }
+            else
+            {
+                m_IsClosePending = true;
             }
         }
 

@@ -17,12 +17,13 @@ namespace Mivotor.Common.Controls.Tests
 			using (Form form = new Form())
 			{
 				form.Show();
-				PopupHost host = new PopupHost { Content = new TextBox(), CloseOnEscape = true };
+				PopupHost host = new PopupHost { Content = new TextBox(), CloseOnEscape = true, SizeGripStyle = SizeGripStyle.Show };
 				PopupCloseReason? reason = null;
 				host.PopupClosed += (sender, e) => reason = e.CloseReason;
 				host.ShowPopup(form, new Rectangle(10, 10, 100, 20));
 				Application.DoEvents();
 				Assert.True(host.Form.Visible);
+				Assert.Equal(SizeGripStyle.Show, host.Form.SizeGripStyle);
 				host.ClosePopup(true);
 				Application.DoEvents();
 				Assert.Equal(PopupCloseReason.Done, reason);
@@ -32,6 +33,30 @@ namespace Mivotor.Common.Controls.Tests
 				host.ClosePopup(false);
 				Application.DoEvents();
 				Assert.Equal(PopupCloseReason.Cancelled, reason);
+			}
+		}
+
+		private class DoneWhenShown : TextBox, IPopupContent
+		{
+			public event EventHandler<EventArgs> Done;
+			public event EventHandler<EventArgs> Cancelled { add { } remove { } }
+			public void Commit() { }
+			public void PopupShown() { Done(this, EventArgs.Empty); }
+		}
+
+		[Fact]
+		public void ContentDoneWhileOpeningClosesThePopup()
+		{
+			using (Form form = new Form())
+			{
+				form.Show();
+				PopupHost host = new PopupHost { Content = new DoneWhenShown() };
+				PopupHostForm popup = null;
+				host.PopupCreated += (sender, e) => popup = host.Form;
+				host.ShowPopup(form, new Point(10, 10));
+				Application.DoEvents();
+				Assert.Null(host.Form);
+				Assert.False(popup.Visible);
 			}
 		}
 
