@@ -88,7 +88,7 @@ namespace Mivotor.Common.Controls
 				if (value != m_DashType)
 				{
 					m_DashType = value;
-					NotifyPropertyChanged("LineStyle");
+					NotifyPropertyChanged("DashType");
 					NotifyChanged();
 				}
 			}

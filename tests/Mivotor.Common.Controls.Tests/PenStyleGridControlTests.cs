@@ -94,7 +94,9 @@ namespace Mivotor.Common.Controls.Tests
 				new NamedPenDescription("Baseline", Color.Blue)
 			};
 			NamedPenDescription baseline = pens["Baseline"];
+			List<string> properties = new List<string>();
 			int changes = 0;
+			baseline.PropertyChanged += (sender, e) => properties.Add(e.PropertyName);
 			baseline.Changed += (sender, e) => changes++;
 			using (Form form = new Form())
 			{
@@ -108,6 +110,7 @@ namespace Mivotor.Common.Controls.Tests
 				PickFromList(grid.TableControl, row, 3, LineWidth.OnePt);
 				Assert.Equal(DashType.DashDot, baseline.DashType);
 				Assert.Equal(LineWidth.OnePt, baseline.LineWidth);
+				Assert.Equal(new[] { "DashType", "LineWidth" }, properties);
 				Assert.Equal(2, changes);
 			}
 
