@@ -41,6 +41,7 @@ namespace Mivotor.Common.Controls
             set
             {
                 m_FixedNonDetailedErrorMessage = value;
+                UpdateErrorControls();
             }
         }
 

@@ -69,6 +69,7 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.False(Find<Button>(dialog, "buttonAdvToClipboard").Enabled);
 
 				dialog.FixedNonDetailedErrorMessage = "Could not save.";
+				Assert.Equal("Could not save.", Find<Label>(dialog, "labelErrorMessage").Text);
 				dialog.Error = new InvalidOperationException("boom");
 				Assert.Equal("Could not save.", Find<Label>(dialog, "labelErrorMessage").Text);
 				Assert.True(Find<Button>(dialog, "buttonAdvDetails").Enabled);
