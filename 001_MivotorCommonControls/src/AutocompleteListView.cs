@@ -77,11 +77,13 @@ namespace Mivotor.Common.Controls
             set;
         }
 
+        static readonly StringFormat s_SegmentFormat = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormat.GenericTypographic.FormatFlags | StringFormatFlags.MeasureTrailingSpaces };
+
         static SizeF MeasureString(Graphics graphics, string text, Font font)
         {
-            // GenericTypographic measures without the default padding, so widths add up exactly
-            // when segments are drawn side by side with the same format.
-            return graphics.MeasureString(text, font, 1000, StringFormat.GenericTypographic);
+            // The typographic format measures without the default padding but with trailing blanks, so
+            // widths add up exactly when segments are drawn side by side with the same format.
+            return graphics.MeasureString(text, font, 1000, s_SegmentFormat);
         }
 
         public void SetItems(IEnumerable<string> groupNames, IEnumerable<AutocompleteItem> items)
@@ -192,7 +194,7 @@ namespace Mivotor.Common.Controls
 
                 SizeF textSize = MeasureString(graphics, text, font);
                 // One extra pixel per segment keeps the bold match text from touching the text
-                // after it, since typographic measuring leaves no trailing space.
+                // after it, since typographic measuring leaves no padding.
                 Width = textSize.Width + 1;
                 Height = textSize.Height;
             }
@@ -234,7 +236,7 @@ namespace Mivotor.Common.Controls
 
                 foreach (var segment in m_Segments)
                 {
-                    graphics.DrawString(segment.Text, segment.Font, brush, xx, y, StringFormat.GenericTypographic);
+                    graphics.DrawString(segment.Text, segment.Font, brush, xx, y, s_SegmentFormat);
                     xx += segment.Width;
                 }
             }

@@ -41,6 +41,24 @@ namespace Mivotor.Common.Controls.Tests
 		}
 
 		[Fact]
+		public void BlankBeforeAMatchKeepsItsWidth()
+		{
+			using (Form form = new Form())
+			{
+				AutocompleteListView view = new AutocompleteListView();
+				form.Controls.Add(view);
+				form.Show();
+				Func<StringRange, int> width = match =>
+				{
+					view.SetItems(new[] { "Results" }, new[] { new AutocompleteItem { Id = "Peak area", Group = "Results", IdMatch = match } });
+					return view.AutoScrollMinSize.Width;
+				};
+				// "Peak " and a bold "area" take the room of "Peak" and a bold " area".
+				Assert.InRange(width(new StringRange(5, 4)) - width(new StringRange(4, 5)), -1, 1);
+			}
+		}
+
+		[Fact]
 		public void RangesReplaceAndRejectNegativeValues()
 		{
 			Assert.Equal("aXd", new StringRange(1, 2).ReplaceIn("abcd", "X"));
