@@ -518,6 +518,7 @@ namespace Mivotor.Common.Controls
                 // leaves m_Font and the listeners untouched.
                 Font newFont = new System.Drawing.Font(m_Font.Name, (float)newSize, m_Font.Style, newUnit);
                 m_Font = newFont;
+                UpdateControls();
                 OnControlledFontChanged();
             }
         }

@@ -73,5 +73,24 @@ namespace Mivotor.Common.Controls.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void GrowAfterATypedMillimetreSizeKeepsTheUnitAndShowsTheNewSize()
+		{
+			using (Form form = new Form())
+			{
+				SmartFontControl control = new SmartFontControl();
+				form.Controls.Add(control);
+				form.Show();
+				control.ControlledFont = new Font(FontFamily.GenericSansSerif, 10);
+				ComboBoxAdv size = Child<ComboBoxAdv>(control, "comboBoxAdvSize");
+				size.Text = "5 mm";
+				Assert.True(control.ValidateChildren());
+				Child<ButtonAdv>(control, "buttonAdvIncrease").PerformClick();
+				Assert.Equal(GraphicsUnit.Millimeter, control.ControlledFont.Unit);
+				Assert.Equal(5.25f, control.ControlledFont.Size);
+				Assert.Equal(string.Format("{0} mm", 5.25), size.Text);
+			}
+		}
 	}
 }
