@@ -62,6 +62,8 @@ namespace Mivotor.Common.Controls.Tests
 				string text = LocalizedChromeleonColorConverter.ColorToString(color, true);
 				Assert.Equal(color, LocalizedChromeleonColorConverter.ColorFromString(text));
 			}
+			// Orange is a known colour name and a palette name of another value.
+			Assert.Equal(Color.Orange.ToArgb(), LocalizedChromeleonColorConverter.ColorFromString(LocalizedChromeleonColorConverter.ColorToString(Color.Orange, true)).ToArgb());
 
 			string aliceBlue;
 			KnownColorConverter.TryGetLocalizedNameFromKnownColor(KnownColor.AliceBlue, out aliceBlue);

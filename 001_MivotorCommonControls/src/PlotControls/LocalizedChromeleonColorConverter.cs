@@ -10,15 +10,11 @@ namespace Mivotor.Common.Controls.PlotControls
 	/// form ("R, G, B", or "A, R, G, B" when not opaque, with the culture's list separator) for
 	/// every other colour.
 	/// </summary>
-	/// <remarks>
-	/// The palettes share some names with the known colours (Red, Black, ...). Such a name reads
-	/// back as the palette colour, which has the same ARGB value as the known colour.
-	/// </remarks>
 	public static class LocalizedChromeleonColorConverter
 	{
 		/// <summary>
 		/// Gets the text of a colour: its localized name when <paramref name="useNames"/> is set and
-		/// it has one, otherwise its RGB form. The empty colour gives an empty string.
+		/// it has one that reads back as the same ARGB value, otherwise its RGB form. The empty colour gives an empty string.
 		/// </summary>
 		public static string ColorToString(Color color, bool useNames)
 		{
@@ -29,9 +25,10 @@ namespace Mivotor.Common.Controls.PlotControls
 			string name;
 			if (useNames)
 			{
-				if (Chromeleon6ColorConverter.TryGetLocalizedNameFromColor(color, out name) ||
+				if ((Chromeleon6ColorConverter.TryGetLocalizedNameFromColor(color, out name) ||
 					Office2007ColorConverter.TryGetLocalizedNameFromColor(color, out name) ||
-					(color.IsKnownColor && KnownColorConverter.TryGetLocalizedNameFromKnownColor(color.ToKnownColor(), out name)))
+					(color.IsKnownColor && KnownColorConverter.TryGetLocalizedNameFromKnownColor(color.ToKnownColor(), out name))) &&
+					ColorFromString(name).ToArgb() == color.ToArgb())
 				{
 					return name;
 				}
