@@ -27,6 +27,7 @@ namespace Mivotor.Common.Controls.Tests
 					animator.OnProgress(1, 10);
 					Assert.Equal(before + 1, form.Controls.Count);
 					Assert.IsType<Panel>(form.Controls[0]);
+					Assert.True(form.Controls[0].Visible);
 					Assert.Equal(Cursors.WaitCursor, Cursor.Current);
 				}
 				Assert.Equal(before, form.Controls.Count);
