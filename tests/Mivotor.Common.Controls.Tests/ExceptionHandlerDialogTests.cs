@@ -50,6 +50,7 @@ namespace Mivotor.Common.Controls.Tests
 				details.PerformClick();
 				TextBox text = Find<TextBox>(dialog, "textBoxErrorDetails");
 				Assert.True(text.Visible);
+				Assert.Equal(Find<Label>(dialog, "labelErrorMessage").Left, text.Left);
 				Assert.Contains("inner cause", text.Text);
 				Assert.Equal(2 * width, dialog.Width);
 				Assert.False(details.Enabled);
