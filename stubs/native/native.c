@@ -228,8 +228,9 @@ BOOL MoveFileEx(const WCHAR *existing, const WCHAR *newName, int flags)
 /*
  * The windows here are Mono's own, drawn by its toolkit; they have no native style bits,
  * scroll bars or update lock that these calls could reach. Each such call answers as a window
- * without that state would. A message is handed to the window's procedure through Mono's own
- * dispatcher (XplatUI.SendMessage), found with the runtime's embedding functions.
+ * without that state would, except the style's vertical scroll bar, read from Mono's control.
+ * A message is handed to the window's procedure through Mono's own dispatcher
+ * (XplatUI.SendMessage); both are found with the runtime's embedding functions.
  */
 
 typedef void *(*MonoFunc)();
@@ -282,11 +283,55 @@ int SetScrollPos(void *hWnd, int bar, int pos, BOOL redraw)
 	return 0;
 }
 
-/* A window with no styles or values set: 0 for every index. */
+/*
+ * The style (GWL_STYLE, -16) has the vertical scroll bar bit (WS_VSCROLL) while the window's
+ * control shows a vertical scroll bar among its children, as Mono draws scroll bars; every other
+ * bit and index is 0.
+ */
 int GetWindowLong(void *hWnd, int index)
 {
-	(void)hWnd;
-	(void)index;
+	static void *fromHandle = NULL, *getControls, *getAll, *scrollBarClass, *visibleField;
+	void *args[1] = { &hWnd }, *exc = NULL, *value = NULL;
+	MonoFunc invoke = (MonoFunc)mono_func("mono_runtime_invoke");
+	uintptr_t i, count;
+	uint8_t visible;
+	if (fromHandle == NULL)
+	{
+		MonoFunc loaded = (MonoFunc)mono_func("mono_image_loaded"), fromName = (MonoFunc)mono_func("mono_class_from_name");
+		MonoFunc byName = (MonoFunc)mono_func("mono_class_get_method_from_name");
+		void *image = loaded && fromName && byName ? loaded("System.Windows.Forms") : NULL;
+		void *control = image ? fromName(image, "System.Windows.Forms", "Control") : NULL;
+		void *collection = image ? fromName(image, "System.Windows.Forms", "Control/ControlCollection") : NULL;
+		if (control == NULL || collection == NULL)
+		{
+			return 0;
+		}
+		getControls = byName(control, "get_Controls", 0);
+		getAll = byName(collection, "GetAllControls", 0);
+		scrollBarClass = fromName(image, "System.Windows.Forms", "VScrollBar");
+		visibleField = ((MonoFunc)mono_func("mono_class_get_field_from_name"))(control, "is_visible");
+		fromHandle = byName(control, "FromHandle", 1);
+	}
+	if (index != -16 || fromHandle == NULL || (value = invoke(fromHandle, NULL, args, &exc)) == NULL || exc != NULL ||
+		(value = invoke(getControls, value, NULL, &exc)) == NULL || exc != NULL ||
+		(value = invoke(getAll, value, NULL, &exc)) == NULL || exc != NULL)
+	{
+		return 0;
+	}
+	count = (uintptr_t)((MonoFunc)mono_func("mono_array_length"))(value);
+	for (i = 0; i < count; i++)
+	{
+		void *child = *(void **)((MonoFunc)mono_func("mono_array_addr_with_size"))(value, (int)sizeof(void *), i);
+		visible = 0;
+		if (child != NULL && ((MonoFunc)mono_func("mono_object_isinst"))(child, scrollBarClass) != NULL)
+		{
+			((MonoFunc)mono_func("mono_field_get_value"))(child, visibleField, &visible);
+		}
+		if (visible)
+		{
+			return 0x00200000;
+		}
+	}
 	return 0;
 }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 using Xunit;
@@ -16,9 +17,10 @@ namespace Mivotor.Common.Controls.Tests
 		{
 			/// <summary>
 			/// Drags the selected rows (or other data) over the given row, in its upper or lower half,
-			/// and drops them; returns the effect the list allowed while dragging over.
+			/// and drops them unless <paramref name="drop"/> is false; returns the effect the list
+			/// allowed while dragging over.
 			/// </summary>
-			public DragDropEffects DropSelection(int rowIndex, bool lowerHalf, object other = null)
+			public DragDropEffects DropSelection(int rowIndex, bool lowerHalf, object other = null, bool drop = true)
 			{
 				Rectangle row = GetItemRect(rowIndex);
 				Point screen = PointToScreen(new Point(row.X + 5, lowerHalf ? row.Bottom - 2 : row.Top + 2));
@@ -27,7 +29,7 @@ namespace Mivotor.Common.Controls.Tests
 				OnDragEnter(enter);
 				DragEventArgs over = new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Move, enter.Effect);
 				OnDragOver(over);
-				OnDragDrop(new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Move, over.Effect));
+				if (drop) OnDragDrop(new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Move, over.Effect));
 				return over.Effect;
 			}
 		}
@@ -89,6 +91,24 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(DragDropEffects.Move, list.DropSelection(3, true, "text"));
 				Assert.Equal("abcd", Order(list));
 				Assert.Equal(0, reordered);
+			});
+		}
+
+		[Fact]
+		public void InsertionMarkSpansTheClientWidthWhileTheScrollBarShows()
+		{
+			WithRows(list =>
+			{
+				list.Items.AddRange(Enumerable.Range(0, 30).Select(i => new ListViewItem("row " + i)).ToArray());
+				list.Items[0].Selected = true;
+				Application.DoEvents();
+				list.DropSelection(2, false, drop: false);
+				for (int i = 0; i < 5; i++)
+				{
+					Application.DoEvents();
+				}
+				FieldInfo mark = typeof(ExtendedDragDropListView).GetField("m_InsertionMarkBounds", BindingFlags.Instance | BindingFlags.NonPublic);
+				Assert.Equal(list.ClientSize.Width, ((Rectangle)mark.GetValue(list)).Width);
 			});
 		}
 	}
