@@ -275,7 +275,7 @@ namespace Mivotor.Common.Controls
             this.m_TextBoxFilter.FarImage = global::Mivotor.Common.Controls.Properties.Resources.Filter_16x16;
             this.m_TextBoxFilter.Name = "m_TextBoxFilter";
             this.m_TextBoxFilter.NearImage = null;
-            this.m_TextBoxFilter.TextChanged += new System.EventHandler(this.OnFilterTextChanged);
+            this.m_TextBoxFilter.TextBox.TextChanged += new System.EventHandler(this.OnFilterTextChanged);
             this.m_TextBoxFilter.MouseMove += new System.Windows.Forms.MouseEventHandler(this.OnFilterTextMouseMove);
             this.m_TextBoxFilter.MouseDown += new System.Windows.Forms.MouseEventHandler(this.OnFilterTextMouseDown);
             // 

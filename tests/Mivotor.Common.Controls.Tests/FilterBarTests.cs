@@ -39,6 +39,9 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(Color.Red, box.ForeColor);
 				bar.FilterTextValid = true;
 				Assert.NotEqual(Color.Red, box.ForeColor);
+
+				((ToolStripControlHost)box).Control.Text = "typed";
+				Assert.Equal("typed", bar.FilterText);
 			}
 		}
 
