@@ -64,6 +64,10 @@ namespace Mivotor.Common.Controls.Tests
 				element.InnerText = data;
 				wb.ReadFromXml(element);
 				Assert.Equal(7.0, wb.GetSheetByName("Data").CellRenderer.GetValue(0, 0));
+				XmlNode saved = wb.WriteToXml();
+				wb.CreateNew();
+				wb.ReadFromXml(saved);
+				Assert.Equal(7.0, wb.GetSheetByName("Data").CellRenderer.GetValue(0, 0));
 
 				byte[] partial = wb.WriteToBlob(new[] { wb.GetSheetByName("Data") });
 				Assert.Equal(2, wb.NumberOfSheets);

@@ -52,11 +52,13 @@ namespace Mivotor.Common.Controls.SpreadsheetControl
             this.m_PrintRange = printerSettings.PrintRange;
             this.m_ToPage = printerSettings.ToPage;
 
-            this.m_Landscape = printerSettings.DefaultPageSettings.Landscape;
-            this.m_Margin = printerSettings.DefaultPageSettings.Margins;
+            // With no printer: portrait and default margins, as .NET answers (Mono would throw).
+            bool installed = FormulaOnePrintEngine.IsPrinterInstalled(printerSettings);
+            this.m_Landscape = installed && printerSettings.DefaultPageSettings.Landscape;
+            this.m_Margin = installed ? printerSettings.DefaultPageSettings.Margins : new Margins();
             // Paper size, source and resolution are read only for an installed printer; otherwise
             // these three fields stay null.
-            if (FormulaOnePrintEngine.IsPrinterInstalled(printerSettings))
+            if (installed)
             {
                 this.m_PaperSize = printerSettings.DefaultPageSettings.PaperSize;
                 this.m_PaperSource = printerSettings.DefaultPageSettings.PaperSource;
