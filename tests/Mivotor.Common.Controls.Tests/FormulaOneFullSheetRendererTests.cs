@@ -24,15 +24,17 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(12.0, r.GetValue(0, 0));
 				Assert.Equal("Peak", r.GetText(0, 1));
 				Assert.Equal("A1*2", r.GetFormula(1, 0));
+				Assert.Equal(24.0, r.GetValue(1, 0));
 				Assert.Equal(ValueType.Number, r.GetValueType(0, 0));
 				Assert.Equal(ValueType.Text, r.GetValueType(0, 1));
 				Assert.Equal(ValueType.Empty, r.GetValueType(5, 5));
 
-				r.Selection = new CellRange(0, 0);
+				r.Selection = new CellRange(0, 1);
 				sheet.Copy();
 				r.Selection = new CellRange(0, 3);
 				sheet.Paste(PasteOption.Values);
-				Assert.Equal(12.0, r.GetValue(3, 0));
+				Assert.Equal(24.0, r.GetValue(3, 0));
+				Assert.Empty(r.GetFormula(3, 0));
 
 				List<RangeClearedEventArgs> cleared = new List<RangeClearedEventArgs>();
 				sheet.RangeCleared += (sender, e) => cleared.Add(e);
@@ -62,6 +64,43 @@ namespace Mivotor.Common.Controls.Tests
 
 				sheet.SetColumnWidth(new CellRange(0, 0), 80, false);
 				Assert.Equal(80, sheet.GetColumnWidth(0), 0);
+			}
+		}
+
+		[Fact]
+		public void FormulasFollowTheirCellsAndResolveToTheirValues()
+		{
+			using (SpreadsheetHost host = new SpreadsheetHost())
+			{
+				ICellRenderer r = host.Cells;
+				r.SetValue(0, 0, 12.5);
+				r.SetValue(1, 0, 4.25);
+				r.SetValue(2, 0, "x");
+				r.SetFormula(3, 0, "SUM(A1:A3)");
+				r.SetFormula(0, 1, "-$A$1+2^3*(A2-1)&\"!\"");
+				r.SetFormula(1, 1, "AVERAGE(A1,A2)>=MAX(A1:A2)");
+				r.SetFormula(2, 1, "A1/(COUNT(A1:A3)-2)");
+				r.SetFormula(3, 1, "ROUND(A1)");
+				Assert.Equal(16.75, r.GetValue(3, 0));
+				Assert.Equal("13.5!", r.GetText(0, 1));
+				Assert.Equal("FALSE", r.GetText(1, 1));
+				Assert.Equal("#DIV/0!", r.GetText(2, 1));
+				Assert.Equal("#NAME?", r.GetText(3, 1));
+
+				r.SetValue(2, 0, 1.0);
+				Assert.Equal(17.75, r.GetValue(3, 0));
+				Assert.Equal(12.5, r.GetValue(2, 1));
+				r.Selection = new CellRange(0, 3);
+				r.IncreaseDecimals();
+				Assert.Equal("17.750", r.GetText(3, 0));
+
+				int recalcs = 0;
+				r.EndRecalc += (sender, e) => recalcs++;
+				host.Workbook.RecalculateExcelFormulas();
+				Assert.Equal(2, recalcs);
+				host.Sheet.ResolveExcelFormulas();
+				Assert.Empty(r.GetFormula(3, 0));
+				Assert.Equal(17.75, r.GetValue(3, 0));
 			}
 		}
 

@@ -109,7 +109,14 @@ namespace AxCM7RE
 			c.Formula = formula;
 			if (kind == 0 && formula == null && c.Fmt == null) s.Cells.Remove(SheetData.Key(row, col));
 			Modified = true;
+			Calculate();
 			Invalidate();
+		}
+
+		/// <summary>Computes every formula of the book, as after any change of cells.</summary>
+		private void Calculate()
+		{
+			FormulaEvaluator.Calculate(m_Book.Sheets);
 		}
 
 		private static void CheckText(string text)
@@ -144,13 +151,10 @@ namespace AxCM7RE
 			}
 		}
 
-		/// <summary>Keeps the formula text; the value stays what was last set (0 for a new cell).</summary>
+		/// <summary>Keeps the formula text; its value is computed with the book's other formulas.</summary>
 		private void SetFormula(SheetData s, int row, int col, string formula)
 		{
-			Cell c = s.Get(row, col);
-			string f = formula.StartsWith("=", StringComparison.Ordinal) ? formula.Substring(1) : formula;
-			if (c == null || c.Kind == 0) SetValue(s, row, col, 1, 0, null, false, f);
-			else SetValue(s, row, col, c.Kind, c.Number, c.Text, c.Logical, f);
+			SetValue(s, row, col, 1, 0, null, false, formula.StartsWith("=", StringComparison.Ordinal) ? formula.Substring(1) : formula);
 		}
 
 		/// <summary>Type code of a cell: 0 empty, 1 number, 2 text, 3 logical, 4 error; negative for formulas.</summary>
@@ -220,7 +224,7 @@ namespace AxCM7RE
 			return c != null && c.Formula != null ? c.Formula : "";
 		}
 
-		/// <summary>Makes a cell of a sheet a formula cell (kept as text, not computed).</summary>
+		/// <summary>Makes a cell of a sheet a formula cell and computes it.</summary>
 		public void set_FormulaSRC(int sheet, int row, int col, string formula)
 		{
 			if (string.IsNullOrEmpty(formula)) SetValue(Sh(sheet), row, col, 0, 0, null, false, null);
@@ -455,6 +459,7 @@ namespace AxCM7RE
 				default: throw new ArgumentException("Unknown shift kind.", "shift");
 			}
 			Modified = true;
+			Calculate();
 			Invalidate();
 		}
 
@@ -488,6 +493,7 @@ namespace AxCM7RE
 				default: throw new ArgumentException("Unknown shift kind.", "shift");
 			}
 			Modified = true;
+			Calculate();
 			Invalidate();
 		}
 
@@ -512,6 +518,7 @@ namespace AxCM7RE
 				}
 			}
 			Modified = true;
+			Calculate();
 			Invalidate();
 		}
 
@@ -528,6 +535,7 @@ namespace AxCM7RE
 				if (r >= 1 && r <= RowCount && c >= 1 && c <= ColCount) s.Cells[SheetData.Key(r, c)] = kv.Value;
 			}
 			Modified = true;
+			Calculate();
 			Invalidate();
 		}
 
@@ -566,6 +574,7 @@ namespace AxCM7RE
 			rows = order.Select(x => x.Item1).ToList();
 			for (int i = 0; i < rows.Count; i++) foreach (KeyValuePair<int, Cell> kv in rows[i]) s.Cells[SheetData.Key(top + i, kv.Key)] = kv.Value;
 			Modified = true;
+			Calculate();
 			Invalidate();
 		}
 
@@ -608,6 +617,7 @@ namespace AxCM7RE
 				}
 			}
 			Modified = true;
+			Calculate();
 			Invalidate();
 		}
 
@@ -702,6 +712,7 @@ namespace AxCM7RE
 			s.Selection.Clear();
 			s.Selection.Add(Block(top, left, top + s_Clip.Rows - 1, left + s_Clip.Cols - 1));
 			Modified = true;
+			Calculate();
 			Invalidate();
 		}
 

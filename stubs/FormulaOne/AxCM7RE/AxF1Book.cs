@@ -1,5 +1,5 @@
 // Stand-in for the Formula One spreadsheet ActiveX (AxCM7RE.AxF1Book), written from this library's calls.
-// A plain in-memory spreadsheet control: 1-based sheets, rows and columns; formulas are kept as text and not computed.
+// A plain in-memory spreadsheet control: 1-based sheets, rows and columns; formulas are computed (FormulaEvaluator.cs).
 
 using System;
 using System.Collections.Generic;
@@ -264,9 +264,10 @@ namespace AxCM7RE
 			return c.R | (c.G << 8) | (c.B << 16);
 		}
 
-		/// <summary>Formulas are not computed by the stand-in; raises EndRecalc.</summary>
+		/// <summary>Computes every formula of the book; raises EndRecalc.</summary>
 		public void Recalc()
 		{
+			Calculate();
 			if (EndRecalc != null) EndRecalc(this, EventArgs.Empty);
 		}
 

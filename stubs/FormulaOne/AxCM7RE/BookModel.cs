@@ -31,7 +31,7 @@ namespace AxCM7RE
 		}
 	}
 
-	/// <summary>A cell: kind 0 empty, 1 number, 2 text, 3 logical, 4 error; a formula is kept as text beside its last value.</summary>
+	/// <summary>A cell: kind 0 empty, 1 number, 2 text, 3 logical, 4 error; a formula keeps its text beside its computed value.</summary>
 	[Serializable]
 	internal class Cell
 	{
