@@ -76,6 +76,21 @@ namespace Mivotor.Common.Controls.Tests
 		}
 
 		[Fact]
+		public void ShowsHiddenNodes()
+		{
+			using (Progress progress = new Progress())
+			{
+				progress.Show();
+				progress.AddNode(ProgressNodeType.InfoNode, "n1", "Sample 1", 1, true);
+				progress.AddNode(ProgressNodeType.InfoNode, "n2", "Sample 2", 1, true);
+				progress.AddChildNode("n2", ProgressNodeType.InfoNode, "c1", "step", 1, true);
+				Assert.Equal(0, progress.RootCount);
+				progress.ShowProgressNodes();
+				Assert.Equal(2, progress.RootCount);
+			}
+		}
+
+		[Fact]
 		public void CancelBeforeFinishRequestsCancelAndSuccessClosesAutomatically()
 		{
 			Progress cancelled = new Progress();

@@ -104,7 +104,8 @@ namespace Syncfusion.Windows.Forms.Tools
 			TreeNodeAdv node = value as TreeNodeAdv;
 			if (node != null)
 			{
-				if (node.Collection != null && node.Collection != this)
+				// A plain list (no node, no tree) only lists the node: it keeps it.
+				if (node.Collection != null && node.Collection != this && (node.Collection.OwnerNode != null || node.Collection.m_OwnerTree != null))
 				{
 					node.Collection.Remove(node);
 				}
