@@ -107,6 +107,7 @@ namespace Mivotor.Common.Controls.Tests
 				tabs.ClearDataPages();
 				Assert.Same(placeholder, tabs.Pages.Single());
 				Assert.True(placeholder.TabVisible);
+				Assert.True(placeholder.Controls[0].Visible);
 				Assert.Null(tabs.FirstDataTabOnStrip());
 				using (Bitmap bitmap = new Bitmap(tabs.Width, tabs.Height))
 				{

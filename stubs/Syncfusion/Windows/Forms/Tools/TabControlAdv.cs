@@ -229,7 +229,7 @@ namespace Syncfusion.Windows.Forms.Tools
 		/// </summary>
 		internal void LayoutTabs()
 		{
-			if (m_SelectedTab != null && !m_SelectedTab.TabVisible)
+			if (m_SelectedTab != null ? !m_SelectedTab.TabVisible : m_TabPages.List.Exists(page => page.TabVisible))
 			{
 				ShowSelectedPage();
 				return;
