@@ -31,6 +31,8 @@ namespace Mivotor.Common.Controls.Tests
 			PropertyDescriptorCollection shown = TypeDescriptor.GetConverter(filter).GetProperties(null, filter, new Attribute[] { BrowsableAttribute.Yes });
 			string[] names = shown.Cast<PropertyDescriptor>().Select(property => property.Name).ToArray();
 			Assert.Subset(names.ToHashSet(), new[] { "Alignment", "TabStyle", "HotTrack", "SelectedIndex" }.ToHashSet());
+			TypeConverter style = shown["TabStyle"].Converter;
+			Assert.True(style.CanConvertFrom(typeof(string)) && style.GetStandardValuesSupported());
 
 			CmDataWriter writer = new CmDataWriter();
 			writer.Target.WriteObject("tabs", tabs);
