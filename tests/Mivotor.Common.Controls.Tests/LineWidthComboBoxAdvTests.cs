@@ -26,12 +26,20 @@ namespace Mivotor.Common.Controls.Tests
 			Assert.False(string.IsNullOrEmpty(LineWidth.OnePt.ToLocalizedString()));
 		}
 
+		private class Box : LineWidthComboBoxAdv
+		{
+			public void PressF4()
+			{
+				OnKeyDown(new KeyEventArgs(Keys.F4));
+			}
+		}
+
 		[Fact]
 		public void ComboReportsOnlyUserChanges()
 		{
 			using (Form form = new Form())
 			{
-				LineWidthComboBoxAdv box = new LineWidthComboBoxAdv();
+				Box box = new Box();
 				form.Controls.Add(box);
 				int changes = 0;
 				box.LineWidthChanged += (sender, e) => changes++;
@@ -46,6 +54,10 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(LineWidth.SixPt, box.LineWidth);
 				Assert.Equal(1, changes);
 				box.Refresh();
+
+				box.PressF4();
+				Assert.Equal(0, box.ListBox.Top);
+				Assert.True(box.ListBox.GetItemRectangle(8).Bottom <= box.ListBox.ClientSize.Height);
 			}
 		}
 	}

@@ -246,10 +246,14 @@ namespace Syncfusion.Windows.Forms.Tools
 				host.Margin = Padding.Empty;
 				host.Padding = Padding.Empty;
 				host.AutoSize = false;
+				host.ControlAlign = ContentAlignment.TopLeft;
 				m_DropDown = new ToolStripDropDown();
 				m_DropDown.Padding = Padding.Empty;
 				m_DropDown.Items.Add(host);
 			}
+			// The drop-down passes its own font to the list: the box's font is given back first, so
+			// the rows are measured as they are drawn.
+			m_DropDown.Items[0].Font = Font;
 			int rows = Math.Min(Items.Count, m_MaxDropDownItems);
 			Size size = new Size(Math.Max(Width, ListBox.ClientSize.Width), ListBox.ItemHeight * rows + 2);
 			ListBox.Size = size;
