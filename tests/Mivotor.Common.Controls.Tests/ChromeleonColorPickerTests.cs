@@ -102,17 +102,20 @@ namespace Mivotor.Common.Controls.Tests
 				int row = Enumerable.Range(0, grid.Table.DisplayElements.Count).First(i => grid.Table.DisplayElements[i].GetRecord() != null);
 				cell.MoveTo(row, 1);
 				Assert.IsType<GridDropDownColorUIAdvCellRenderer>(cell.Renderer);
+				Rectangle bounds = cell.Renderer.GetCellBoundsCore(row, 1);
+				BrushGridGroupingControlTests.Click(grid.TableControl, bounds.X + 5, bounds.Y + 5);
+				TextBox typed = grid.TableControl.Controls.OfType<TextBox>().Single(box => box.Visible);
 
-				cell.Renderer.ControlText = string.Empty;
+				typed.Text = string.Empty;
 				Assert.False(cell.ConfirmChanges(false));
 				Assert.Equal(ResourceText("ERR_ColorCellModel_EmptyColor"), cell.ErrorMessage);
 
-				cell.Renderer.ControlText = "nope";
+				typed.Text = "nope";
 				Assert.False(cell.ConfirmChanges(false));
 				Assert.Equal(string.Format(ResourceText("ERR_ColorCellModel_InvalidColor"), "nope"), cell.ErrorMessage);
 
 				string lavender = LocalizedChromeleonColorConverter.ColorToString(Chromeleon6ColorConverter.Lavender, true);
-				cell.Renderer.ControlText = lavender;
+				typed.Text = lavender;
 				Assert.True(cell.ConfirmChanges(false));
 				Assert.Equal(lavender, table.Rows[0]["Colour"]);
 			}

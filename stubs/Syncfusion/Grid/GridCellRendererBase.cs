@@ -298,8 +298,10 @@ namespace Syncfusion.Windows.Forms.Grid
 					g.FillRectangle(back, cell);
 				int buttonsLeft = buttons.Count > 0 ? buttons[0].Value.Left : cell.Right;
 				var client = new Rectangle(cell.Left + 1, cell.Top + 1, Math.Max(0, buttonsLeft - cell.Left - 2), Math.Max(0, cell.Height - 2));
-				OnDraw(g, client, rowIndex, colIndex, style);
 				bool active = CurrentCell.RowIndex == rowIndex && CurrentCell.ColIndex == colIndex;
+				// A shown edit part stands for the content of the cell it edits.
+				if (!active || !((this as GridDropDownCellRenderer)?.TextBox.Visible ?? false))
+					OnDraw(g, client, rowIndex, colIndex, style);
 				foreach (var pair in buttons)
 				{
 					pair.Key.DrawBounds = pair.Value;

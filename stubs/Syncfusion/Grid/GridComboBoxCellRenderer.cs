@@ -33,7 +33,7 @@ namespace Syncfusion.Windows.Forms.Grid
 		/// <summary>The list shown in the drop-down.</summary>
 		public ListBox ListBoxPart { get; }
 
-		/// <summary>Whether typing into the cell is turned off (kept as a flag).</summary>
+		/// <summary>Whether typing into the cell is turned off: the edit part stays hidden.</summary>
 		public bool DisableTextBox { get; set; }
 
 		/// <summary>Puts the list into the drop-down container.</summary>

@@ -442,6 +442,12 @@ namespace Syncfusion.Windows.Forms.Grid
 			e.Handled = true;
 		}
 
+		/// <summary>A key pressed in the current cell's edit part.</summary>
+		internal void EditPartKeyDown(KeyEventArgs e)
+		{
+			OnKeyDown(e);
+		}
+
 		void DoClipboard(Keys key)
 		{
 			var ask = new GridCutPasteEventArgs();

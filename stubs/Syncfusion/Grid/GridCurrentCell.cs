@@ -128,6 +128,7 @@ namespace Syncfusion.Windows.Forms.Grid
 			Exception = null;
 			renderer.AcceptSavedValue(m_Grid.GetViewStyle(RowIndex, ColIndex));
 			m_IsEditing = false;
+			(renderer as GridDropDownCellRenderer)?.ShowEditPart(false);
 			Invalidate();
 			return true;
 		}
@@ -205,6 +206,7 @@ namespace Syncfusion.Windows.Forms.Grid
 			if (e.Cancel || !m_Renderer.StartEditing())
 				return false;
 			m_IsEditing = true;
+			(m_Renderer as GridDropDownCellRenderer)?.ShowEditPart(true);
 			return true;
 		}
 

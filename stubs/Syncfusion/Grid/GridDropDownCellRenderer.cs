@@ -28,6 +28,11 @@ namespace Syncfusion.Windows.Forms.Grid
 					MarkTextEdited();
 			};
 			DropDownButton = new GridCellComboBoxButton(this);
+			// The edit part lives in the grid, shown over the current cell while it is edited; keys
+			// typed there go the grid's way.
+			TextBox.Visible = false;
+			TextBox.KeyDown += (sender, e) => Grid.EditPartKeyDown(e);
+			Grid.Controls.Add(TextBox);
 		}
 
 		/// <summary>The button that opens the drop-down.</summary>
@@ -158,8 +163,25 @@ namespace Syncfusion.Windows.Forms.Grid
 			OnCloseDropDown(reason);
 		}
 
+		/// <summary>Shows the edit part over the current cell, left of its buttons (unless typing is turned off), or hides it.</summary>
+		internal void ShowEditPart(bool show)
+		{
+			show &= !((this as GridComboBoxCellRenderer)?.DisableTextBox ?? false);
+			if (show)
+			{
+				var cell = GetCellBoundsCore(RowIndex, ColIndex);
+				var buttons = LayoutButtons(cell, RowIndex, ColIndex, CurrentStyle);
+				int right = buttons.Count > 0 ? buttons[0].Value.Left : cell.Right;
+				TextBox.Bounds = new Rectangle(cell.Left + 3, cell.Top + (cell.Height - TextBox.Height) / 2, Math.Max(0, right - cell.Left - 4), TextBox.Height);
+			}
+			TextBox.Visible = show;
+			if (show)
+				TextBox.Focus();
+		}
+
 		internal override void Deactivate()
 		{
+			ShowEditPart(false);
 			HideDropDown(PopupCloseType.Canceled);
 			base.Deactivate();
 		}
