@@ -29,10 +29,11 @@ namespace Syncfusion.Windows.Forms.Grid
 			};
 			DropDownButton = new GridCellComboBoxButton(this);
 			// The edit part lives in the grid, shown over the current cell while it is edited; keys
-			// typed there go the grid's way.
+			// typed there go the grid's way. The popup goes with the grid.
 			TextBox.Visible = false;
 			TextBox.KeyDown += (sender, e) => Grid.EditPartKeyDown(e);
 			Grid.Controls.Add(TextBox);
+			Grid.Disposed += (sender, e) => m_Popup?.Dispose();
 		}
 
 		/// <summary>The button that opens the drop-down.</summary>
