@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 
 using Mivotor.Common.Controls.SpreadsheetControl;
 using Xunit;
@@ -35,7 +38,10 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(CellBorderWeight.Thick, corner.Left.BorderWeight);
 				Assert.Equal(Color.Red.ToArgb(), corner.Top.Color.ToArgb());
 				Assert.Null(corner.Bottom);
-				Assert.Equal(CellBorderStyle.None, r.GetCellBorderFormat(new CellRange(4, 4), CellBorder.Top).Top.BorderStyle);
+				Assert.Equal(CellBorderStyle.None, r.GetCellBorderFormat(new CellRange(1, 1), CellBorder.Top).Top.BorderStyle);
+				r.SetCellBorderFormat(g, new CellBorderFormat(CellBorderStyle.Solid, CellBorderWeight.Thin, Color.Blue), CellBorder.InsideHorizontal);
+				Assert.Equal(CellBorderWeight.Thin, r.GetCellBorderFormat(new CellRange(1, 1), CellBorder.Top).Top.BorderWeight);
+				Assert.Equal(CellBorderWeight.Thick, r.GetCellBorderFormat(new CellRange(1, 2), CellBorder.Bottom).Bottom.BorderWeight);
 
 				List<CellRangeEventArgs> changed = new List<CellRangeEventArgs>();
 				r.NumberFormatChanged += (sender, e) => changed.Add(e);
@@ -56,6 +62,46 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(Color.Blue.ToArgb(), r.GetFontColor(0, 0).ToArgb());
 				Assert.NotEqual(Color.Blue.ToArgb(), r.GetFontColor(1, 1).ToArgb());
 				r.SetMarkers(g, MarkerType.BorderMarker, Color.Blue);
+			}
+		}
+
+		[Fact]
+		public void ProtectionRefusesTypingPastingAndCuttingLockedCells()
+		{
+			using (SpreadsheetHost host = new SpreadsheetHost())
+			{
+				ICellRenderer r = host.Cells;
+				r.SetValue(0, 0, 1.0);
+				r.Selection = new CellRange(1, 0, 1, 1);
+				r.SetCellProtection(false);
+				host.Sheet.Protected = true;
+
+				r.Selection = new CellRange(0, 0);
+				Type(host, "5");
+				host.Sheet.Copy();
+				host.Sheet.Cut();
+				Assert.Equal(1.0, r.GetValue(0, 0));
+				r.Selection = new CellRange(0, 1);
+				host.Sheet.Paste(PasteOption.All);
+				Assert.Equal("", r.GetValue(1, 0));
+
+				r.Selection = new CellRange(1, 0);
+				Type(host, "7");
+				Assert.Equal(7.0, r.GetValue(0, 1));
+				host.Sheet.Paste(PasteOption.All);
+				Assert.Equal(1.0, r.GetValue(1, 1));
+			}
+		}
+
+		/// <summary>Types text into the active cell as the user does: a key starts the in-cell editor, Enter commits it.</summary>
+		private static void Type(SpreadsheetHost host, string text)
+		{
+			BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+			typeof(Control).GetMethod("OnKeyPress", flags).Invoke(host.Book, new object[] { new KeyPressEventArgs(text[0]) });
+			foreach (TextBox editor in host.Book.Controls.OfType<TextBox>().ToList())
+			{
+				editor.Text = text;
+				typeof(Control).GetMethod("OnKeyDown", flags).Invoke(editor, new object[] { new KeyEventArgs(Keys.Enter) });
 			}
 		}
 

@@ -54,6 +54,23 @@ namespace Mivotor.Common.Controls.Tests
 		}
 
 		[Fact]
+		public void SendsAnObjectBehindTheOthers()
+		{
+			using (SpreadsheetHost host = new SpreadsheetHost())
+			{
+				IGraphicalObjectRenderer o = host.Sheet.GraphicalObjectRenderer;
+				string back = o.AddShape(ShapeType.Rectangle, new GraphicalObjectCellRange(1, 1, 3, 4));
+				string front = o.AddShape(ShapeType.Rectangle, new GraphicalObjectCellRange(2, 2, 4, 5));
+				o.SetObjectFill(back, new FillFormat(Color.Yellow, PatternStyle.Solid, Color.Black));
+				o.SetObjectFill(front, new FillFormat(Color.Blue, PatternStyle.Solid, Color.Black));
+				o.SelectObject(front, SelectionType.Exclusive);
+				o.SendObjectToBack();
+				// The middle of the overlap (columns 2-3, rows 2-4) below the 40 x 20 pixel headings.
+				Assert.Equal(Color.Yellow.ToArgb(), host.Snap().GetPixel(40 + 1280 * 5 / 2 / 15, 20 + 255 * 3 / 15).ToArgb());
+			}
+		}
+
+		[Fact]
 		public void IgnoresUnnamedObjectsAndRejectsCoordinatesOffTheSheet()
 		{
 			Assert.Throws<ArgumentException>(() => new GraphicalObjectCellRange(-1, 0, 1, 1));

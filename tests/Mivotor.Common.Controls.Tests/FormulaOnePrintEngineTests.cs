@@ -30,6 +30,12 @@ namespace Mivotor.Common.Controls.Tests
 				host.Sheet.PageSetup.AddRowPageBreak(10);
 				Assert.True(pe.ComputeNumberOfPagesToPrint() >= 2);
 				Assert.Contains(10, pe.GetPageBreaksOfCurrentSheet(true).RowPageBreaks);
+				host.Sheet.PageSetup.PrintArea = new CellRange("$A$1:$A$5");
+				Assert.Equal(1, pe.ComputeNumberOfPagesToPrint());
+				host.Sheet.PageSetup.PrintArea = null;
+				host.Cells.SetValue(99, 0, 3.0);
+				host.Sheet.PageSetup.FitToPages = true;
+				Assert.Equal(1, pe.ComputeNumberOfPagesToPrint());
 
 				ISheet second = wb.InsertSheet(1);
 				pe.StartPrintJob();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -35,6 +36,9 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Same(second, wb.CurrentSheet);
 				Assert.Single(changes);
 				Assert.Equal(1, changes[0].CurrentSheetIndex);
+				wb.CurrentSheetIndex = 0;
+				Assert.Equal(0, changes[1].CurrentSheetIndex);
+				wb.CurrentSheetIndex = 1;
 
 				string message;
 				Assert.False(wb.CheckSheetName("sheet 1", null, out message));
@@ -103,6 +107,32 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.True(wb.CurrentSheet.TryRenaming("Other", out message));
 				Assert.Equal("Sheet 1", wb.CurrentSheet.Name);
 			}
+		}
+
+		[Fact]
+		public void HasTheStandardPaletteAndDrawsTheWatermark()
+		{
+			using (SpreadsheetHost host = new SpreadsheetHost())
+			{
+				IWorkbook wb = host.Workbook;
+				Assert.Equal(Color.FromArgb(0x80, 0, 0).ToArgb(), wb.ColorTable[8].ToArgb());
+				Assert.Equal(Color.FromArgb(0x33, 0x33, 0x99).ToArgb(), wb.ColorTable[54].ToArgb());
+
+				int before = Ink(host.Snap());
+				wb.DrawWatermark = true;
+				wb.SetWatermarkText("DRAFT", WatermarkTextOrientation.Diagonal);
+				Assert.True(Ink(host.Snap()) > before);
+			}
+		}
+
+		private static int Ink(Bitmap bitmap)
+		{
+			int ink = 0;
+			for (int x = 0; x < bitmap.Width; x++)
+			{
+				for (int y = 0; y < bitmap.Height; y++) if (bitmap.GetPixel(x, y).GetBrightness() < 0.9f) ink++;
+			}
+			return ink;
 		}
 
 		[Fact]

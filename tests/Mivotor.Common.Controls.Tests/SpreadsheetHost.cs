@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 using Mivotor.Common.Controls.SpreadsheetControl;
@@ -55,6 +56,14 @@ namespace Mivotor.Common.Controls.Tests
 		public AxCM7RE.AxF1Book Book
 		{
 			get { return (AxCM7RE.AxF1Book)Spreadsheet.Controls[0]; }
+		}
+
+		/// <summary>Draws the stand-in control as it shows on screen.</summary>
+		public Bitmap Snap()
+		{
+			Bitmap bitmap = new Bitmap(Book.Width, Book.Height);
+			Book.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+			return bitmap;
 		}
 
 		/// <summary>Runs posted work (the workbook handles some control events through BeginInvoke).</summary>

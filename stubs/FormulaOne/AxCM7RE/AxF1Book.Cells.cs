@@ -580,7 +580,7 @@ namespace AxCM7RE
 			return string.Compare(TextOf(x), TextOf(y), StringComparison.CurrentCultureIgnoreCase);
 		}
 
-		/// <summary>Clears values, formats, both, or the selected objects.</summary>
+		/// <summary>Clears values, formats, both, or the selected objects; cells stay while protection covers a locked one.</summary>
 		public void EditClear(F1ClearTypeConstants what)
 		{
 			SheetData s = Cur;
@@ -591,6 +591,7 @@ namespace AxCM7RE
 			}
 			else
 			{
+				if (s.Selection.Exists(b => IsProtected(b[0], b[1], b[2], b[3]))) return;
 				foreach (int[] b in s.Selection)
 				{
 					foreach (int k in KeysIn(s, b[0], b[1], b[2], b[3]))
@@ -677,9 +678,11 @@ namespace AxCM7RE
 				GraphicObject n = o.Clone();
 				n.Id = m_Book.NextObjectId++;
 				s.Objects.Add(n);
+				m_ZOrder.Add(n.Id);
 			}
 			if (s_Clip.Rows == 0) { Invalidate(); return; }
 			int top = s.Selection[0][0], left = s.Selection[0][1];
+			if (IsProtected(top, left, Math.Min(RowCount, top + s_Clip.Rows - 1), Math.Min(ColCount, left + s_Clip.Cols - 1))) return;
 			for (int r = 0; r < s_Clip.Rows && top + r <= RowCount; r++)
 			{
 				for (int c = 0; c < s_Clip.Cols && left + c <= ColCount; c++)

@@ -332,20 +332,42 @@ namespace AxCM7RE
 			return new CellFormatObject(new CellFmt());
 		}
 
-		/// <summary>Applies the members set on a format to the selection (interior edges inside each block).</summary>
+		/// <summary>Applies the members set on a format to the selection: the outline edges on each block's outline, the interior edges between its cells.</summary>
 		public void SetCellFormat(IF1CellFormat format)
 		{
 			CellFormatObject o = (CellFormatObject)format;
 			CellFmt n = o.Fmt;
 			ApplyFmt(f =>
 			{
-				for (int i = 0; i < 4; i++) if (o.BorderSet[i]) { f.Border[i] = n.Border[i]; f.BorderColor[i] = n.BorderColor[i]; }
 				if (o.HAlignSet) f.HAlign = n.HAlign;
 				if (o.VAlignSet) f.VAlign = n.VAlign;
 				if (o.PatternFGSet) f.PatternFG = n.PatternFG;
 				if (o.PatternStyleSet) f.Pattern = n.Pattern;
 				if (o.LockedSet) f.Locked = n.Locked;
 			});
+			List<int[]> blocks = Cur.Selection.ToList();
+			foreach (int[] b in blocks)
+			{
+				// Per edge (left, right, top, bottom): the cells it goes on as the block's outline, and as an interior edge
+				// (the format keeps the vertical interior edge in the right edge's slot, the horizontal one in the bottom's).
+				// Blocks of whole rows or columns take their interior edges on all their rows or columns, through the shared formats.
+				bool allRows = b[0] == 1 && b[2] == RowCount, allCols = b[1] == 1 && b[3] == ColCount;
+				int[][] outline = { new[] { b[0], b[1], b[2], b[1] }, new[] { b[0], b[3], b[2], b[3] }, new[] { b[0], b[1], b[0], b[3] }, new[] { b[2], b[1], b[2], b[3] } };
+				int[][] inside =
+				{
+					new[] { b[0], allCols ? 1 : b[1] + 1, b[2], b[3] }, new[] { b[0], b[1], b[2], allCols ? ColCount : b[3] - 1 },
+					new[] { allRows ? 1 : b[0] + 1, b[1], b[2], b[3] }, new[] { b[0], b[1], allRows ? RowCount : b[2] - 1, b[3] }
+				};
+				for (int i = 0; i < 4; i++)
+				{
+					int[] c = outline[i], d = inside[i];
+					int slot = i < 2 ? 1 : 3;
+					if (o.BorderSet[i]) SetEdge(c[0], c[1], c[2], c[3], i, n.Border[i], (uint)n.BorderColor[i]);
+					if (o.BorderSet[i < 2 ? 5 : 4] && d[0] <= d[2] && d[1] <= d[3]) SetEdge(d[0], d[1], d[2], d[3], i, n.Border[slot], (uint)n.BorderColor[slot]);
+				}
+			}
+			Cur.Selection.Clear();
+			Cur.Selection.AddRange(blocks);
 		}
 
 		/// <summary>Gets the protection of the active cell.</summary>
@@ -359,6 +381,16 @@ namespace AxCM7RE
 		public void SetProtection(bool locked, bool hidden)
 		{
 			ApplyFmt(f => { f.Locked = locked; f.Hidden = hidden; });
+		}
+
+		/// <summary>Whether protection refuses the user's edit of a block: protection is on and a cell of the block is locked.</summary>
+		private bool IsProtected(int top, int left, int bottom, int right)
+		{
+			for (int r = top; EnableProtection && r <= bottom; r++)
+			{
+				for (int c = left; c <= right; c++) if (Cur.FmtOf(r, c).Locked) return true;
+			}
+			return false;
 		}
 
 		#endregion

@@ -86,6 +86,7 @@ namespace AxCM7RE
 			GraphicObject o = new GraphicObject { Id = m_Book.NextObjectId++, Type = (int)type, X1 = x1, Y1 = y1, X2 = x2, Y2 = y2 };
 			o.Name = type.ToString().Replace("F1ObjType", "") + " " + o.Id;
 			Cur.Objects.Add(o);
+			m_ZOrder.Add(o.Id);
 			Modified = true;
 			Invalidate();
 			return o.Id;

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -125,17 +126,18 @@ namespace AxCM7RE
 			Invalidate();
 		}
 
-		/// <summary>First rows (or columns) of each page after the first: manual breaks plus breaks where the page is full.</summary>
-		private List<int> Breaks(bool rows, int last)
+		/// <summary>First rows (or columns) of the pages after the first, for rows (or columns) first..last at a print scale:
+		/// manual breaks (not when fitting to pages) plus breaks where the page is full.</summary>
+		private List<int> Breaks(bool rows, int first, int last, int scale)
 		{
 			SheetData s = Cur;
 			double inches = rows ? (s.Landscape ? 8.5 : 11) - s.TopMargin - s.BottomMargin : (s.Landscape ? 11 : 8.5) - s.LeftMargin - s.RightMargin;
-			int page = (int)(Math.Max(1, inches) * 1440 * 100 / Math.Max(10, s.PrintScale)), used = 0;
+			int page = (int)(Math.Max(1, inches) * 1440 * 100 / Math.Max(10, scale)), used = 0;
 			List<int> result = new List<int>();
-			for (int i = 1; i <= last; i++)
+			for (int i = first; i <= last; i++)
 			{
 				int size = rows ? (s.HiddenRows.Contains(i) ? 0 : s.RowHeight(i)) : (s.HiddenCols.Contains(i) ? 0 : s.ColWidth(i));
-				if (i > 1 && ((rows ? s.RowBreaks : s.ColBreaks).Contains(i) || used + size > page))
+				if (i > first && ((!s.FitToPage && (rows ? s.RowBreaks : s.ColBreaks).Contains(i)) || used + size > page))
 				{
 					result.Add(i);
 					used = 0;
@@ -150,7 +152,8 @@ namespace AxCM7RE
 		{
 			int lastRow = Math.Max(LastRow, considerLastRowColumn ? 0 : Cur.RowBreaks.DefaultIfEmpty().Max());
 			int lastCol = Math.Max(LastCol, considerLastRowColumn ? 0 : Cur.ColBreaks.DefaultIfEmpty().Max());
-			return "<PageBreaks><Rows>" + string.Join(",", Breaks(true, lastRow)) + "</Rows><Cols>" + string.Join(",", Breaks(false, lastCol)) + "</Cols></PageBreaks>";
+			int scale = Scale(new[] { 1, 1, lastRow, lastCol });
+			return "<PageBreaks><Rows>" + string.Join(",", Breaks(true, 1, lastRow, scale)) + "</Rows><Cols>" + string.Join(",", Breaks(false, 1, lastCol, scale)) + "</Cols></PageBreaks>";
 		}
 
 		#endregion
@@ -166,11 +169,58 @@ namespace AxCM7RE
 		/// <summary>Ends a print job.</summary>
 		public void EndPrintJob(bool cancel) { }
 
-		/// <summary>Pages of the current sheet: row pages times column pages, 0 when empty.</summary>
+		/// <summary>The print scale of a block (top, left, bottom, right): fitting to pages shrinks it until the block fits the pages wide and tall.</summary>
+		private int Scale(int[] b)
+		{
+			if (!Cur.FitToPage) return Cur.PrintScale;
+			int scale = 100;
+			while (scale > 10 && (Breaks(true, b[0], b[2], scale).Count >= Cur.FitVPages || Breaks(false, b[1], b[3], scale).Count >= Cur.FitHPages)) scale--;
+			return scale;
+		}
+
+		/// <summary>The pages in print order as (top, left, bottom, right, scale): each block of the print area, else the used range, cut at its breaks; none when the sheet is empty.</summary>
+		private List<int[]> Pages()
+		{
+			List<int[]> pages = new List<int[]>(), blocks = new List<int[]>();
+			if (Cur.Cells.Count == 0) return pages;
+			foreach (string area in Cur.PrintArea.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] corners = area.Split(':');
+				int[] from = CellRef(corners[0]), to = CellRef(corners[corners.Length - 1]);
+				blocks.Add(new[] { from[0], from[1], to[0], to[1] });
+			}
+			if (blocks.Count == 0) blocks.Add(new[] { 1, 1, LastRow, LastCol });
+			foreach (int[] b in blocks)
+			{
+				int scale = Scale(b);
+				List<int> rows = Breaks(true, b[0], b[2], scale), cols = Breaks(false, b[1], b[3], scale);
+				rows.Insert(0, b[0]);
+				rows.Add(b[2] + 1);
+				cols.Insert(0, b[1]);
+				cols.Add(b[3] + 1);
+				int rowPages = rows.Count - 1, colPages = cols.Count - 1;
+				for (int i = 0; i < rowPages * colPages; i++)
+				{
+					int rp = Cur.LeftToRight ? i / colPages : i % rowPages, cp = Cur.LeftToRight ? i % colPages : i / rowPages;
+					pages.Add(new[] { rows[rp], cols[cp], rows[rp + 1] - 1, cols[cp + 1] - 1, scale });
+				}
+			}
+			return pages;
+		}
+
+		/// <summary>Row and column of a reference such as "$B$3".</summary>
+		private static int[] CellRef(string reference)
+		{
+			string r = reference.Replace("$", "").Trim().ToUpperInvariant();
+			int i = 0, col = 0;
+			for (; i < r.Length && r[i] >= 'A' && r[i] <= 'Z'; i++) col = col * 26 + r[i] - 'A' + 1;
+			return new[] { int.Parse(r.Substring(i), CultureInfo.InvariantCulture), col };
+		}
+
+		/// <summary>Pages of the current sheet, 0 when nothing prints.</summary>
 		private int PageCount()
 		{
-			if (Cur.Cells.Count == 0) return 0;
-			return (Breaks(true, LastRow).Count + 1) * (Breaks(false, LastCol).Count + 1);
+			return Pages().Count;
 		}
 
 		/// <summary>Counts the pages of the current sheet (0 when empty) for the given device context.</summary>
@@ -200,17 +250,12 @@ namespace AxCM7RE
 
 		private void DrawPage(Graphics g, int page)
 		{
-			List<int> rowBreaks = Breaks(true, LastRow), colBreaks = Breaks(false, LastCol);
-			rowBreaks.Insert(0, 1);
-			colBreaks.Insert(0, 1);
-			rowBreaks.Add(LastRow + 1);
-			colBreaks.Add(LastCol + 1);
-			int rowPages = rowBreaks.Count - 1, index = Math.Max(0, page - 1), rp, cp;
-			if (Cur.LeftToRight) { rp = index / (colBreaks.Count - 1); cp = index % (colBreaks.Count - 1); }
-			else { cp = index / rowPages; rp = index % rowPages; }
-			if (rp >= rowPages || cp >= colBreaks.Count - 1) return;
+			List<int[]> pages = Pages();
+			int index = Math.Max(0, page - 1);
+			if (index >= pages.Count) return;
+			int[] p = pages[index];
 			float dpiX = g.DpiX, dpiY = g.DpiY;
-			DrawCells(g, rowBreaks[rp], colBreaks[cp], rowBreaks[rp + 1] - 1, colBreaks[cp + 1] - 1, (float)Cur.LeftMargin * dpiX, (float)Cur.TopMargin * dpiY, dpiX / 1440f * Cur.PrintScale / 100f, dpiY / 1440f * Cur.PrintScale / 100f, Cur.PrintGridLines);
+			DrawCells(g, p[0], p[1], p[2], p[3], (float)Cur.LeftMargin * dpiX, (float)Cur.TopMargin * dpiY, dpiX / 1440f * p[4] / 100f, dpiY / 1440f * p[4] / 100f, Cur.PrintGridLines);
 		}
 
 		#endregion

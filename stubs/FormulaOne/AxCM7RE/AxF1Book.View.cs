@@ -2,6 +2,7 @@
 // Drawing (a plain grid of cell texts) and the user's operations, which raise the control's events.
 
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
@@ -103,6 +104,7 @@ namespace AxCM7RE
 				foreach (int c in s.ColBreaks) { float x = CellBounds(1, c, 1, c).Left; g.DrawLine(breakPen, x, HeadHeight, x, GridBottom); }
 			}
 			foreach (GraphicObject o in ObjectsInZOrder()) DrawObject(g, o);
+			if (m_DrawWatermark && !string.IsNullOrEmpty(m_WatermarkText)) DrawWatermarkText(g);
 			using (Pen pen = new Pen(Color.Black, 2))
 			{
 				if (s.ObjSelection.Count == 0 && ShowSelections != F1ShowOffOnAutoConstants.F1ShowOff)
@@ -172,6 +174,8 @@ namespace AxCM7RE
 		{
 			SheetData s = Cur;
 			float y = y0;
+			// Borders go on after all cells, so that no neighbour's fill or grid line covers them.
+			List<Action> borders = new List<Action>();
 			for (int r = r1; r <= r2; r++)
 			{
 				if (s.HiddenRows.Contains(r)) continue;
@@ -187,7 +191,7 @@ namespace AxCM7RE
 						using (Brush b = new SolidBrush(FromBgr(f.PatternFG))) g.FillRectangle(b, cell);
 					}
 					if (grid) g.DrawRectangle(Pens.LightGray, x, y, w, h);
-					DrawBorders(g, f, cell);
+					borders.Add(() => DrawBorders(g, f, cell));
 					Cell content = s.Get(r, c);
 					if (content != null)
 					{
@@ -205,6 +209,7 @@ namespace AxCM7RE
 				}
 				y += h;
 			}
+			borders.ForEach(draw => draw());
 		}
 
 		private static void DrawBorders(Graphics g, CellFmt f, RectangleF r)
@@ -256,6 +261,23 @@ namespace AxCM7RE
 			{
 				TextRenderer.DrawText(g, o.Name, Font, Rectangle.Round(r), Color.Gray, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
 			}
+		}
+
+		/// <summary>Draws the watermark text faintly across the cell area, horizontally or along its diagonal.</summary>
+		private void DrawWatermarkText(Graphics g)
+		{
+			float width = ClientSize.Width - HeadWidth, height = GridBottom - HeadHeight;
+			float length = m_WatermarkOrientation == 1 ? (float)Math.Sqrt(width * width + height * height) : width;
+			GraphicsState state = g.Save();
+			g.TranslateTransform(HeadWidth + width / 2, HeadHeight + height / 2);
+			if (m_WatermarkOrientation == 1) g.RotateTransform((float)(-Math.Atan2(height, width) * 180 / Math.PI));
+			using (Font font = new Font(Font.FontFamily, Math.Max(1f, Math.Min(height / 3, 1.2f * length / m_WatermarkText.Length)), FontStyle.Bold, GraphicsUnit.Pixel))
+			using (Brush brush = new SolidBrush(Color.FromArgb(40, Color.Black)))
+			using (StringFormat format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+			{
+				g.DrawString(m_WatermarkText, font, brush, PointF.Empty, format);
+			}
+			g.Restore(state);
 		}
 
 		private PointF ObjPoint(float x, float y, GraphicObject o)
@@ -446,7 +468,7 @@ namespace AxCM7RE
 
 		private void BeginEdit(string initial)
 		{
-			if (m_Editor != null || !RaiseStartEdit()) return;
+			if (m_Editor != null || IsProtected(Cur.ActiveRow, Cur.ActiveCol, Cur.ActiveRow, Cur.ActiveCol) || !RaiseStartEdit()) return;
 			RectangleF r = CellBounds(Cur.ActiveRow, Cur.ActiveCol, Cur.ActiveRow, Cur.ActiveCol);
 			m_Editor = new TextBox { Bounds = Rectangle.Round(r), Text = initial, BorderStyle = BorderStyle.FixedSingle };
 			m_Editor.KeyDown += (sender, ke) =>

@@ -27,8 +27,20 @@ namespace AxCM7RE
 		private static readonly Dictionary<int, AxF1Book> s_Books = new Dictionary<int, AxF1Book>();
 		private static int s_NextBookId = 1;
 
+		/// <summary>The workbook format's standard default palette of 56 colours, as 0xRRGGBB.</summary>
+		private static readonly int[] s_DefaultPalette =
+		{
+			0x000000, 0xFFFFFF, 0xFF0000, 0x00FF00, 0x0000FF, 0xFFFF00, 0xFF00FF, 0x00FFFF, 0x800000, 0x008000, 0x000080, 0x808000, 0x800080, 0x008080,
+			0xC0C0C0, 0x808080, 0x9999FF, 0x993366, 0xFFFFCC, 0xCCFFFF, 0x660066, 0xFF8080, 0x0066CC, 0xCCCCFF, 0x000080, 0xFF00FF, 0xFFFF00, 0x00FFFF,
+			0x800080, 0x800000, 0x008080, 0x0000FF, 0x00CCFF, 0xCCFFFF, 0xCCFFCC, 0xFFFF99, 0x99CCFF, 0xFF99CC, 0xCC99FF, 0xFFCC99, 0x3366FF, 0x33CCCC,
+			0x99CC00, 0xFFCC00, 0xFF9900, 0xFF6600, 0x666699, 0x969696, 0x003366, 0x339966, 0x003300, 0x333300, 0x993300, 0x993366, 0x333399, 0x333333
+		};
+
 		private BookData m_Book;
 		private readonly int m_BookId;
+		private bool m_DrawWatermark;
+		private string m_WatermarkText;
+		private int m_WatermarkOrientation;
 
 		#endregion
 
@@ -43,10 +55,9 @@ namespace AxCM7RE
 			m_Book = new BookData();
 			m_Book.Sheets.Add(NewSheet("Sheet1"));
 			m_Book.Sheets[0].Selected = true;
-			int[] basic = { 0x000000, 0xFFFFFF, 0x0000FF, 0x00FF00, 0xFF0000, 0x00FFFF, 0xFF00FF, 0xFFFF00 };
 			for (int i = 0; i < 56; i++)
 			{
-				m_Book.Palette[i] = i < 8 ? basic[i] : (((i * 37) & 0xFF) | (((i * 73) & 0xFF) << 8) | (((i * 151) & 0xFF) << 16));
+				m_Book.Palette[i] = ToBgr(Color.FromArgb(s_DefaultPalette[i]));
 			}
 			ShowTabs = F1ShowTabsConstants.F1ShowTabsOn;
 			lock (s_Books)
@@ -152,10 +163,11 @@ namespace AxCM7RE
 			get { return m_Book.Current; }
 			set
 			{
-				if (value < 1 || value > m_Book.Sheets.Count) throw new ArgumentOutOfRangeException("value");
+				bool changed = value != m_Book.Current;
 				m_Book.Current = value;
 				CommitOrCloseEditor(false);
 				Invalidate();
+				if (changed) RaiseSelChange();
 			}
 		}
 
@@ -168,11 +180,6 @@ namespace AxCM7RE
 		/// <summary>Sets a sheet's name.</summary>
 		public void set_SheetName(int sheet, string name)
 		{
-			if (string.IsNullOrEmpty(name)) throw new ArgumentException("Empty sheet name.");
-			for (int i = 0; i < m_Book.Sheets.Count; i++)
-			{
-				if (i != sheet - 1 && string.Equals(m_Book.Sheets[i].Name, name, StringComparison.OrdinalIgnoreCase)) throw new ArgumentException("Duplicate sheet name.");
-			}
 			Sh(sheet).Name = name;
 			Invalidate();
 		}
@@ -206,7 +213,6 @@ namespace AxCM7RE
 		public void DeleteSheets(int position, int count)
 		{
 			if (count <= 0) return;
-			if (count >= m_Book.Sheets.Count) throw new InvalidOperationException("A book keeps at least one sheet.");
 			m_Book.Sheets.RemoveRange(position - 1, count);
 			if (m_Book.Current >= position + count) m_Book.Current -= count;
 			else if (m_Book.Current >= position) m_Book.Current = Math.Min(position, m_Book.Sheets.Count);
@@ -225,16 +231,23 @@ namespace AxCM7RE
 		public bool Modified { get; set; }
 
 		/// <summary>Whether the watermark is drawn.</summary>
-		public bool DrawWatermark { get; set; }
+		public bool DrawWatermark
+		{
+			get { return m_DrawWatermark; }
+			set { m_DrawWatermark = value; Invalidate(); }
+		}
 
-		/// <summary>Takes the watermark picture (an enhanced metafile handle); the stand-in draws no watermark.</summary>
+		/// <summary>Takes the watermark picture (an enhanced metafile handle); the stand-in draws no picture watermark.</summary>
 		public void SetWatermarkPicture(int hEnhMetafile, int scalePercent, int width, int height)
 		{
 		}
 
-		/// <summary>Takes the watermark text (orientation 0 horizontal, 1 diagonal); the stand-in draws no watermark.</summary>
+		/// <summary>Sets the watermark text (orientation 0 horizontal, 1 diagonal), drawn faintly across the sheet while DrawWatermark is on.</summary>
 		public void SetWatermarkText(string text, int orientation)
 		{
+			m_WatermarkText = text;
+			m_WatermarkOrientation = orientation;
+			Invalidate();
 		}
 
 		/// <summary>Asks for the selection to be drawn as if the control had the focus; the stand-in always draws it so.</summary>
@@ -426,7 +439,7 @@ namespace AxCM7RE
 
 		/// <summary>Mouse pointer kind.</summary>
 		public F1MousePointerConstants MousePointer { get; set; }
-		/// <summary>Protection switch (kept; the stand-in does not block API writes).</summary>
+		/// <summary>Protection switch: while on, the user's edits of locked cells (typing, paste, clear) are refused; cell writes through the API are not.</summary>
 		public bool EnableProtection { get; set; }
 
 		#endregion
