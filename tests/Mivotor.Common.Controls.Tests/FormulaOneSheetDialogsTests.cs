@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -12,18 +13,38 @@ namespace Mivotor.Common.Controls.Tests
 	public class FormulaOneSheetDialogsTests
 	{
 		[Fact]
-		public void DialogsNotClosedWithOkReportFalseAndChangeNothing()
+		public void DialogsReportTrueOnlyWhenClosedWithOk()
 		{
 			using (SpreadsheetHost host = new SpreadsheetHost())
 			{
 				ISheetDialogs dialogs = host.Spreadsheet.SheetDialogs;
-				bool formatChanged = false;
-				host.Cells.NumberFormatChanged += (sender, e) => formatChanged = true;
-				Assert.False(dialogs.ShowCellFormatDialog(FormatCellsDialogPages.Font | FormatCellsDialogPages.Number, FormatCellsDialogPages.Number));
-				Assert.False(dialogs.ShowObjectFormatDialog(FormatObjectDialogPages.LineStyle, FormatObjectDialogPages.LineStyle));
-				Assert.False(formatChanged);
-				dialogs.ShowFindDialog();
-				dialogs.ShowSortDialog();
+				int formatChanged = 0;
+				host.Cells.NumberFormatChanged += (sender, e) => formatChanged++;
+				FormatCellsDialogPages pages = FormatCellsDialogPages.Font | FormatCellsDialogPages.Number;
+				Assert.False(CloseWith(false, () => dialogs.ShowCellFormatDialog(pages, FormatCellsDialogPages.Number)));
+				Assert.Equal(0, formatChanged);
+				Assert.True(CloseWith(true, () => dialogs.ShowCellFormatDialog(pages, FormatCellsDialogPages.Number)));
+				Assert.Equal(1, formatChanged);
+				Assert.True(CloseWith(true, () => dialogs.ShowCellFormatDialog(FormatCellsDialogPages.Font, FormatCellsDialogPages.Font)));
+				Assert.Equal(1, formatChanged);
+				Assert.False(CloseWith(false, () => dialogs.ShowObjectFormatDialog(FormatObjectDialogPages.LineStyle, FormatObjectDialogPages.LineStyle)));
+				Assert.True(CloseWith(true, () => dialogs.ShowObjectFormatDialog(FormatObjectDialogPages.LineStyle, FormatObjectDialogPages.LineStyle)));
+				Assert.True(CloseWith(false, () => { dialogs.ShowFindDialog(); dialogs.ShowSortDialog(); return true; }));
+			}
+		}
+
+		/// <summary>Runs show while a timer closes each dialog it opens with OK or Cancel, as the user would.</summary>
+		private static bool CloseWith(bool ok, Func<bool> show)
+		{
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += (sender, e) =>
+				{
+					Form dialog = Application.OpenForms.Cast<Form>().Last();
+					if (dialog.Modal) (ok ? dialog.AcceptButton : dialog.CancelButton).PerformClick();
+				};
+				timer.Start();
+				return show();
 			}
 		}
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
 
 namespace AxCM7RE
 {
@@ -217,29 +218,51 @@ namespace AxCM7RE
 
 		#region Dialogs
 
-		/// <summary>Paste special dialog (the stand-in shows none).</summary>
-		public void PasteSpecialDlg() { }
-		/// <summary>Find dialog (the stand-in shows none).</summary>
-		public void FindDlg() { }
-		/// <summary>Go to dialog (the stand-in shows none).</summary>
-		public void GotoDlg() { }
-		/// <summary>Replace dialog (the stand-in shows none).</summary>
-		public void ReplaceDlg() { }
-		/// <summary>Row height dialog (the stand-in shows none).</summary>
-		public void RowHeightDlg() { }
-		/// <summary>Column width dialog (the stand-in shows none).</summary>
-		public void ColWidthDlg() { }
-		/// <summary>Sort dialog (the stand-in shows none).</summary>
-		public void SortDlg() { }
-		/// <summary>Insert dialog (the stand-in shows none).</summary>
-		public void InsertDlg() { }
-		/// <summary>Delete dialog (the stand-in shows none).</summary>
-		public void DeleteDlg() { }
+		/// <summary>Shows a plain modal form titled <paramref name="title"/> with OK and Cancel; returns how the user closed it.</summary>
+		private DialogResult ShowPlainDialog(string title)
+		{
+			using (Form form = new Form())
+			{
+				form.Text = title;
+				form.FormBorderStyle = FormBorderStyle.FixedDialog;
+				form.MinimizeBox = false;
+				form.MaximizeBox = false;
+				form.ShowInTaskbar = false;
+				form.StartPosition = FormStartPosition.CenterParent;
+				form.ClientSize = new Size(250, 40);
+				Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(86, 8) };
+				Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(167, 8) };
+				form.Controls.AddRange(new Control[] { ok, cancel });
+				form.AcceptButton = ok;
+				form.CancelButton = cancel;
+				Form owner = FindForm();
+				return owner != null ? form.ShowDialog(owner) : form.ShowDialog();
+			}
+		}
 
-		/// <summary>Format object dialog: the stand-in shows none and reports Cancel (2).</summary>
-		public void FormatObjectDlg(int pages, int selectPage, out int result) { result = 2; }
-		/// <summary>Format cells dialog: the stand-in shows none and reports Cancel (2).</summary>
-		public void FormatCellsDlg(int pages, int selectPage, out int result) { result = 2; }
+		/// <summary>Paste special dialog: a plain modal form with OK and Cancel (the stand-in pastes nothing).</summary>
+		public void PasteSpecialDlg() { ShowPlainDialog("Paste Special"); }
+		/// <summary>Find dialog: a plain modal form with OK and Cancel (the stand-in finds nothing).</summary>
+		public void FindDlg() { ShowPlainDialog("Find"); }
+		/// <summary>Go to dialog: a plain modal form with OK and Cancel (the stand-in goes nowhere).</summary>
+		public void GotoDlg() { ShowPlainDialog("Go To"); }
+		/// <summary>Replace dialog: a plain modal form with OK and Cancel (the stand-in replaces nothing).</summary>
+		public void ReplaceDlg() { ShowPlainDialog("Replace"); }
+		/// <summary>Row height dialog: a plain modal form with OK and Cancel (the stand-in changes no height).</summary>
+		public void RowHeightDlg() { ShowPlainDialog("Row Height"); }
+		/// <summary>Column width dialog: a plain modal form with OK and Cancel (the stand-in changes no width).</summary>
+		public void ColWidthDlg() { ShowPlainDialog("Column Width"); }
+		/// <summary>Sort dialog: a plain modal form with OK and Cancel (the stand-in sorts nothing).</summary>
+		public void SortDlg() { ShowPlainDialog("Sort"); }
+		/// <summary>Insert dialog: a plain modal form with OK and Cancel (the stand-in inserts nothing).</summary>
+		public void InsertDlg() { ShowPlainDialog("Insert"); }
+		/// <summary>Delete dialog: a plain modal form with OK and Cancel (the stand-in deletes nothing).</summary>
+		public void DeleteDlg() { ShowPlainDialog("Delete"); }
+
+		/// <summary>Format object dialog: a plain modal form with OK and Cancel; reports OK (1) or Cancel (2).</summary>
+		public void FormatObjectDlg(int pages, int selectPage, out int result) { result = ShowPlainDialog("Format Object") == DialogResult.OK ? 1 : 2; }
+		/// <summary>Format cells dialog: a plain modal form with OK and Cancel; reports OK (1) or Cancel (2).</summary>
+		public void FormatCellsDlg(int pages, int selectPage, out int result) { result = ShowPlainDialog("Format Cells") == DialogResult.OK ? 1 : 2; }
 
 		#endregion
 	}
