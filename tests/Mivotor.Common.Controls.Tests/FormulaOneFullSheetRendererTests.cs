@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 
 using Mivotor.Common.Controls.SpreadsheetControl;
 using Xunit;
@@ -77,19 +79,31 @@ namespace Mivotor.Common.Controls.Tests
 					ended = e;
 					if (e.EditString == "bad") e.Cancel = EditCancelOption.CancelEditMode;
 				};
-				Assert.True(host.Book.EditCell(2, 3, "good"));
+				Assert.True(TypeIn(host, 1, 2, "good"));
 				Assert.Equal("good", r.GetText(1, 2));
 				Assert.Equal("$C$2", ended.ActiveCell.Adress);
 
-				Assert.False(host.Book.EditCell(2, 3, "bad"));
+				Assert.True(TypeIn(host, 1, 2, "bad"));
 				Assert.Equal("good", r.GetText(1, 2));
 
 				host.Workbook.ReadOnly = true;
 				ended = null;
-				Assert.False(host.Book.EditCell(1, 1, "x"));
+				Assert.False(TypeIn(host, 0, 0, "x"));
 				Assert.Null(ended);
 				Assert.Equal(ValueType.Empty, r.GetValueType(0, 0));
 			}
+		}
+
+		/// <summary>The user clicks a cell and types text into it, ending with Enter; false when no in-cell editor opened.</summary>
+		private static bool TypeIn(SpreadsheetHost host, int row, int col, string text)
+		{
+			host.Drag(host.Mouse(row, col), host.Mouse(row, col));
+			host.Input("OnKeyPress", new KeyPressEventArgs(text[0]));
+			TextBox editor = host.Book.Controls.OfType<TextBox>().SingleOrDefault();
+			if (editor == null) return false;
+			editor.AppendText(text.Substring(1));
+			host.Input("OnKeyDown", new KeyEventArgs(Keys.Enter), editor);
+			return true;
 		}
 
 		[Fact]
@@ -102,18 +116,15 @@ namespace Mivotor.Common.Controls.Tests
 				r.SetValue(0, 0, 5.0);
 				RangeFilledEventArgs filled = null;
 				sheet.RangeFilled += (sender, e) => filled = e;
-				host.Book.UserSelect(1, 1, 1, 1);
-				host.Book.UserFillRange(3, 1);
-				SpreadsheetHost.Pump();
+				host.Drag(host.Mouse(0, 0, 1, 1), host.Mouse(2, 0));
 				Assert.Equal("$A$1", filled.StartRange.Adress);
 				Assert.Equal("$A$1:$A$3", filled.EndRange.Adress);
 				Assert.Equal(5.0, r.GetValue(2, 0));
 
 				RangeMovedEventArgs moved = null;
 				sheet.RangeMoved += (sender, e) => { moved = e; e.Cancel = true; };
-				host.Book.UserSelect(1, 1, 1, 1);
-				host.Book.UserMoveRange(0, 2, false);
-				SpreadsheetHost.Pump();
+				host.Drag(host.Mouse(0, 0), host.Mouse(0, 0));
+				host.Drag(host.Mouse(0, 0, 0), host.Mouse(0, 2));
 				Assert.False(moved.CopyFlag);
 				Assert.Equal("$C$1", moved.EndRange.Adress);
 				Assert.Equal(5.0, r.GetValue(0, 0));

@@ -41,7 +41,7 @@ namespace Mivotor.Common.Controls.Tests
 
 				ObjectClickEventArgs clicked = null;
 				o.ObjectClicked += (sender, e) => clicked = e;
-				host.Book.UserClickObject(host.Book.ObjNameToID(picture));
+				host.Drag(host.Mouse(6, 6), host.Mouse(6, 6));
 				Assert.Equal(picture, clicked.ClickedObject);
 				Assert.True(o.IsObjectSelected(picture));
 
@@ -67,7 +67,8 @@ namespace Mivotor.Common.Controls.Tests
 				o.ObjectClicked += (sender, e) => clicked = true;
 				int id = host.Book.ObjCreate(CM7RE.F1ObjTypeConstants.F1ObjTypeRectangle, 1, 1, 2, 2);
 				host.Book.set_ObjName(id, string.Empty);
-				host.Book.UserClickObject(id);
+				host.Drag(host.Mouse(1, 1), host.Mouse(1, 1));
+				Assert.Equal(1, host.Book.ObjGetSelectionCount());
 				Assert.False(clicked);
 			}
 

@@ -30,7 +30,9 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(2, wb.NumberOfSheets);
 				List<SheetIndexEventArgs> changes = new List<SheetIndexEventArgs>();
 				wb.CurrentSheetChanged += (sender, e) => changes.Add(e);
-				host.Book.UserSelectSheet(2);
+				wb.ShowSheetTabs = true;
+				// The stand-in draws 78-pixel tabs every 80 pixels from x = 4 along its bottom 20 pixels.
+				host.Input("OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 124, host.Book.ClientSize.Height - 10, 0));
 				Assert.Equal(1, wb.CurrentSheetIndex);
 				Assert.Same(second, wb.CurrentSheet);
 				Assert.Single(changes);

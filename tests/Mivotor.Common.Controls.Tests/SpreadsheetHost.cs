@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 
 using Mivotor.Common.Controls.SpreadsheetControl;
@@ -55,6 +56,36 @@ namespace Mivotor.Common.Controls.Tests
 		public AxCM7RE.AxF1Book Book
 		{
 			get { return (AxCM7RE.AxF1Book)Spreadsheet.Controls[0]; }
+		}
+
+		/// <summary>
+		/// Hands the user's input to a control's own protected handler (OnMouseDown, OnMouseMove, OnMouseUp, OnKeyPress,
+		/// OnKeyDown), as Windows does, then runs posted work. The control is the stand-in unless given.
+		/// </summary>
+		public void Input(string handler, EventArgs e, Control control = null)
+		{
+			typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control ?? Book, new object[] { e });
+			Pump();
+		}
+
+		/// <summary>
+		/// A left-button mouse event at a point of the 0-based cell (row, col), fx and fy of its width and height from its
+		/// top-left corner. The stand-in draws the cells after a 40-pixel row heading and a 20-pixel column heading.
+		/// </summary>
+		public MouseEventArgs Mouse(int row, int col, double fx = 0.5, double fy = 0.5)
+		{
+			double x = 40 + fx * Sheet.GetColumnWidth(col), y = 20 + fy * Sheet.GetRowHeight(row);
+			for (int c = 0; c < col; c++) x += Sheet.GetColumnWidth(c);
+			for (int r = 0; r < row; r++) y += Sheet.GetRowHeight(r);
+			return new MouseEventArgs(MouseButtons.Left, 1, (int)x, (int)y, 0);
+		}
+
+		/// <summary>The user presses the left button at one point, drags to another and releases it there.</summary>
+		public void Drag(MouseEventArgs from, MouseEventArgs to)
+		{
+			Input("OnMouseDown", from);
+			Input("OnMouseMove", to);
+			Input("OnMouseUp", to);
 		}
 
 		/// <summary>Runs posted work (the workbook handles some control events through BeginInvoke).</summary>

@@ -16,6 +16,8 @@ namespace AxCM7RE
 
 		private const int TabHeight = 20;
 		private TextBox m_Editor;
+		private int m_DragMode, m_DragRow, m_DragCol;
+		private int[] m_DragTarget;
 
 		private float PixelsPerTwip
 		{
@@ -85,6 +87,16 @@ namespace AxCM7RE
 			return new Rectangle(4 + (sheet - 1) * 80, GridBottom, 78, TabHeight);
 		}
 
+		/// <summary>1 on the border of the only selected block (dragging it moves the block), 2 on its fill handle at the bottom-right corner, else 0.</summary>
+		private int DragZone(Point p)
+		{
+			if (Cur.Selection.Count != 1 || Cur.ObjSelection.Count != 0) return 0;
+			int[] b = Cur.Selection[0];
+			RectangleF r = CellBounds(b[0], b[1], b[2], b[3]);
+			if (AllowFillRange && Math.Abs(p.X - r.Right) <= 3 && Math.Abs(p.Y - r.Bottom) <= 3) return 2;
+			return AllowMoveRange && RectangleF.Inflate(r, 2, 2).Contains(p) && !RectangleF.Inflate(r, -2, -2).Contains(p) ? 1 : 0;
+		}
+
 		#endregion
 
 		#region Drawing
@@ -110,6 +122,8 @@ namespace AxCM7RE
 					foreach (int[] b in s.Selection) { RectangleF r = CellBounds(b[0], b[1], b[2], b[3]); g.DrawRectangle(Pens.DimGray, r.X, r.Y, r.Width, r.Height); }
 					RectangleF a = CellBounds(s.ActiveRow, s.ActiveCol, s.ActiveRow, s.ActiveCol);
 					g.DrawRectangle(pen, a.X, a.Y, a.Width, a.Height);
+					if (s.Selection.Count == 1 && AllowFillRange) { RectangleF b = CellBounds(s.Selection[0][0], s.Selection[0][1], s.Selection[0][2], s.Selection[0][3]); g.FillRectangle(Brushes.Black, b.Right - 3, b.Bottom - 3, 6, 6); }
+					if (m_DragTarget != null) { RectangleF t = CellBounds(m_DragTarget[0], m_DragTarget[1], m_DragTarget[2], m_DragTarget[3]); g.DrawRectangle(Pens.Gray, t.X + 1, t.Y + 1, t.Width - 2, t.Height - 2); }
 				}
 				foreach (int id in s.ObjSelection)
 				{
@@ -289,7 +303,13 @@ namespace AxCM7RE
 			{
 				if (TabBounds(i).Contains(e.Location))
 				{
-					if (AllowTabs) UserSelectSheet(i);
+					if (AllowTabs)
+					{
+						foreach (SheetData s in m_Book.Sheets) s.Selected = false;
+						Sheet = i;
+						Cur.Selected = true;
+						RaiseSelChange();
+					}
 					return;
 				}
 			}
@@ -304,7 +324,11 @@ namespace AxCM7RE
 			}
 			else if (CellAt(e.Location, out row, out col))
 			{
-				if (AllowSelections)
+				m_DragMode = e.Button == MouseButtons.Left ? DragZone(e.Location) : 0;
+				m_DragRow = row;
+				m_DragCol = col;
+				m_DragTarget = null;
+				if (m_DragMode == 0 && AllowSelections)
 				{
 					if ((ModifierKeys & Keys.Shift) != 0) ExtendSelection(row, col);
 					else if ((ModifierKeys & Keys.Control) != 0) AddSelection(row, col, row, col);
@@ -332,7 +356,12 @@ namespace AxCM7RE
 		{
 			base.OnMouseMove(e);
 			int row, col;
-			if (e.Button == MouseButtons.Left && AllowSelections && Cur.ObjSelection.Count == 0 && CellAt(e.Location, out row, out col))
+			if (e.Button == MouseButtons.None) Cursor = DragZone(e.Location) == 1 ? Cursors.SizeAll : DragZone(e.Location) == 2 ? Cursors.Cross : Cursors.Default;
+			if (m_DragMode != 0)
+			{
+				if (CellAt(e.Location, out row, out col)) DragTo(row, col);
+			}
+			else if (e.Button == MouseButtons.Left && AllowSelections && Cur.ObjSelection.Count == 0 && CellAt(e.Location, out row, out col))
 			{
 				int[] before = Cur.Selection.LastOrDefault();
 				ExtendSelection(row, col);
@@ -345,6 +374,47 @@ namespace AxCM7RE
 		{
 			base.OnMouseUp(e);
 			if (MouseUpEvent != null) MouseUpEvent(this, new DF1Events_MouseUpEvent(ButtonCode(e.Button), e.X, e.Y));
+			int[] target = m_DragTarget;
+			bool fill = m_DragMode == 2;
+			m_DragMode = 0;
+			m_DragTarget = null;
+			if (target != null) DropRange(target, fill, (ModifierKeys & Keys.Control) != 0);
+		}
+
+		/// <summary>Follows a drag of the selected block's border (a move by the pointer's offset) or fill handle (down or right, whichever
+		/// the pointer is further past the block); raises StartRangeMove or StartFillRange once the target first differs from the block.</summary>
+		private void DragTo(int row, int col)
+		{
+			int[] b = Cur.Selection[0], t;
+			if (m_DragMode == 1)
+			{
+				int dr = Clamp(row - m_DragRow, 1 - b[0], RowCount - b[2]), dc = Clamp(col - m_DragCol, 1 - b[1], ColCount - b[3]);
+				t = new[] { b[0] + dr, b[1] + dc, b[2] + dr, b[3] + dc };
+			}
+			else t = row - b[2] >= col - b[3] ? new[] { b[0], b[1], Math.Max(b[2], row), b[3] } : new[] { b[0], b[1], b[2], Math.Max(b[3], col) };
+			if (m_DragTarget == null && t.SequenceEqual(b)) return;
+			if (m_DragTarget == null && m_DragMode == 1 && StartRangeMove != null) StartRangeMove(this, EventArgs.Empty);
+			if (m_DragTarget == null && m_DragMode == 2 && StartFillRange != null) StartFillRange(this, EventArgs.Empty);
+			m_DragTarget = t;
+			Invalidate();
+		}
+
+		/// <summary>Applies a dropped drag to the selected block: fills target from it, or moves it there (copies it with copy);
+		/// selects target and raises EndFillRange or EndRangeMove; a non-zero cancel undoes it.</summary>
+		private void DropRange(int[] target, bool fill, bool copy)
+		{
+			int[] b = (int[])Cur.Selection[0].Clone();
+			SheetData before = Cur.Clone();
+			if (fill || copy) CopyRange(target[0], target[1], target[2], target[3], m_BookId, b[0], b[1], b[2], b[3]);
+			else MoveRange(b[0], b[1], b[2], b[3], target[0] - b[0], target[1] - b[1]);
+			SetSelection(target[0], target[1], target[2], target[3]);
+			DF1Events_EndFillRangeEvent filled = new DF1Events_EndFillRangeEvent();
+			DF1Events_EndRangeMoveEvent moved = new DF1Events_EndRangeMoveEvent(copy ? 1 : 0);
+			if (fill && EndFillRange != null) EndFillRange(this, filled);
+			if (!fill && EndRangeMove != null) EndRangeMove(this, moved);
+			if ((fill ? filled.cancel : moved.cancel) == 0) return;
+			m_Book.Sheets[m_Book.Current - 1] = before;
+			Invalidate();
 		}
 
 		/// <inheritdoc/>
@@ -475,80 +545,6 @@ namespace AxCM7RE
 			editor.Dispose();
 			Focus();
 			Invalidate();
-		}
-
-		#endregion
-
-		#region User operations
-
-		/// <summary>The user types text into a cell: raises StartEdit and EndEdit; returns whether the text was committed.</summary>
-		public bool EditCell(int row, int col, string text)
-		{
-			UserSelect(row, col, row, col);
-			if (!RaiseStartEdit()) return false;
-			return RaiseEndEdit(text) == 0;
-		}
-
-		/// <summary>The user selects a block: raises SelChange.</summary>
-		public void UserSelect(int top, int left, int bottom, int right)
-		{
-			SetSelection(top, left, bottom, right);
-			RaiseSelChange();
-		}
-
-		/// <summary>The user switches to a sheet with its tab: raises SelChange.</summary>
-		public void UserSelectSheet(int sheet)
-		{
-			foreach (SheetData s in m_Book.Sheets) s.Selected = false;
-			Sheet = sheet;
-			Cur.Selected = true;
-			RaiseSelChange();
-		}
-
-		/// <summary>The user clicks an object: selects it and raises ObjClick.</summary>
-		public void UserClickObject(int id)
-		{
-			ObjSetSelection(id);
-			if (ObjClick != null) ObjClick(this, new DF1Events_ObjClickEvent(id));
-		}
-
-		/// <summary>The user drags the first selected block by an offset (copying if asked): raises StartRangeMove, MouseUp and EndRangeMove; a non-zero cancel undoes it.</summary>
-		public bool UserMoveRange(int rowOffset, int colOffset, bool copy)
-		{
-			int[] b = (int[])Cur.Selection[0].Clone();
-			if (!IsHandleCreated) CreateHandle();
-			if (StartRangeMove != null) StartRangeMove(this, EventArgs.Empty);
-			if (MouseUpEvent != null) MouseUpEvent(this, new DF1Events_MouseUpEvent(1, 0, 0));
-			SheetData before = Cur.Clone();
-			if (copy) CopyRange(b[0] + rowOffset, b[1] + colOffset, b[2] + rowOffset, b[3] + colOffset, m_BookId, b[0], b[1], b[2], b[3]);
-			else MoveRange(b[0], b[1], b[2], b[3], rowOffset, colOffset);
-			SetSelection(b[0] + rowOffset, b[1] + colOffset, b[2] + rowOffset, b[3] + colOffset);
-			DF1Events_EndRangeMoveEvent e = new DF1Events_EndRangeMoveEvent(copy ? 1 : 0);
-			if (EndRangeMove != null) EndRangeMove(this, e);
-			return Undo(e.cancel, before);
-		}
-
-		/// <summary>The user drags the fill handle of the first selected block to (bottom, right): raises StartFillRange, MouseUp and EndFillRange; a non-zero cancel undoes it.</summary>
-		public bool UserFillRange(int bottom, int right)
-		{
-			int[] b = (int[])Cur.Selection[0].Clone();
-			if (!IsHandleCreated) CreateHandle();
-			if (StartFillRange != null) StartFillRange(this, EventArgs.Empty);
-			if (MouseUpEvent != null) MouseUpEvent(this, new DF1Events_MouseUpEvent(1, 0, 0));
-			SheetData before = Cur.Clone();
-			CopyRange(b[0], b[1], bottom, right, m_BookId, b[0], b[1], b[2], b[3]);
-			SetSelection(b[0], b[1], bottom, right);
-			DF1Events_EndFillRangeEvent e = new DF1Events_EndFillRangeEvent();
-			if (EndFillRange != null) EndFillRange(this, e);
-			return Undo(e.cancel, before);
-		}
-
-		private bool Undo(int cancel, SheetData before)
-		{
-			if (cancel == 0) return true;
-			m_Book.Sheets[m_Book.Current - 1] = before;
-			Invalidate();
-			return false;
 		}
 
 		#endregion
