@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 
 using Mivotor.Common.Controls.SpreadsheetControl;
@@ -66,7 +65,7 @@ namespace Mivotor.Common.Controls.Tests
 		}
 
 		[Fact]
-		public void ProtectionRefusesTypingPastingAndCuttingLockedCells()
+		public void ProtectionRefusesTypingPastingCuttingAndFillingLockedCells()
 		{
 			using (SpreadsheetHost host = new SpreadsheetHost())
 			{
@@ -76,32 +75,21 @@ namespace Mivotor.Common.Controls.Tests
 				r.SetCellProtection(false);
 				host.Sheet.Protected = true;
 
-				r.Selection = new CellRange(0, 0);
-				Type(host, "5");
+				host.TypeIn(0, 0, "5");
 				host.Sheet.Copy();
 				host.Sheet.Cut();
 				Assert.Equal(1.0, r.GetValue(0, 0));
 				r.Selection = new CellRange(0, 1);
 				host.Sheet.Paste(PasteOption.All);
 				Assert.Equal("", r.GetValue(1, 0));
+				r.Selection = new CellRange(0, 0);
+				host.Drag(host.Mouse(0, 0, 1, 1), host.Mouse(2, 0));
+				Assert.Equal("", r.GetValue(2, 0));
 
-				r.Selection = new CellRange(1, 0);
-				Type(host, "7");
+				host.TypeIn(0, 1, "7");
 				Assert.Equal(7.0, r.GetValue(0, 1));
 				host.Sheet.Paste(PasteOption.All);
 				Assert.Equal(1.0, r.GetValue(1, 1));
-			}
-		}
-
-		/// <summary>Types text into the active cell as the user does: a key starts the in-cell editor, Enter commits it.</summary>
-		private static void Type(SpreadsheetHost host, string text)
-		{
-			BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-			typeof(Control).GetMethod("OnKeyPress", flags).Invoke(host.Book, new object[] { new KeyPressEventArgs(text[0]) });
-			foreach (TextBox editor in host.Book.Controls.OfType<TextBox>().ToList())
-			{
-				editor.Text = text;
-				typeof(Control).GetMethod("OnKeyDown", flags).Invoke(editor, new object[] { new KeyEventArgs(Keys.Enter) });
 			}
 		}
 
