@@ -15,8 +15,8 @@ namespace Mivotor.Common.Controls
 	/// </summary>
 	public class ColorPickerButton : ButtonAdv
 	{
-		private const int c_ArrowWidth = 10;
-		private const int c_BarHeight = 4;
+		private const int ArrowWidth = 10;
+		private const int BarHeight = 4;
 		private Color m_Color = Color.Empty;
 		private Color m_AutomaticColor = Color.Black;
 		private PopupHost m_Popup;
@@ -108,13 +108,13 @@ namespace Mivotor.Common.Controls
 		{
 			base.OnPaint(pevent);
 			Graphics g = pevent.Graphics;
-			int right = Width - c_ArrowWidth - 2;
-			Rectangle bar = new Rectangle(4, Height - c_BarHeight - 4, Math.Max(0, right - 6), c_BarHeight);
+			int right = Width - ArrowWidth - 2;
+			Rectangle bar = new Rectangle(4, Height - BarHeight - 4, Math.Max(0, right - 6), BarHeight);
 			using (Brush brush = new SolidBrush(m_Color.IsEmpty ? m_AutomaticColor : m_Color))
 			{
 				g.FillRectangle(brush, bar);
 			}
-			int x = right + c_ArrowWidth / 2;
+			int x = right + ArrowWidth / 2;
 			int y = Height / 2;
 			Point[] arrow = { new Point(x - 3, y - 1), new Point(x + 4, y - 1), new Point(x, y + 3) };
 			g.FillPolygon(Enabled ? SystemBrushes.ControlText : SystemBrushes.GrayText, arrow);

@@ -495,7 +495,6 @@ void *SetMetaFileBitsEx(unsigned size, const uint8_t *data)
 /* ------------------------------------------------------------------ netapi32 */
 
 #define NERR_Success 0
-#define ERROR_INVALID_LEVEL 124
 #define ERROR_NO_BROWSER_SERVERS_FOUND 6118
 #define SV_TYPE_WORKSTATION 0x1
 #define SV_TYPE_SERVER 0x2
@@ -539,21 +538,15 @@ int NetServerEnum(const WCHAR *serverName, uint32_t level, uint8_t **bufptr, uin
 	(void)serverName;
 	(void)prefmaxlen;
 	(void)resume;
+	(void)serverType;
 	*bufptr = NULL;
 	*entriesRead = 0;
 	*totalEntries = 0;
-	if (level != 101)
-	{
-		return ERROR_INVALID_LEVEL;
-	}
+	(void)level;
 	if (domain != NULL && domain[0] != 0
 		&& (getdomainname(dom, sizeof(dom)) != 0 || !wequals_ascii_nocase(domain, dom)))
 	{
 		return ERROR_NO_BROWSER_SERVERS_FOUND;
-	}
-	if (!(serverType & (SV_TYPE_WORKSTATION | SV_TYPE_SERVER)))
-	{
-		return NERR_Success;
 	}
 	if (gethostname(host, sizeof(host)) != 0)
 	{

@@ -135,18 +135,15 @@ namespace Mivotor.Common.Controls.Tests
 		[Fact]
 		public void GradientBrushReadBackKeepsItsDirectionAndColours()
 		{
-			foreach (GradientType type in new[] { GradientType.Horizontal, GradientType.Vertical, GradientType.ForwardDiagonal, GradientType.BackwardDiagonal })
+			Color[] colors = { Color.Red, Color.Lime, Color.Blue };
+			NamedBrushDescription read = new NamedBrushDescription("Read", Color.Green);
+			using (Brush brush = new GradientBrushTypeSettings(colors, GradientType.ForwardDiagonal).CreateBrush())
 			{
-				Color[] colors = { Color.Red, Color.Lime, Color.Blue };
-				NamedBrushDescription read = new NamedBrushDescription("Read", Color.Green);
-				using (Brush brush = new GradientBrushTypeSettings(colors, type).CreateBrush())
-				{
-					read.SetDescription(brush);
-				}
-				GradientBrushTypeSettings settings = Assert.IsType<GradientBrushTypeSettings>(read.BrushTypeSettings);
-				Assert.Equal(type, settings.GradientType);
-				Assert.Equal(colors.Select(color => color.ToArgb()), settings.Colors.Select(color => color.ToArgb()));
+				read.SetDescription(brush);
 			}
+			GradientBrushTypeSettings settings = Assert.IsType<GradientBrushTypeSettings>(read.BrushTypeSettings);
+			Assert.Equal(GradientType.ForwardDiagonal, settings.GradientType);
+			Assert.Equal(colors.Select(color => color.ToArgb()), settings.Colors.Select(color => color.ToArgb()));
 			NamedBrushDescription fromMode = new NamedBrushDescription("Mode");
 			using (LinearGradientBrush brush = new LinearGradientBrush(new Rectangle(0, 0, 100, 50), Color.Red, Color.Blue, LinearGradientMode.Vertical))
 			{

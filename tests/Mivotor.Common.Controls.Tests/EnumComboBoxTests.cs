@@ -25,15 +25,6 @@ namespace Mivotor.Common.Controls.Tests
 			UnknownEnumValue
 		}
 
-		[TypeConverter(typeof(EnumDescriptionConverter))]
-		public enum Size
-		{
-			[Description("Small one")]
-			Small,
-			[Description("Big one")]
-			Big
-		}
-
 		[Fact]
 		public void ListsEnumValuesAndSelectsByValue()
 		{
@@ -94,12 +85,12 @@ namespace Mivotor.Common.Controls.Tests
 		}
 
 		[Fact]
-		public void GridCellShowsEnumThroughItsConverter()
+		public void GridCellShowsProductEnumByItsResourceDescription()
 		{
 			GridGroupingControl grid = new GridGroupingControl();
 			EnumCellTypeModel model = new EnumCellTypeModel(grid.TableModel);
 			grid.TableModel.CellModels.Add("Enum", model);
-			Assert.Equal("Big one", model.GetFormattedText(new GridStyleInfo(), Size.Big, 0));
+			Assert.Equal("Top to bottom", model.GetFormattedText(new GridStyleInfo(), PageOrder.TopToBottom, 0));
 		}
 	}
 }

@@ -97,9 +97,8 @@ namespace Mivotor.Common.Controls.PlotGridControls
 
         void RemoveSelectedColors()
         {
-            // At least two colours always remain. Rows are deleted from the bottom up, so the
-            // indices of rows not yet visited stay valid. Count is checked again inside the loop
-            // because each deletion lowers it. With four colours and all four rows selected, deleting
+            // At least two colours always remain. Count is checked again inside the loop because
+            // each deletion lowers it. With four colours and all four rows selected, deleting
             // stops once two remain.
             if (m_ColorItemList.Count > 2)
             {

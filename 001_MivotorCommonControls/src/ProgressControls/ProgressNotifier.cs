@@ -551,8 +551,7 @@ namespace Mivotor.Common.Controls.ProgressControls
 					cancelled = ProgressDialog.HasUserCancelled;
 				}
 
-				//this is needed since the pass through arguments are all readonly; Result throws
-				//when the work failed or was cancelled, so it is passed on only otherwise
+				//this is needed since the pass through arguments are all readonly
 				OperationCompleted(this, new
 					RunWorkerCompletedEventArgs(e.Error == null && !e.Cancelled ? e.Result : null, e.Error, cancelled));
 			}

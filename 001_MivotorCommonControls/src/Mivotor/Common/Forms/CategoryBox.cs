@@ -38,7 +38,7 @@ namespace Mivotor.Common.Forms
 		private Point m_HelpIconPoint; //Co-ordinates from where the help icon is displayed.
 		private Rectangle m_HelpIconRect; //Rectangle for help icon
 		private Rectangle m_GroupHeaderRect; //The header rectangle
-		private string m_CategoryName = String.Empty;  //Title of the category box; never null, since Mono gives a handle created from the constructor this text
+		private string m_CategoryName = String.Empty;  //Title of the category box
 
 		private bool m_DrawHelpIcon;  //indicator for the visibility for the help icon
 		private bool m_OnMouseOver;  //indicator for the rectangle being hovered

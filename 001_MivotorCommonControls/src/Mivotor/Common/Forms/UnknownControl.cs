@@ -1,5 +1,4 @@
 using System.ComponentModel.Design;
-using System.Drawing;
 using System.Windows.Forms;
 using Mivotor.Common.Serialization;
 
@@ -20,7 +19,6 @@ namespace Mivotor.Common.Forms
 		public UnknownControl()
 		{
 			this.Text = Mivotor.Common.Controls.Properties.Resources.UnknownControl;
-			this.SetStyle( ControlStyles.ResizeRedraw, true );
 		}
 
 		string IControlCmSerializable.SerializationId
@@ -48,20 +46,6 @@ namespace Mivotor.Common.Forms
 		void ICmSerializable.WriteTo( ICmSerializationTarget target )
 		{
 			ControlSerializationHelper.WriteStandardControlProperties( this, target );
-		}
-
-		/// <summary>
-		/// Draws a frame and the text.
-		/// </summary>
-		protected override void OnPaint( PaintEventArgs e )
-		{
-			base.OnPaint( e );
-			Rectangle bounds = this.ClientRectangle;
-			bounds.Width -= 1;
-			bounds.Height -= 1;
-			e.Graphics.DrawRectangle( SystemPens.ControlDark, bounds );
-			TextRenderer.DrawText( e.Graphics, this.Text, this.Font, this.ClientRectangle, this.ForeColor,
-				TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter );
 		}
 	}
 }

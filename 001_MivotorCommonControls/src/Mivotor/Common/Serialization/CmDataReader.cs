@@ -19,10 +19,6 @@ namespace Mivotor.Common.Serialization
 		/// looked up among first.</param>
 		public CmDataReader( XmlDocument xmlDocument, Type[] knownRootTypes )
 		{
-			if (xmlDocument == null)
-			{
-				throw new ArgumentNullException( "xmlDocument" );
-			}
 			CmSerializationContext context = new CmSerializationContext();
 			if (knownRootTypes != null)
 			{

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace Mivotor.Common.Serialization
 {
 	/// <summary>
@@ -8,30 +6,12 @@ namespace Mivotor.Common.Serialization
 	/// </summary>
 	public sealed class CmSerializationConditions
 	{
-		private readonly Dictionary<string, object> m_Values = new Dictionary<string, object>();
-
 		/// <summary>
-		/// Defines a condition with a value; a null value removes it.
-		/// </summary>
-		public void DefineValue( string conditionName, object value )
-		{
-			if (value == null)
-			{
-				m_Values.Remove( conditionName );
-			}
-			else
-			{
-				m_Values[conditionName] = value;
-			}
-		}
-
-		/// <summary>
-		/// Gets the value of a condition, or null when it is not defined.
+		/// Gets the value of a condition, or null when it is not defined; the serializations of this library define none.
 		/// </summary>
 		public object GetDefinedValue( string conditionName )
 		{
-			object value;
-			return m_Values.TryGetValue( conditionName, out value ) ? value : null;
+			return null;
 		}
 	}
 }

@@ -5,7 +5,6 @@ namespace Mivotor.Common.Serialization
 	/// <summary>
 	/// Thrown when a value that must be present is missing from a serialization source.
 	/// </summary>
-	[Serializable]
 	public class MissingSerializationValueException : Exception
 	{
 		/// <summary>
@@ -13,15 +12,6 @@ namespace Mivotor.Common.Serialization
 		/// </summary>
 		public MissingSerializationValueException( string name )
 			: base( "Missing serialization value: " + name )
-		{
-		}
-
-		/// <summary>
-		/// Deserialization constructor.
-		/// </summary>
-		protected MissingSerializationValueException( System.Runtime.Serialization.SerializationInfo info,
-			System.Runtime.Serialization.StreamingContext context )
-			: base( info, context )
 		{
 		}
 	}

@@ -9,24 +9,16 @@ namespace Mivotor.Common.Utilities
 	/// in that manifest are created.
 	/// </summary>
 	/// <remarks>
-	/// This host has no side-by-side activation: activating the context only records that it is
-	/// active, and COM classes are found as registered.
+	/// This host has no side-by-side activation: activating and deactivating the context do
+	/// nothing, and COM classes are found as registered.
 	/// </remarks>
 	public sealed class ComActivationContext
 	{
-		private Activation m_Current;
-
 		/// <summary>
 		/// One activation of a context, returned by <see cref="Activate"/> and handed back to <see cref="Deactivate"/>.
 		/// </summary>
 		public sealed class Activation
 		{
-			internal Activation(Activation previous)
-			{
-				Previous = previous;
-			}
-
-			internal Activation Previous { get; private set; }
 		}
 
 		/// <summary>
@@ -55,20 +47,19 @@ namespace Mivotor.Common.Utilities
 		}
 
 		/// <summary>
-		/// Makes this context the active one until the returned activation is deactivated.
+		/// Makes this context the active one until the returned activation is deactivated; with no
+		/// side-by-side activation on this host, nothing is activated.
 		/// </summary>
 		public Activation Activate()
 		{
-			m_Current = new Activation(m_Current);
-			return m_Current;
+			return new Activation();
 		}
 
 		/// <summary>
-		/// Ends <paramref name="activation"/>; the activation before it becomes current again.
+		/// Ends <paramref name="activation"/>; with no side-by-side activation on this host, there is nothing to end.
 		/// </summary>
 		public void Deactivate(Activation activation)
 		{
-			m_Current = activation.Previous;
 		}
 	}
 }

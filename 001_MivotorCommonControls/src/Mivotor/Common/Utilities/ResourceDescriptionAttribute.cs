@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Reflection;
-using System.Resources;
 
 namespace Mivotor.Common.Utilities
 {
@@ -26,22 +25,6 @@ namespace Mivotor.Common.Utilities
 		}
 
 		/// <summary>
-		/// The name of the string resource.
-		/// </summary>
-		public string ResourceName
-		{
-			get { return m_ResourceName; }
-		}
-
-		/// <summary>
-		/// The resource class that holds the string.
-		/// </summary>
-		public Type ResourceType
-		{
-			get { return m_ResourceType; }
-		}
-
-		/// <summary>
 		/// The text of the resource in the current UI culture.
 		/// </summary>
 		public override string Description
@@ -50,17 +33,12 @@ namespace Mivotor.Common.Utilities
 		}
 
 		/// <summary>
-		/// Reads the class's static string property of that name, or else asks its ResourceManager.
+		/// Reads the class's static string property of that name.
 		/// </summary>
 		private string LookUp()
 		{
 			PropertyInfo property = m_ResourceType.GetProperty(m_ResourceName, StaticMembers, null, typeof(string), Type.EmptyTypes, null);
-			if (property != null)
-				return (string)property.GetValue(null, null);
-
-			PropertyInfo managerProperty = m_ResourceType.GetProperty("ResourceManager", StaticMembers);
-			ResourceManager manager = (ResourceManager)managerProperty.GetValue(null, null);
-			return manager.GetString(m_ResourceName);
+			return (string)property.GetValue(null, null);
 		}
 	}
 }

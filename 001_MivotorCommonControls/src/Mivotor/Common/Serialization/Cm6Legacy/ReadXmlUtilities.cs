@@ -52,10 +52,6 @@ namespace Mivotor.Common.Serialization.Cm6Legacy
 		/// </summary>
 		public static string GetString( XmlNode node, string name )
 		{
-			if (node == null)
-			{
-				throw new ArgumentNullException( "node" );
-			}
 			XmlAttribute attribute = node.Attributes != null ? node.Attributes[name] : null;
 			if (attribute != null)
 			{

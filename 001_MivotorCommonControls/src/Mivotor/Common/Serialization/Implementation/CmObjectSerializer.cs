@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -23,9 +22,6 @@ namespace Mivotor.Common.Serialization.Implementation
 		private const string NullAttribute = "null";
 		private const string TypeAttribute = "type";
 		private const string ItemElement = "Item";
-
-		private static readonly ConcurrentDictionary<Type, DataMember[]> s_Members = new ConcurrentDictionary<Type, DataMember[]>();
-		private static readonly ConcurrentDictionary<Type, bool> s_Simple = new ConcurrentDictionary<Type, bool>();
 
 		#region Data members
 
@@ -64,42 +60,39 @@ namespace Mivotor.Common.Serialization.Implementation
 		/// </summary>
 		private static DataMember[] GetMembers( Type type )
 		{
-			return s_Members.GetOrAdd( type, t =>
+			List<DataMember> members = new List<DataMember>();
+			HashSet<string> names = new HashSet<string>();
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			for (Type level = type; level != null && level != typeof( object ); level = level.BaseType)
 			{
-				List<DataMember> members = new List<DataMember>();
-				HashSet<string> names = new HashSet<string>();
-				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-				for (Type level = t; level != null && level != typeof( object ); level = level.BaseType)
+				List<MemberInfo> levelMembers = new List<MemberInfo>( level.GetFields( flags ) );
+				levelMembers.AddRange( level.GetProperties( flags ) );
+				List<DataMember> found = new List<DataMember>();
+				foreach (MemberInfo member in levelMembers)
 				{
-					List<MemberInfo> levelMembers = new List<MemberInfo>( level.GetFields( flags ) );
-					levelMembers.AddRange( level.GetProperties( flags ) );
-					List<DataMember> found = new List<DataMember>();
-					foreach (MemberInfo member in levelMembers)
+					CmDataMemberAttribute attribute = (CmDataMemberAttribute)Attribute.GetCustomAttribute( member, typeof( CmDataMemberAttribute ), false );
+					PropertyInfo property = member as PropertyInfo;
+					if (attribute == null || (property != null && property.GetIndexParameters().Length > 0))
 					{
-						CmDataMemberAttribute attribute = (CmDataMemberAttribute)Attribute.GetCustomAttribute( member, typeof( CmDataMemberAttribute ), false );
-						PropertyInfo property = member as PropertyInfo;
-						if (attribute == null || (property != null && property.GetIndexParameters().Length > 0))
-						{
-							continue;
-						}
-						DataMember dataMember = new DataMember();
-						dataMember.Field = member as FieldInfo;
-						dataMember.Property = property;
-						dataMember.Attribute = attribute;
-						dataMember.Name = string.IsNullOrEmpty( attribute.MemberName ) ? member.Name : attribute.MemberName;
-						dataMember.Type = attribute.SerializationType
-							?? (dataMember.Field != null ? dataMember.Field.FieldType : property.PropertyType);
-						dataMember.ItemType = IsList( dataMember.Type ) ? (attribute.KnownType ?? GetItemType( dataMember.Type )) : null;
-						if (names.Add( dataMember.Name ))
-						{
-							found.Add( dataMember );
-						}
+						continue;
 					}
-					// Members of a base class come first.
-					members.InsertRange( 0, found );
+					DataMember dataMember = new DataMember();
+					dataMember.Field = member as FieldInfo;
+					dataMember.Property = property;
+					dataMember.Attribute = attribute;
+					dataMember.Name = string.IsNullOrEmpty( attribute.MemberName ) ? member.Name : attribute.MemberName;
+					dataMember.Type = attribute.SerializationType
+						?? (dataMember.Field != null ? dataMember.Field.FieldType : property.PropertyType);
+					dataMember.ItemType = IsList( dataMember.Type ) ? (attribute.KnownType ?? GetItemType( dataMember.Type )) : null;
+					if (names.Add( dataMember.Name ))
+					{
+						found.Add( dataMember );
+					}
 				}
-				return members.ToArray();
-			} );
+				// Members of a base class come first.
+				members.InsertRange( 0, found );
+			}
+			return members.ToArray();
 		}
 
 		private static bool IsActive( DataMember member, CmSerializationContext context )
@@ -154,20 +147,17 @@ namespace Mivotor.Common.Serialization.Implementation
 		/// </summary>
 		private static bool IsSimple( Type type )
 		{
-			return s_Simple.GetOrAdd( type, t =>
+			if (type.IsPrimitive || type.IsEnum || type == typeof( string ) || type == typeof( decimal ) || type == typeof( Color ))
 			{
-				if (t.IsPrimitive || t.IsEnum || t == typeof( string ) || t == typeof( decimal ) || t == typeof( Color ))
-				{
-					return true;
-				}
-				if (t.IsInterface || t == typeof( object ) || GetContract( t ) != null
-					|| typeof( ICmSerializable ).IsAssignableFrom( t ) || typeof( IEnumerable ).IsAssignableFrom( t ))
-				{
-					return false;
-				}
-				TypeConverter converter = TypeDescriptor.GetConverter( t );
-				return converter.CanConvertTo( typeof( string ) ) && converter.CanConvertFrom( typeof( string ) );
-			} );
+				return true;
+			}
+			if (type.IsInterface || type == typeof( object ) || GetContract( type ) != null
+				|| typeof( ICmSerializable ).IsAssignableFrom( type ) || typeof( IEnumerable ).IsAssignableFrom( type ))
+			{
+				return false;
+			}
+			TypeConverter converter = TypeDescriptor.GetConverter( type );
+			return converter.CanConvertTo( typeof( string ) ) && converter.CanConvertFrom( typeof( string ) );
 		}
 
 		private static object CreateInstance( Type type, Type itemType )
