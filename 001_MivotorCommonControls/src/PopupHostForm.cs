@@ -289,7 +289,7 @@ namespace Mivotor.Common.Controls
                 RaiseCancelled();
             }
 
-            // If the popup was not being open, proceed with closing it; otherwise ShowPopup closes it when done opening
+            // If the popup was not being open, proceed with closing it
             if (!m_IsOpeningPopup)
             {
                 CloseOrHideForm();
