@@ -18,15 +18,21 @@ namespace Mivotor.Common.Controls.Tests
 			return (T)parent.Controls[name];
 		}
 
+		/// <summary>Shows the control on the form and gives it a 10 pt font.</summary>
+		private static SmartFontControl ShowWithTenPointFont(Form form, SmartFontControl control)
+		{
+			form.Controls.Add(control);
+			form.Show();
+			control.ControlledFont = new Font(FontFamily.GenericSansSerif, 10);
+			return control;
+		}
+
 		[Fact]
 		public void TypedSizeBoldAndPickedColourReachTheFont()
 		{
 			using (Form form = new Form())
 			{
-				SmartFontControl control = new SmartFontControl { ShowColor = true, Width = 400 };
-				form.Controls.Add(control);
-				form.Show();
-				control.ControlledFont = new Font(FontFamily.GenericSansSerif, 10);
+				SmartFontControl control = ShowWithTenPointFont(form, new SmartFontControl { ShowColor = true, Width = 400 });
 				int fontChanges = 0, colorChanges = 0, propertyChanges = 0;
 				control.ControlledFontChanged += (sender, e) => fontChanges++;
 				control.ControlledColorChanged += (sender, e) => colorChanges++;
@@ -60,10 +66,7 @@ namespace Mivotor.Common.Controls.Tests
 		{
 			using (Form form = new Form())
 			{
-				SmartFontControl control = new SmartFontControl();
-				form.Controls.Add(control);
-				form.Show();
-				control.ControlledFont = new Font(FontFamily.GenericSansSerif, 10);
+				SmartFontControl control = ShowWithTenPointFont(form, new SmartFontControl());
 				ComboBoxAdv size = Child<ComboBoxAdv>(control, "comboBoxAdvSize");
 				foreach (string text in new[] { "", "big", "12 px", "2000" })
 				{
@@ -79,10 +82,7 @@ namespace Mivotor.Common.Controls.Tests
 		{
 			using (Form form = new Form())
 			{
-				SmartFontControl control = new SmartFontControl();
-				form.Controls.Add(control);
-				form.Show();
-				control.ControlledFont = new Font(FontFamily.GenericSansSerif, 10);
+				SmartFontControl control = ShowWithTenPointFont(form, new SmartFontControl());
 				ComboBoxAdv size = Child<ComboBoxAdv>(control, "comboBoxAdvSize");
 				size.Text = "5 mm";
 				Assert.True(control.ValidateChildren());
