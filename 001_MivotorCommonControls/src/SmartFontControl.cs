@@ -948,6 +948,7 @@ namespace Mivotor.Common.Controls
                     this.Color = fontDlg.Color;
                     OnControlledColorChanged();
                 }
+                UpdateControls();
                 OnControlledFontChanged();
             }
         }

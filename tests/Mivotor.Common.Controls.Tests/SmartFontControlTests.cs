@@ -92,5 +92,31 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(string.Format("{0} mm", 5.25), size.Text);
 			}
 		}
+
+		[Fact]
+		public void SizePickedInTheStandardFontDialogShowsInTheSizeBoxAndSurvivesValidation()
+		{
+			using (Form form = new Form())
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				SmartFontControl control = ShowWithTenPointFont(form, new SmartFontControl { ShowStandardFontDialog = true });
+				timer.Tick += (sender, e) =>
+				{
+					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.Modal && open.Visible);
+					if (dialog != null)
+					{
+						timer.Stop();
+						dialog.Controls.OfType<ListBox>().First(list => list.Items.Contains("20")).SelectedItem = "20";
+						((IButtonControl)dialog.AcceptButton).PerformClick();
+					}
+				};
+				timer.Start();
+				Child<ButtonAdv>(control, "buttonAdvMore").PerformClick();
+				Assert.Equal(20, control.ControlledFont.Size);
+				Assert.Equal("20 pt", Child<ComboBoxAdv>(control, "comboBoxAdvSize").Text);
+				Assert.True(control.ValidateChildren());
+				Assert.Equal(20, control.ControlledFont.Size);
+			}
+		}
 	}
 }
