@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -13,11 +14,6 @@ namespace Mivotor.Common.Controls.Tests
 	/// </summary>
 	public class SmartFontControlTests
 	{
-		private static T Child<T>(Control parent, string name) where T : Control
-		{
-			return (T)parent.Controls[name];
-		}
-
 		/// <summary>Shows the control on the form and gives it a 10 pt font.</summary>
 		private static SmartFontControl ShowWithTenPointFont(Form form, SmartFontControl control)
 		{
@@ -38,10 +34,10 @@ namespace Mivotor.Common.Controls.Tests
 				control.ControlledColorChanged += (sender, e) => colorChanges++;
 				control.PropertyValueChanged += (sender, e) => propertyChanges++;
 
-				Child<ComboBoxAdv>(control, "comboBoxAdvSize").Text = "12";
+				BrushGridGroupingControlTests.Find<ComboBoxAdv>(control, "comboBoxAdvSize").Text = "12";
 				Assert.True(control.ValidateChildren());
 				Assert.Equal(12, control.ControlledFont.Size);
-				Child<ButtonAdv>(control, "buttonAdvBold").PerformClick();
+				BrushGridGroupingControlTests.Find<ButtonAdv>(control, "buttonAdvBold").PerformClick();
 				Assert.True(control.ControlledFont.Bold);
 				Assert.Equal(2, fontChanges);
 
@@ -67,7 +63,7 @@ namespace Mivotor.Common.Controls.Tests
 			using (Form form = new Form())
 			{
 				SmartFontControl control = ShowWithTenPointFont(form, new SmartFontControl());
-				ComboBoxAdv size = Child<ComboBoxAdv>(control, "comboBoxAdvSize");
+				ComboBoxAdv size = BrushGridGroupingControlTests.Find<ComboBoxAdv>(control, "comboBoxAdvSize");
 				foreach (string text in new[] { "", "big", "12 px", "2000" })
 				{
 					size.Text = text;
@@ -83,10 +79,10 @@ namespace Mivotor.Common.Controls.Tests
 			using (Form form = new Form())
 			{
 				SmartFontControl control = ShowWithTenPointFont(form, new SmartFontControl());
-				ComboBoxAdv size = Child<ComboBoxAdv>(control, "comboBoxAdvSize");
+				ComboBoxAdv size = BrushGridGroupingControlTests.Find<ComboBoxAdv>(control, "comboBoxAdvSize");
 				size.Text = "5 mm";
 				Assert.True(control.ValidateChildren());
-				Child<ButtonAdv>(control, "buttonAdvIncrease").PerformClick();
+				BrushGridGroupingControlTests.Find<ButtonAdv>(control, "buttonAdvIncrease").PerformClick();
 				Assert.Equal(GraphicsUnit.Millimeter, control.ControlledFont.Unit);
 				Assert.Equal(5.25f, control.ControlledFont.Size);
 				Assert.Equal(string.Format("{0} mm", 5.25), size.Text);
@@ -97,23 +93,17 @@ namespace Mivotor.Common.Controls.Tests
 		public void SizePickedInTheStandardFontDialogShowsInTheSizeBoxAndSurvivesValidation()
 		{
 			using (Form form = new Form())
-			using (Timer timer = new Timer { Interval = 50 })
 			{
 				SmartFontControl control = ShowWithTenPointFont(form, new SmartFontControl { ShowStandardFontDialog = true });
-				timer.Tick += (sender, e) =>
+				Func<Exception> shown = BrushGridGroupingControlTests.WhenDialogShows("DialogForm", dialog =>
 				{
-					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.Modal && open.Visible);
-					if (dialog != null)
-					{
-						timer.Stop();
-						dialog.Controls.OfType<ListBox>().First(list => list.Items.Contains("20")).SelectedItem = "20";
-						((IButtonControl)dialog.AcceptButton).PerformClick();
-					}
-				};
-				timer.Start();
-				Child<ButtonAdv>(control, "buttonAdvMore").PerformClick();
+					dialog.Controls.OfType<ListBox>().First(list => list.Items.Contains("20")).SelectedItem = "20";
+					((IButtonControl)dialog.AcceptButton).PerformClick();
+				});
+				BrushGridGroupingControlTests.Find<ButtonAdv>(control, "buttonAdvMore").PerformClick();
+				Assert.Null(shown());
 				Assert.Equal(20, control.ControlledFont.Size);
-				Assert.Equal("20 pt", Child<ComboBoxAdv>(control, "comboBoxAdvSize").Text);
+				Assert.Equal("20 pt", BrushGridGroupingControlTests.Find<ComboBoxAdv>(control, "comboBoxAdvSize").Text);
 				Assert.True(control.ValidateChildren());
 				Assert.Equal(20, control.ControlledFont.Size);
 			}
