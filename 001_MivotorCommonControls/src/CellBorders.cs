@@ -65,13 +65,13 @@ namespace Mivotor.Common.Controls
             return (this.BorderStyle == CellBorderStyle.Solid)
                 ? this.Color 
                     + CultureInfo.CurrentCulture.TextInfo.ListSeparator 
-                    + this.BorderStyle 
+                    + this.BorderStyle.ToLocalizedString() 
                     + CultureInfo.CurrentCulture.TextInfo.ListSeparator 
-                    + this.BorderWeight
+                    + this.BorderWeight.ToLocalizedString()
                     : 
                     this.Color
                     + CultureInfo.CurrentCulture.TextInfo.ListSeparator 
-                    + this.BorderStyle;
+                    + this.BorderStyle.ToLocalizedString();
             
         }
       
