@@ -532,7 +532,7 @@ namespace Mivotor.Common.Controls
                 toSkip = false;
                 foreach (CellRange sortedRange in sortedRanges)
                 {
-                    // Comparing with Equals throws if an item is not a CellRange.
+                    // Comparing with Equals returns false if an item is not a CellRange.
                     if (sortedRange.Equals(range))
                     {
                         toSkip = true;
@@ -596,6 +596,7 @@ namespace Mivotor.Common.Controls
             else if (count == 1)
             {
                 CellRange range = cellRange.SubRanges.First();
+                m_SubRanges = new List<CellRange>();
                 m_Left = range.Left;
                 m_Top = range.Top;
                 m_Right = range.Right;
@@ -603,6 +604,7 @@ namespace Mivotor.Common.Controls
             }
             else
             {
+                m_SubRanges = new List<CellRange>();
                 m_Left = cellRange.Left;
                 m_Top = cellRange.Top;
                 m_Right = cellRange.Right;
@@ -617,11 +619,11 @@ namespace Mivotor.Common.Controls
         /// <returns>True if the same as the other cell range.</returns>
         public override bool Equals(object obj)
         {
-            // A null or non-CellRange argument throws instead of returning false.
+            // A null or non-CellRange argument is never equal.
             var otherRange = obj as CellRange;
             if (otherRange == null)
             {
-                throw new ArgumentException("obj is no CellRange");
+                return false;
             }
 
             // Compare without subranges first.
@@ -659,9 +661,17 @@ namespace Mivotor.Common.Controls
         /// <returns>The hash code.</returns>
         public override int GetHashCode()
         {
-            // The hash is based on reference identity and is not derived from the bounds, so two
-            // equal ranges can get different hash codes.
-            return base.GetHashCode();
+            // The hash is derived from the outer bounds, so two equal ranges get the same hash
+            // code.
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + m_Left;
+                hash = hash * 31 + m_Top;
+                hash = hash * 31 + m_Right;
+                hash = hash * 31 + m_Bottom;
+                return hash;
+            }
         }
 
         /// <summary>
@@ -715,8 +725,8 @@ namespace Mivotor.Common.Controls
             {
                 throw new ArgumentException("Wrong adress format");
             }
-            // This Substring length is only correct when the first '$' is at index 0.
-            string columnAdress = cellAdress.Substring(index + 1, index2 - 1);
+            // The column part lies between the first and the second '$'.
+            string columnAdress = cellAdress.Substring(index + 1, index2 - index - 1);
             string rowAdress = cellAdress.Substring(index2 + 1);
             left = ConvertColumnFromCellAdressFormat(columnAdress) - 1;
             // Convert.ToInt32 throws FormatException on a row part that is not a number, and an
