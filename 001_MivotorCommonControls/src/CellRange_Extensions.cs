@@ -63,6 +63,10 @@ namespace Mivotor.Common.Controls
                 // start at or below the first changed row.
                 if (cellRange.Top > e.Range.Bottom - e.Range.Height)
                 {
+                    if (e.ChangedType == SheetChangedType.RowDeleted && cellRange.Top <= e.Range.Bottom)
+                    {
+                        return new CellRange(cellRange.Left, e.Range.Top, cellRange.Right, cellRange.Bottom - e.Range.Height);
+                    }
                     int sign = e.ChangedType == SheetChangedType.RowAdded ? e.Range.Height : -e.Range.Height;
                     // If the shift would move the top above row 0, the range is returned unchanged
                     // instead.
@@ -83,6 +87,10 @@ namespace Mivotor.Common.Controls
                 // of this range.
                 if (cellRange.Left > e.Range.Right - e.Range.Width && e.Range.Intersects(cellRange.Top, cellRange.Bottom))
                 {
+                    if (e.ChangedType == SheetChangedType.ColumnDeleted && cellRange.Left <= e.Range.Right)
+                    {
+                        return new CellRange(e.Range.Left, cellRange.Top, cellRange.Right - e.Range.Width, cellRange.Bottom);
+                    }
                     int sign = e.ChangedType == SheetChangedType.ColumnAdded ? e.Range.Width : -e.Range.Width;
                     if (cellRange.Left + sign >= 0)
                     {
@@ -101,12 +109,12 @@ namespace Mivotor.Common.Controls
             {
                 if (e.ChangedType == SheetChangedType.RowAdded || e.ChangedType == SheetChangedType.RowDeleted)
                 {
-                    int sign = e.ChangedType == SheetChangedType.RowAdded ? e.Range.Height : -e.Range.Height;
+                    int sign = e.ChangedType == SheetChangedType.RowAdded ? e.Range.Height : -(Math.Min(cellRange.Bottom, e.Range.Bottom) - e.Range.Top + 1);
                     return new CellRange(cellRange.Left, cellRange.Top, cellRange.Right, Math.Max(cellRange.Top, cellRange.Bottom + sign));
                 }
                 if (e.ChangedType == SheetChangedType.ColumnAdded || e.ChangedType == SheetChangedType.ColumnDeleted)
                 {
-                    int sign = e.ChangedType == SheetChangedType.ColumnAdded ? e.Range.Width : -e.Range.Width;
+                    int sign = e.ChangedType == SheetChangedType.ColumnAdded ? e.Range.Width : -(Math.Min(cellRange.Right, e.Range.Right) - e.Range.Left + 1);
                     return new CellRange(cellRange.Left, cellRange.Top, Math.Max(cellRange.Left, cellRange.Right + sign), cellRange.Bottom);
                 }
             }
