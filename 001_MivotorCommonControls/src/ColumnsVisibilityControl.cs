@@ -404,7 +404,16 @@ namespace Mivotor.Common.Controls
         {
             if (sourceListView.SelectedItems.Count > 0)
             {
-                foreach (ListViewItem item in sourceListView.SelectedItems)
+                // Moving down is done bottom-up so adjacent selected rows keep their order.
+                var selectedItems = new ListViewItem[sourceListView.SelectedItems.Count];
+                sourceListView.SelectedItems.CopyTo(selectedItems, 0);
+
+                if (direction == Direction.Down)
+                {
+                    Array.Reverse(selectedItems);
+                }
+
+                foreach (ListViewItem item in selectedItems)
                 {
                     // The first row cannot move up and the last row cannot move down.
                     var isDirectionSupported = direction == Direction.Up ? item.Index > 0 : item.Index < sourceListView.Items.Count - 1;
@@ -451,7 +460,7 @@ namespace Mivotor.Common.Controls
 
             // Rows are walked until the delimiter, so the delimiter row must be present. Rows
             // above it become visible and black.
-            while (m_DragDropListViewColumns.Items[i].Text != delimiter)
+            while (i < m_DragDropListViewColumns.Items.Count && m_DragDropListViewColumns.Items[i].Text != delimiter)
             {
                 var columnVisibilityItem = m_DragDropListViewColumns.Items[i].Tag as IColumnVisibilityManagement;
                 columnVisibilityItem.Visible = true;
@@ -471,7 +480,7 @@ namespace Mivotor.Common.Controls
                 i++;
             }
 
-            if (delimiterCount == 0)
+            if (delimiterCount == 0 && m_DragDropListViewColumns.Items.Count > 1)
             {
                 // After the move up and move down, sometimes the visible columns will be missing,
                 // this block ensures columns will be visible properly.
