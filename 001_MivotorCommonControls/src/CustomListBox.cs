@@ -530,7 +530,7 @@ namespace Mivotor.Common.Controls
         /// <summary>
         /// diff is the number of whole items that fit in the client height. For example, with
         /// height 100 and ItemHeight 16: 6 × 16 = 96 fits and 7 × 16 = 112 does not, so diff is 6.
-        /// The new index is SelectedIndex + 5, clamped to the last item.
+        /// The new index is FocusIndex + 5, clamped to the last item.
         /// </summary>
         private void HandleKeyPageDown(bool shiftPressed)
         {
@@ -548,7 +548,7 @@ namespace Mivotor.Common.Controls
                 }
 
                 var index = FocusIndex;
-                var tmp = SelectedIndex + diff - 1;
+                var tmp = index + diff - 1;
                 var newSelectedIndex = tmp >= Items.Count ? Items.Count - 1 : tmp;
 
                 // No move and no event when the page step lands on the current focus, for example
@@ -580,8 +580,8 @@ namespace Mivotor.Common.Controls
                 }
 
                 var index = FocusIndex;
-                // Mirror of page down: SelectedIndex - (diff - 1), clamped to 0.
-                var tmp = SelectedIndex - diff + 1;
+                // Mirror of page down: FocusIndex - (diff - 1), clamped to 0.
+                var tmp = index - diff + 1;
                 var newSelectedIndex = tmp < 0 ? 0 : tmp;
 
                 if (index == newSelectedIndex) return;
