@@ -265,7 +265,8 @@ namespace Mivotor.Common.Controls
         #region Functions
         private bool CollectionHasProperties()
         {
-            return m_ColumnsManagementInfo.ColumnVisibilityManagement.Any(cvm => cvm.Properties != null);
+            return m_ColumnsManagementInfo != null &&
+                   m_ColumnsManagementInfo.ColumnVisibilityManagement.Any(cvm => cvm.Properties != null);
         }
 
         /// <summary>
