@@ -58,7 +58,7 @@ namespace Mivotor.Common.Controls
         {
             //special cases the height
             //  of the popup to prevent it from becoming huge
-            if (m_ListBox.Items.Count > 30)
+            if (m_ListBox.Items.Count > maxEntries)
             {
                 return m_ListBox.ItemHeight * maxEntries;
             }
