@@ -52,11 +52,11 @@ namespace Mivotor.Common.Controls
         {
             get
             {
-                if (!HasEnumType())
+                if (!HasEnumType() || SelectedItem == null)
                 {
                     return null;
                 }
-                // An item must be selected, because SelectedItem is null otherwise. The text is
+                // With no item selected there is no value to return. The text is
                 // mapped back to a value of EnumType.
                 return Mivotor.Common.Utilities.EnumHelper.GetEnumValue(SelectedItem.ToString(), EnumType);               
             }
