@@ -53,11 +53,11 @@ namespace Mivotor.Common.Controls
         {
             get
             {
-                if (!HasEnumType())
+                if (!HasEnumType() || this.SelectedItem == null)
                 {
                     return null;
                 }
-                // Requires a selected item, because SelectedItem is null when nothing is chosen.
+                // Returns null when nothing is chosen, because SelectedItem is null then.
                 return Mivotor.Common.Utilities.EnumHelper.GetEnumValue(this.SelectedItem.ToString(), EnumType);               
             }
             set
