@@ -104,8 +104,8 @@ namespace Mivotor.Common.Controls
         }
 
         /// <summary>
-        /// Adding a container never refreshes the list, so radio buttons it already holds when it
-        /// is added are picked up only at the next refresh.
+        /// Adding a container refreshes the list, so radio buttons it already holds when it is
+        /// added are picked up at once.
         /// </summary>
         private void AddControl(Control control)
         {
@@ -118,6 +118,7 @@ namespace Mivotor.Common.Controls
                 // Each non-radio control gets hooked, but only its own add and remove events are
                 // watched; grandchildren present at that moment are not hooked.
                 HookControl(control);
+                UpdateRadioButtonList();
             }
         }
 
@@ -130,6 +131,7 @@ namespace Mivotor.Common.Controls
             else
             {
                 UnhookControl(control);
+                UpdateRadioButtonList();
             }
         }
 
