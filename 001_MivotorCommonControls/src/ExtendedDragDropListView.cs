@@ -310,8 +310,8 @@ namespace Mivotor.Common.Controls
                 }
                 else
                 {
-                    targetIndex = this.InsertionMarkIndex < this.Items.Count
-                                    ? this.InsertionMarkIndex
+                    targetIndex = this.InsertionMarkIndex < this.Items.Count - 1
+                                    ? this.InsertionMarkIndex + 1
                                     : this.Items.Count - 1;
                 }
             }
