@@ -84,7 +84,7 @@ namespace Mivotor.Common.Controls
                     // Never null for the three known options; an unknown value returns null here
                     // and throws on the next line.
                     var button = this.GetAssociatedButton(value);
-                    if ((button.Enabled && button.Visible) || FilterBarViewOption.All == value)
+                    if ((button.Enabled && button.Available) || FilterBarViewOption.All == value)
                     {
                         m_ViewOption = value;
                         m_PropertyChangeManager.RaiseEvent("ViewOption", this);
@@ -116,6 +116,15 @@ namespace Mivotor.Common.Controls
                 if (filterText != m_FilterText)
                 {
                     m_FilterText = filterText;
+                    if (value != m_TextBoxFilter.Text)
+                    {
+                        m_TextBoxFilter.ForeColor = m_FilterTextValid ? m_ValidFilterTextColor : m_InvalidFilterTextColor;
+                        m_TextBoxFilter.Text = FilterText;
+                        if (!m_TextBoxFilter.Focused)
+                        {
+                            ShowFilterPrompt();
+                        }
+                    }
                     m_PropertyChangeManager.RaiseEvent("FilterText", this);
                     // The far image is a filter icon while the text is empty and a close icon
                     // otherwise; clicking that close area clears the text, see
