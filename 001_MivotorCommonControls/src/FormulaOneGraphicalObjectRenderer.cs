@@ -1003,13 +1003,13 @@ namespace Mivotor.Common.Controls
             int objectId = F1Book.ObjNameToID(objName);
             F1Book.ObjGetPos(F1Book.ObjNameToID(objName), out left, out top, out width, out height);
 
-            // Pixel size plus the current pixel position is turned into twips. The twips width and
-            // height are then mapped by TwipsToRC onto a column and row, which become the new
+            // Pixel size plus the current pixel position is turned into twips. The twips right and
+            // bottom edges are then mapped by TwipsToRC onto a column and row, which become the new
             // right and bottom edges while left and top stay unchanged.
             Point objPoint = GetObjectPosition(objName);
             int fRow, fCol;
             Rectangle rect = GraphicsHelper.PixelToTwips(new Rectangle(objPoint.X, objPoint.Y, size.Width, size.Height));
-            F1Book.TwipsToRC(rect.Width, rect.Height, out fRow, out fCol);
+            F1Book.TwipsToRC(rect.Right, rect.Bottom, out fRow, out fCol);
             F1Book.ObjSetPos(objectId, left, top, (float)fCol, (float)fRow);
         }
 
