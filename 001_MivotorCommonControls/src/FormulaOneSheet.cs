@@ -582,7 +582,7 @@ namespace Mivotor.Common.Controls
             // Missing directories are created before writing, so F1 is never asked to write into a
             // folder that does not exist.
             string directory = Path.GetDirectoryName(path);
-            if (!Directory.Exists(directory))
+            if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
             {
                 Directory.CreateDirectory(directory);
             }
