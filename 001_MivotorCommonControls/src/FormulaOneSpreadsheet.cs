@@ -115,17 +115,21 @@ namespace Mivotor.Common.Controls
 		{
 			Keys key = ( Keys ) e.keyCode;
 
-			// shift is compared for equality, so only 1 adds Shift and only 2 adds Control; any
-			// other value adds neither. Example: keyCode 67 with shift 2 becomes Keys.C |
-			// Keys.Control.
-			if ( e.shift == 1 )
+			// shift is a bit mask: bit 1 adds Shift, bit 2 adds Control and bit 4 adds Alt.
+			// Example: keyCode 67 with shift 2 becomes Keys.C | Keys.Control.
+			if ( (e.shift & 1) != 0 )
 			{
 				key |= Keys.Shift;
 			}
 
-			if ( e.shift == 2 )
+			if ( (e.shift & 2) != 0 )
 			{
 				key |= Keys.Control;
+			}
+
+			if ( (e.shift & 4) != 0 )
+			{
+				key |= Keys.Alt;
 			}
 
 			this.OnKeyDown( new KeyEventArgs( key ) );
