@@ -88,6 +88,7 @@ namespace Mivotor.Common.Controls
         private CellRangeContent m_CurrentSelectionContent = null;
         private bool m_ReadOnly = false;
         private int m_CurrentSheetIndex = -1;
+        private int m_LastObjectSelectionCount = 0;
         private Control m_ComputeNumberOfPagesFormHelper = null;
         private Graphics m_ComputeNumberOfPagesGraphics = null;
         #endregion
@@ -171,6 +172,7 @@ namespace Mivotor.Common.Controls
             {
                 sheet.GraphicalObjectRenderer.SelectObject(objectName, SelectionType.Exclusive);
             }
+            m_LastObjectSelectionCount = m_F1Book.ObjGetSelectionCount();
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
@@ -193,11 +195,13 @@ namespace Mivotor.Common.Controls
 
         private void OnClickOnWorkBook(object sender, DF1Events_ClickEvent e)
         {
-            if(m_F1Book.ObjGetSelectionCount()==0 && this.F1Book.ObjGetSelectionCount()>0)
+            int objectSelectionCount = m_F1Book.ObjGetSelectionCount();
+            if(objectSelectionCount==0 && m_LastObjectSelectionCount>0)
             {
                 var graphicsObjectRenderer = CurrentSheet.GraphicalObjectRenderer as FormulaOneGraphicalObjectRenderer;
                 graphicsObjectRenderer.OnObjectSelectionChanged(new ObjectSelectionChangedEventArgs(new List<string>()));
             }
+            m_LastObjectSelectionCount = objectSelectionCount;
             // The control reports 1-based rows and columns; subscribers get 0-based values, so
             // cell (1, 1) arrives as (0, 0).
             OnClick(new RowColumnEventArgs(e.nRow - 1, e.nCol - 1));
@@ -1406,7 +1410,7 @@ namespace Mivotor.Common.Controls
             IntPtr hGlobal = GlobalLock(ipHandle);
             byte[] data = new byte[iSize];
             //Copy data from blob
-            Marshal.Copy(hGlobal, data, 0, iSize - 1);
+            Marshal.Copy(hGlobal, data, 0, iSize);
             //Unaccquire hglobal ptr
             GlobalUnlock(ipHandle);
             //release hglobal handle
@@ -1455,6 +1459,8 @@ namespace Mivotor.Common.Controls
             // DeleteSheets(2, 3) removes all three old ones.
             F1Book.InsertSheets(1, 1);
             F1Book.DeleteSheets(2, F1Book.NumSheets - 1);
+            m_CurrentSheetIndex = -1;
+            m_RecentSheetIndex = -1;
             // The enumerator is recreated after every removal, because removing from a list
             // invalidates a running enumerator. The loop ends when a fresh enumerator finds
             // SheetList empty.
