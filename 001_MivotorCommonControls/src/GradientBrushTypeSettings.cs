@@ -65,7 +65,7 @@ namespace Mivotor.Common.Controls
             positions[0] = 0f;
             for (int i = 1; i < positions.Length; i++)
             {
-                positions[i] = (positions[i - 1] + 1f / (positions.Length - 1));
+                positions[i] = ((float)i / (positions.Length - 1));
             }
 
             cb.Positions = positions;
