@@ -145,9 +145,9 @@ namespace Mivotor.Common.Controls
         public override bool Equals(object obj)
         {
             GraphicalObjectCellRange other = obj as GraphicalObjectCellRange;
-            // Comparing with null or another type throws instead of returning false.
+            // Comparing with null or another type returns false.
             if (other == null)
-                throw new ArgumentException("obj is no GraphicalObjectCellRange");
+                return false;
 
             if (Left == other.Left
                 && Right == other.Right
@@ -159,12 +159,20 @@ namespace Mivotor.Common.Controls
         }
         
         /// <summary>
-        /// Uses the base hash, so two ranges that are equal under Equals can give different hash
-        /// codes.
+        /// Combines the four edges, so two ranges that are equal under Equals give the same hash
+        /// code.
         /// </summary>
         public override int GetHashCode()
         {
- 	        return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + Left.GetHashCode();
+                hash = hash * 31 + Top.GetHashCode();
+                hash = hash * 31 + Right.GetHashCode();
+                hash = hash * 31 + Bottom.GetHashCode();
+                return hash;
+            }
         }
 
 
