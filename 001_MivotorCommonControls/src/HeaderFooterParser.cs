@@ -183,8 +183,8 @@ namespace Mivotor.Common.Controls
                 fontFamilyName = headerFooter.Substring(searchStartIndex + 2, pos2 - searchStartIndex - 2);
 
                 // remove the font family attribute from the buffer
-                formattedTextBuilder.Replace("&\"", string.Empty, 0, pos2);
-                formattedTextBuilder.Replace("\"", string.Empty, 0, pos2);
+                formattedTextBuilder.Replace("&\"", string.Empty, 0, Math.Min(pos2, formattedTextBuilder.Length));
+                formattedTextBuilder.Replace("\"", string.Empty, 0, Math.Min(pos2, formattedTextBuilder.Length));
                 // Every occurrence of the font name is removed, including copies of it that occur
                 // in the visible text.
                 formattedTextBuilder.Replace(fontFamilyName, string.Empty);
@@ -274,8 +274,8 @@ namespace Mivotor.Common.Controls
                 fontFamilyName = headerFooter.Substring(searchStartIndex + 2, pos2 - searchStartIndex - 2);
 
                 // remove the font family attribute from the buffer
-                formattedTextBuilder.Replace("&\"", string.Empty, 0, pos2);
-                formattedTextBuilder.Replace("\"", string.Empty, 0, pos2);
+                formattedTextBuilder.Replace("&\"", string.Empty, 0, Math.Min(pos2, formattedTextBuilder.Length));
+                formattedTextBuilder.Replace("\"", string.Empty, 0, Math.Min(pos2, formattedTextBuilder.Length));
                 formattedTextBuilder.Replace(fontFamilyName, string.Empty);
             }
 
