@@ -39,20 +39,21 @@ namespace Mivotor.Common.Controls
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            // Cleared on mouse up so the flag set by a click never outlives that click.
-            m_IgnoreCheck = false;
+            // Cleared after the base has handled the release, where Mono toggles the check, so the
+            // flag set by a press never outlives that click.
             base.OnMouseUp(e);
+            m_IgnoreCheck = false;
         }
 
-        protected override void OnMouseClick(MouseEventArgs e)
+        protected override void WndProc(ref Message m)
         {
-            if (this.CheckOnClick)
+            // WM_LBUTTONDOWN: with CheckOnClick, a press right of the check box width marks the
+            // check change of this click to be ignored, so only the box toggles.
+            if (m.Msg == 0x0201 && this.CheckOnClick)
             {
-                // With CheckOnClick, a click right of the check box width marks the next check
-                // change to be ignored, so only the box toggles.
-                m_IgnoreCheck = e.X > SystemInformation.MenuCheckSize.Width;
+                m_IgnoreCheck = (short)((long)m.LParam & 0xFFFF) > SystemInformation.MenuCheckSize.Width;
             }
-            base.OnMouseClick(e);
+            base.WndProc(ref m);
         }
 
         protected override void OnItemCheck(ItemCheckEventArgs ice)

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -46,7 +47,11 @@ namespace Mivotor.Common.Controls.Tests
 		{
 			public void ClickText()
 			{
-				OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, 50, 5, 0));
+				foreach (int msg in new[] { 0x0201, 0x0202 })
+				{
+					Message m = Message.Create(Handle, msg, (IntPtr)1, (IntPtr)((5 << 16) | 50));
+					WndProc(ref m);
+				}
 			}
 		}
 
@@ -105,11 +110,9 @@ namespace Mivotor.Common.Controls.Tests
 				list.ItemCheck += (sender, e) => checks++;
 
 				list.ClickText();
-				list.SetItemChecked(0, true);
 				Assert.False(list.GetItemChecked(0));
 				Assert.Equal(0, checks);
 
-				list.CheckOnClick = false;
 				list.SetItemChecked(0, true);
 				Assert.True(list.GetItemChecked(0));
 				Assert.Equal(1, checks);
