@@ -144,8 +144,8 @@ namespace Mivotor.Common.Controls
         protected override void OnSizeChanged(EventArgs e)
         {
             // Repaints the whole control on resize so the background filler and item highlights
-            // are redrawn; base.OnSizeChanged is not called, so SizeChanged handlers are not
-            // raised.
+            // are redrawn.
+            base.OnSizeChanged(e);
             this.Invalidate();
         }
     
