@@ -195,8 +195,8 @@ namespace Mivotor.Common.Forms
 			//draw border
 			DrawFrame(e.Graphics, frameBrush, DrawCollapseIcon && Collapsed ? bannerRect : frameRect);
 
-			//Draw the icon for the help
-			if (DrawHelpIcon)
+			//Draw the icons for the help and the collapse
+			if (DrawHelpIcon || DrawCollapseIcon)
 			{
 				DrawItemArea(e.Graphics);
 			}
@@ -544,8 +544,15 @@ namespace Mivotor.Common.Forms
 			}
 
 			//Draw the help icon
-			m_HelpIconRect = new Rectangle(m_HelpIconPoint, m_HelpIcon.Size);
-			graphics.DrawImage(m_HelpIcon, m_HelpIconRect);
+			if (DrawHelpIcon)
+			{
+				m_HelpIconRect = new Rectangle(m_HelpIconPoint, m_HelpIcon.Size);
+				graphics.DrawImage(m_HelpIcon, m_HelpIconRect);
+			}
+			else
+			{
+				m_HelpIconRect = Rectangle.Empty;
+			}
 		}
 
 		#endregion
