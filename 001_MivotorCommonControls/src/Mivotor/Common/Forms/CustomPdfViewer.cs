@@ -131,6 +131,8 @@ namespace Mivotor.Common.Forms
 			if (!String.IsNullOrEmpty( filePath ))
 			{
 				String absoluteFilePath = AbsoluteFilePath( filePath );
+				int queryIndex = absoluteFilePath.IndexOf( '#' );
+				if (queryIndex >= 0) absoluteFilePath = absoluteFilePath.Substring( 0, queryIndex );
 				// A watcher already on the same absolute path is kept, so calling this again after
 				// each reload does not recreate it.
 				if (m_FileWatcher == null ||
