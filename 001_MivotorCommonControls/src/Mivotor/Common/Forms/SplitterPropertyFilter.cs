@@ -81,7 +81,7 @@ namespace Mivotor.Common.Forms
                             MessageBox.Show( Resources.InvalidOrientationCheck1, Assembly.GetExecutingAssembly().GetName().Name, MessageBoxButtons.OK, MessageBoxIcon.Error );
                         }
                         else if ( SplitContainer.SplitterDistance < SplitContainer.Panel1MinSize ||
-                                  SplitContainer.SplitterDistance > ( SplitContainer.Width - SplitContainer.Panel2MinSize ) )
+                                  SplitContainer.SplitterDistance > ( pnelLength - SplitContainer.Panel2MinSize ) )
                         {
                             MessageBox.Show( Resources.InvalidOrientationCheck1, Assembly.GetExecutingAssembly().GetName().Name,
                                              MessageBoxButtons.OK, MessageBoxIcon.Error );
