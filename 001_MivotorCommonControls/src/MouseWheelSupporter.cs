@@ -21,9 +21,6 @@ namespace Mivotor.Common.Controls
       private static extern int SetScrollPos(System.IntPtr hWnd, int nBar, int nPos, bool bReddraw);
     
       public void Scroll(System.IntPtr handle, int delta) {
-        // Get the position, a value indicating the scroll position of either a horizontal or a vertical scroll bar.
-        int intPos = GetScrollPos(handle, SBS_VERT);
-
         // A positive delta scrolls up and zero or negative scrolls down, always by two lines.
         if(delta > 0)
         {
@@ -39,7 +36,7 @@ namespace Mivotor.Common.Controls
         }
 
         // Sets the position of the specified scroll bar
-        SetScrollPos(handle, 1, intPos + delta, true);
+        SetScrollPos(handle, 1, GetScrollPos(handle, SBS_VERT), true);
       }
     } 
 } 
