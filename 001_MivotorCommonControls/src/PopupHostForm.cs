@@ -439,7 +439,7 @@ namespace Mivotor.Common.Controls
                 m_HideFormTimer.Stop();
 
                 // The timer fires, now verify that no child popup is also active: if it is, we must not close this popup, just ignore the notification
-                if (!IsAnyChildPopupActive())
+                if (Visible && !IsAnyChildPopupActive())
                 {
                     // The parent has lost the focus and no child popup exists
                     ClosePopupWithNotification(false);
