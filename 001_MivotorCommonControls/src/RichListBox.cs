@@ -348,6 +348,7 @@ namespace Mivotor.Common.Controls {
   //------------------------------------------------------------------------------------------------
 
     protected override void OnSizeChanged (EventArgs e) {
+      base.OnSizeChanged (e);
       Invalidate();
     }
 
