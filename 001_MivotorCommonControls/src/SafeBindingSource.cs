@@ -126,9 +126,9 @@ namespace Mivotor.Common.Controls
 				base.OnAddingNew(args);
 				return;
 			}
-			// The handler runs later, so an object it supplies through NewObject is not yet set
+			// Send waits for the handler, so an object it supplies through NewObject is already set
 			// when the base class reads it on return from this call.
-			m_SynchronizationContext.Post(AddingNewCallback, args);
+			m_SynchronizationContext.Send(AddingNewCallback, args);
 		}
 
 		#endregion Adding New
