@@ -566,8 +566,8 @@ namespace Mivotor.Common.Controls
                 return;
             }
 
-            // Applied in the unit of the size list.
-            SetNewFontSizeIfChanged(newSize, m_Unit);
+            // Applied in the font's own unit.
+            SetNewFontSizeIfChanged(newSize, m_Font.Unit);
         }
 
 
