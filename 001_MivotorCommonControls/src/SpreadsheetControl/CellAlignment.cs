@@ -104,11 +104,11 @@ namespace Mivotor.Common.Controls.SpreadsheetControl
             m_HorizontalAlign = horizontalAlign;
             m_VerticalAlign = verticalAlign;
             m_WordWrap = wordWrap;
-            // The wordWrapValid argument is copied into the invalid flag exactly as passed.
-            m_WordWrapInvalid = wordWrapValid;
+            // The invalid flag is the inverse of the wordWrapValid argument.
+            m_WordWrapInvalid = !wordWrapValid;
             m_Orientation = orientation;
-            // The orientationValid argument is copied into the invalid flag exactly as passed.
-            m_OrientationInvalid = orientationValid;
+            // The invalid flag is the inverse of the orientationValid argument.
+            m_OrientationInvalid = !orientationValid;
         }
 
         /// <summary>
