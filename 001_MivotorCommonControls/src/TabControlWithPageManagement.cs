@@ -253,7 +253,10 @@ namespace Mivotor.Common.Controls
                         if (includePlaceholder || (page != m_PlaceholderPage))
                         {
                             page.Close();
-                            page.Dispose();
+                            if (!TabPages.Cast<TabPageAdv>().Contains(page))
+                            {
+                                page.Dispose();
+                            }
                         }
                     }
                 }
