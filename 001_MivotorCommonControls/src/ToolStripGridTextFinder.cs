@@ -369,7 +369,7 @@ namespace Mivotor.Common.Controls
 				found = GridFindReplaceSink.Find(e) != null;
 
 				// If there is no found matching found from the current cell on, loop back
-				if (found && Grid.CurrentCell.RowIndex == topIndex && Grid.CurrentCell.ColIndex == colIndex)
+				if (!found)
 				{
 					// Change current cell to the othe end and looped back to start
 					var r = Grid.GridCellsRange;
