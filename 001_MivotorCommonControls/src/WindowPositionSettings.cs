@@ -84,11 +84,10 @@ namespace Mivotor.Common.Controls
          // Before ApplyTo, InitialBounds is empty, so any non-zero form size counts as a change.
          bool changed = false;
 
-         // Check if form size changed
-         if (InitialBounds.Size != form.Bounds.Size)
+         // Check if form size or position changed
+         if (InitialBounds != form.Bounds)
             {
-            // Only a size change is recorded; moving the window without resizing leaves
-            // WindowBounds unchanged and does not count as a change.
+            // A change of size or position is recorded in WindowBounds and counts as a change.
             WindowBounds = form.Bounds;
             changed = true;
             }

@@ -12,7 +12,7 @@ namespace Mivotor.Common.Controls.Tests
 	public class WindowPositionSettingsTests
 	{
 		[Fact]
-		public void ClampsToScreenAndRecordsOnlyResizes()
+		public void ClampsToScreenAndRecordsMovesAndResizes()
 		{
 			using (Form form = new Form { StartPosition = FormStartPosition.Manual })
 			{
@@ -24,7 +24,8 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(new Size(300, 200), form.Size);
 
 				form.Location = new Point(area.Left + 5, area.Top + 5);
-				Assert.False(settings.ReadFrom(form));
+				Assert.True(settings.ReadFrom(form));
+				Assert.Equal(form.Location, settings.WindowBounds.Location);
 				form.Size = new Size(320, 240);
 				Assert.True(settings.ReadFrom(form));
 				Assert.Equal(new Size(320, 240), settings.WindowBounds.Size);
