@@ -182,7 +182,7 @@ namespace Mivotor.Common.Controls.WorkflowStateControl
          base.OnMouseClick( e );
 
          // ItemClicked fires only for linked labels, and only when the click lands on a label.
-         if (m_HitTestItemIndex >= 0 && UseLinkedLabels)
+         if (m_HitTestItemIndex >= 0 && m_HitTestItemIndex < m_Labels.Count && UseLinkedLabels)
             {
             OnItemClicked( new ItemClickedEventArgs( m_HitTestItemIndex, e.Button ) );
             }
@@ -386,6 +386,11 @@ namespace Mivotor.Common.Controls.WorkflowStateControl
                g.DrawLine( new Pen( m_LineColor, m_LineWidth ), start, end );
                }
             }
+         else
+            {
+            m_LabelRects = null;
+            m_HitTestItemIndex = -1;
+            }
          }
 
       private float CalculateTotalLabelStringSize()
@@ -514,7 +519,7 @@ namespace Mivotor.Common.Controls.WorkflowStateControl
          {
          get
             {
-            if (m_SelectedIndex >= 0)
+            if (m_SelectedIndex >= 0 && m_SelectedIndex < m_Labels.Count)
                return m_Labels[m_SelectedIndex];
             // An empty string means no label is selected.
             return String.Empty;
