@@ -151,6 +151,9 @@ namespace Mivotor.Common.Controls.Tests
 				fromMode.SetDescription(brush);
 			}
 			Assert.Equal(GradientType.Vertical, ((GradientBrushTypeSettings)fromMode.BrushTypeSettings).GradientType);
+			using (new GradientBrushTypeSettings(Enumerable.Repeat(Color.Red, 11).ToArray(), GradientType.Horizontal).CreateBrush())
+			{
+			}
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 using Mivotor.Common.Forms;
@@ -16,7 +17,7 @@ namespace Mivotor.Common.Controls.Tests
 		{
 			using (Form form = new Form())
 			{
-				CategoryBox box = new CategoryBox { Text = "Detection", HelpString = "tip", DrawCollapseIcon = true, Size = new Size(200, 120) };
+				CategoryBox box = new CategoryBox { Text = "Detection", HelpString = "tip", DrawHelpIcon = false, DrawCollapseIcon = true, Size = new Size(200, 120) };
 				Button child = new Button { Dock = DockStyle.Fill };
 				box.Controls.Add(child);
 				form.Controls.Add(box);
@@ -30,6 +31,9 @@ namespace Mivotor.Common.Controls.Tests
 				box.Collapsed = true;
 				Assert.Equal(1, changes);
 				Assert.Equal(120, box.ExpandedHeight);
+				box.Refresh();
+				typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 1, box.Width - 17, 12, 0) });
+				Assert.False(box.Collapsed);
 
 				CustomGroupBox group = new CustomGroupBox { ShowHelpIcon = true, HelpString = "tip", DrawBorder = false };
 				form.Controls.Add(group);

@@ -34,6 +34,12 @@ namespace Mivotor.Common.Controls.Tests
 			Assert.Equal(27, new CellRange("$AB$1").Left);
 			Assert.Equal("$B$1:$D$2", new CellRange("$B$1:$B$2;$C$1:$D$2").SummarizeSubRanges().Adress);
 			Assert.Equal(2, new CellRange("$B$1:$B$2;$C$1:$D$3").SummarizeSubRanges().NumberOfSubRanges);
+
+			Assert.Equal(3, new CellRange("$A$1; $C$3:$D$4").Right);
+			Assert.False(r.Equals(null));
+			Assert.Contains(new CellRange("$B$2:$D$5"), new System.Collections.Generic.HashSet<CellRange> { r });
+			multi.Update(new CellRange(1, 1, 2, 2));
+			Assert.Equal(new[] { 0, 1 }, new[] { multi.NumberOfSubRanges, multi.Left });
 		}
 
 		[Fact]
@@ -44,6 +50,11 @@ namespace Mivotor.Common.Controls.Tests
 			Assert.Equal("$B$2:$C$3", r.UpdateRange(new SheetChangedEventArgs(SheetChangedType.RowDeleted, new CellRange(0, 1, 255, 1))).Adress);
 			Assert.Equal("$B$3:$C$6", r.UpdateRange(new SheetChangedEventArgs(SheetChangedType.RowAdded, new CellRange(0, 3, 255, 4))).Adress);
 			Assert.Equal("$D$3:$E$4", r.UpdateRange(new SheetChangedEventArgs(SheetChangedType.ColumnAdded, new CellRange(0, 0, 1, 65535))).Adress);
+			Assert.Equal("$B$3:$C$3", r.UpdateRange(new SheetChangedEventArgs(SheetChangedType.RowDeleted, new CellRange(0, 2, 255, 2))).Adress);
+			Assert.Equal("$B$3:$B$4", r.UpdateRange(new SheetChangedEventArgs(SheetChangedType.ColumnDeleted, new CellRange(1, 0, 1, 65535))).Adress);
+			CellRange wide = new CellRange("$B$3:$D$6");
+			Assert.Equal("$B$3:$D$4", wide.UpdateRange(new SheetChangedEventArgs(SheetChangedType.RowDeleted, new CellRange(0, 4, 255, 7))).Adress);
+			Assert.Equal("$B$3:$C$6", wide.UpdateRange(new SheetChangedEventArgs(SheetChangedType.ColumnDeleted, new CellRange(3, 0, 5, 65535))).Adress);
 			Assert.Null(r.UpdateRange(new SheetChangedEventArgs(SheetChangedType.RowDeleted, new CellRange(0, 0, 255, 9))));
 			Assert.Same(r, r.UpdateRange(new SheetChangedEventArgs(SheetChangedType.RowAdded, new CellRange(0, 9, 0, 9))));
 		}

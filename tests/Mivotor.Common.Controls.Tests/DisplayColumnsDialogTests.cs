@@ -78,6 +78,34 @@ namespace Mivotor.Common.Controls.Tests
 		}
 
 		[Fact]
+		public void MovingTwoAdjacentRowsDownKeepsTheirOrderAndNoInfoStillLoads()
+		{
+			ColumnsManagementInfo info = new ColumnsManagementInfo();
+			foreach (string name in new[] { "A", "B", "C" })
+			{
+				info.ColumnVisibilityManagement.Add(new ColumnVisibilityManagement(name, name, true));
+			}
+			using (DisplayColumnsDialog dialog = new DisplayColumnsDialog(info, 0, null, null))
+			{
+				dialog.Show();
+				Application.DoEvents();
+				ListView list = Find<ListView>(dialog, "m_DragDropListViewColumns");
+				list.SelectedItems.Clear();
+				list.Items[0].Selected = true;
+				list.Items[1].Selected = true;
+				Find<Button>(dialog, "m_ButtonMoveDown").PerformClick();
+				Assert.Equal(new[] { "C", "A", "B" }, info.ColumnVisibilityManagement.Select(c => c.HeaderText).ToArray());
+			}
+
+			using (DisplayColumnsDialog dialog = new DisplayColumnsDialog(null, 0, null, null))
+			{
+				dialog.Show();
+				Application.DoEvents();
+				Assert.True(dialog.Visible);
+			}
+		}
+
+		[Fact]
 		public void RefusesFrozenCountAboveVisibleColumnsAndAsksForHelpOnF1()
 		{
 			HelpRecorder help = new HelpRecorder();

@@ -30,6 +30,8 @@ namespace Mivotor.Common.Controls.Tests
 		{
 			EnumComboBox box = new EnumComboBox { EnumType = typeof(DayOfWeek) };
 			Assert.Equal(7, box.Items.Count);
+			Assert.Null(box.SelectedEnumValue);
+			Assert.Null(new EnumComboBoxAdv { EnumType = typeof(DayOfWeek) }.SelectedEnumValue);
 			box.SelectedEnumValue = DayOfWeek.Friday;
 			Assert.Equal("Friday", box.SelectedItem);
 			Assert.Equal(DayOfWeek.Friday, box.SelectedEnumValue);
@@ -82,6 +84,14 @@ namespace Mivotor.Common.Controls.Tests
 
 			panel.CheckedTagValue = null;
 			Assert.Equal(Fruit.Pear, panel.CheckedTagValue);
+
+			Panel late = new Panel();
+			RadioButtonAdv added = new RadioButtonAdv { Tag = Fruit.Apple };
+			late.Controls.Add(added);
+			panel.Controls.Add(late);
+			changes = 0;
+			added.Checked = true;
+			Assert.True(changes > 0);
 		}
 
 		[Fact]

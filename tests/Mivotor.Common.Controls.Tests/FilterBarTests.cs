@@ -28,6 +28,7 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(string.Empty, bar.FilterText);
 				bar.FilterText = "abc";
 				Assert.Equal("abc", bar.FilterText);
+				Assert.Equal("abc", box.Text);
 				bar.ViewOption = FilterBarViewOption.Favorites;
 				Assert.True(((ToolStripButton)bar.Items["m_ButtonViewFavorites"]).Checked);
 				Assert.False(((ToolStripButton)bar.Items["m_ButtonViewAll"]).Checked);
@@ -54,6 +55,7 @@ namespace Mivotor.Common.Controls.Tests
 				form.Controls.Add(bar);
 				form.Show();
 				ToolStripButton favorites = (ToolStripButton)bar.Items["m_ButtonViewFavorites"];
+				Assert.Equal(FilterBarViewOption.Favorites, new FilterBar { ViewOption = FilterBarViewOption.Favorites }.ViewOption);
 
 				bar.ViewOption = FilterBarViewOption.Favorites;
 				bar.EnableFilterOption(false, FilterBarViewOption.Favorites);

@@ -54,6 +54,7 @@ namespace Mivotor.Common.Controls.Tests
 				string data = wb.SpreadSheetData;
 				wb.CreateNew();
 				Assert.Equal(1, wb.NumberOfSheets);
+				Assert.Equal("Sheet 1", wb.CurrentSheet.Name);
 
 				wb.Initialize(blob);
 				Assert.Equal(new[] { "Sheet 1", "Data" }, wb.Sheets.Select(s => s.Name).ToArray());
@@ -79,6 +80,11 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal(2, wb.NumberOfSheets);
 				wb.Initialize(partial);
 				Assert.Equal("Data", wb.Sheets.Single().Name);
+
+				KeyEventArgs forwarded = null;
+				host.Spreadsheet.KeyDown += (sender, e) => forwarded = e;
+				host.Input("OnKeyDown", new KeyEventArgs(Keys.C | Keys.Control | Keys.Shift));
+				Assert.Equal(Keys.C | Keys.Control | Keys.Shift, forwarded.KeyData);
 			}
 		}
 
@@ -106,6 +112,10 @@ namespace Mivotor.Common.Controls.Tests
 				string path = Path.Combine(Path.GetTempPath(), "j44", "book.xls");
 				Assert.Throws<ArgumentException>(() => wb.Export(path, WorkbookFileFormat.Excel5, null));
 				Assert.Throws<ArgumentException>(() => wb.CurrentSheet.Export(path, SheetFileFormat.Text));
+				string plain = "j44-book.xls";
+				wb.CurrentSheet.Export(plain, SheetFileFormat.Excel);
+				Assert.True(File.Exists(plain));
+				File.Delete(plain);
 
 				string message;
 				Assert.False(wb.CurrentSheet.TryRenaming("a:b", out message));

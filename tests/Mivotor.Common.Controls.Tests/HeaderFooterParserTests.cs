@@ -30,6 +30,10 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Equal("Report", text);
 				Assert.Equal(9, read.Size);
 				Assert.True(read.Bold);
+
+				HeaderFooterParser.ReadFontAndText("&B&I&\"" + font.Name + "\"x", out read, out text);
+				Assert.Equal("x", text);
+				Assert.True(read.Italic);
 			}
 		}
 	}

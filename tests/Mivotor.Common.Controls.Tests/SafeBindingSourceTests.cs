@@ -66,6 +66,12 @@ namespace Mivotor.Common.Controls.Tests
 				list.Add(new Settings());
 				Assert.True(source.TryGetCurrent(out current));
 				Assert.Same(list[0], current);
+
+				SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+				SafeBindingSource adding = new SafeBindingSource { DataSource = new BindingList<Settings>() };
+				Settings supplied = new Settings();
+				adding.AddingNew += (sender, e) => e.NewObject = supplied;
+				Assert.Same(supplied, adding.AddNew());
 			}
 			finally
 			{

@@ -51,6 +51,12 @@ namespace Mivotor.Common.Controls.Tests
 			Assert.NotNull(clicked);
 			Assert.Equal(0, clicked.ItemIndex);
 			Assert.Equal(MouseButtons.Left, clicked.Button);
+
+			states.Labels.Clear();
+			Assert.Equal(string.Empty, states.SelectedItem);
+			clicked = null;
+			states.ClickFirstLabel();
+			Assert.Null(clicked);
 		}
 
 		[Fact]

@@ -114,6 +114,10 @@ namespace Mivotor.Common.Controls.Tests
 					tabs.DrawToBitmap(bitmap, new Rectangle(Point.Empty, tabs.Size));
 				}
 				Assert.False(tabs.ShowTabCloseButton);
+
+				tabs.ClearPages();
+				Assert.Same(placeholder, tabs.Pages.Single());
+				Assert.False(placeholder.IsDisposed);
 			});
 		}
 	}
