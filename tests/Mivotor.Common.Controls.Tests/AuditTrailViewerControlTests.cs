@@ -10,7 +10,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J10: viewing the audit trail of a date range, with images in cells.
+	/// Viewing the audit trail of a date range, with images in cells.
 	/// </summary>
 	public class AuditTrailViewerControlTests
 	{

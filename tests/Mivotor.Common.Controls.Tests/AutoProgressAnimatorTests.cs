@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J15: busy feedback (working panel, wait cursor, frozen redraw) for a using-block.
+	/// Busy feedback (working panel, wait cursor, frozen redraw) for a using-block.
 	/// </summary>
 	public class AutoProgressAnimatorTests
 	{

@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J21: the autocomplete suggestion list and string ranges.
+	/// The autocomplete suggestion list and string ranges.
 	/// </summary>
 	public class AutocompleteListViewTests
 	{

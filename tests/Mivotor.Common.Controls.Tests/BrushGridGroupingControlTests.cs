@@ -13,7 +13,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J08: named brushes switched between none, solid and gradient, built as GDI+ brushes, and
+	/// Named brushes switched between none, solid and gradient, built as GDI+ brushes, and
 	/// edited in the brush grid with its gradient dialog.
 	/// </summary>
 	public class BrushGridGroupingControlTests

@@ -12,7 +12,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J08: brush styles of the newer generation edited in the style grid and its linear gradient
+	/// Brush styles of the newer generation edited in the style grid and its linear gradient
 	/// dialog, and converted to plot brush styles.
 	/// </summary>
 	public class BrushStyleGridControlTests

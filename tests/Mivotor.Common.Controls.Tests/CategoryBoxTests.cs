@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J39: titled category box with collapse, and the group box with help icon.
+	/// Titled category box with collapse, and the group box with help icon.
 	/// </summary>
 	public class CategoryBoxTests
 	{

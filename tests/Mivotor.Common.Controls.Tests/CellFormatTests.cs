@@ -10,7 +10,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J46: cell formats through the cell renderer (fonts, backgrounds, borders, number formats, alignment).
+	/// Cell formats through the cell renderer (fonts, backgrounds, borders, number formats, alignment).
 	/// </summary>
 	public class CellFormatTests
 	{

@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J47: snapshots of cell contents put back in place or elsewhere, and the legacy CM6 cell formats.
+	/// Snapshots of cell contents put back in place or elsewhere, and the legacy CM6 cell formats.
 	/// </summary>
 	public class CellRangeContentTests
 	{

@@ -6,7 +6,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J52: cell ranges, their addresses, and their updates when rows or columns change.
+	/// Cell ranges, their addresses, and their updates when rows or columns change.
 	/// </summary>
 	public class CellRangeTests
 	{

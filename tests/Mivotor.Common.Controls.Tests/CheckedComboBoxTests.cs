@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J01: checked combo box and its variant with an "All" entry.
+	/// Checked combo box and its variant with an "All" entry.
 	/// </summary>
 	public class CheckedComboBoxTests
 	{

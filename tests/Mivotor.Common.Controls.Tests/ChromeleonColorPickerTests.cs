@@ -14,7 +14,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J03: picking a colour in the Chromeleon colour picker and in a grid colour cell.
+	/// Picking a colour in the Chromeleon colour picker and in a grid colour cell.
 	/// </summary>
 	public class ChromeleonColorPickerTests
 	{

@@ -11,7 +11,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J36: give forms the product look (theme, background panel, list box, separator line,
+	/// Give forms the product look (theme, background panel, list box, separator line,
 	/// select-all numeric box, re-showing tooltip).
 	/// </summary>
 	public class ChromeleonColorsTests

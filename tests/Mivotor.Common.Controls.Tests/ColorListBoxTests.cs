@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J05: a colour legend list drawing a swatch and caption per item.
+	/// A colour legend list drawing a swatch and caption per item.
 	/// </summary>
 	public class ColorListBoxTests
 	{

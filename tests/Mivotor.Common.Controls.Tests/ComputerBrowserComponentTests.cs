@@ -9,7 +9,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J27: browse for a network computer. The computer list here is this machine alone and there
+	/// Browse for a network computer. The computer list here is this machine alone and there
 	/// is no directory domain, so the code's fallbacks run.
 	/// </summary>
 	public class ComputerBrowserComponentTests

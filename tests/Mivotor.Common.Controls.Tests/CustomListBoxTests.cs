@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J20: owner-drawn lists with images, tick boxes (with veto) and highlighted rows.
+	/// Owner-drawn lists with images, tick boxes (with veto) and highlighted rows.
 	/// </summary>
 	public class CustomListBoxTests
 	{

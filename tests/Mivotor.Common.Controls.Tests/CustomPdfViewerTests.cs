@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J40: a PDF document shown on a form through a temp copy. (The browser here has no engine, so
+	/// A PDF document shown on a form through a temp copy. (The browser here has no engine, so
 	/// the texts it is given cannot be read back; the temp copies can.)
 	/// </summary>
 	public class CustomPdfViewerTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J42: tab pages of a designed form stored and restored, their designer properties and
+	/// Tab pages of a designed form stored and restored, their designer properties and
 	/// style names, and the new page name dialog.
 	/// </summary>
 	public class CustomTabControlTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J11: choosing visible columns in a dialog.
+	/// Choosing visible columns in a dialog.
 	/// </summary>
 	public class DisplayColumnsDialogTests
 	{

@@ -12,7 +12,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J02: picking enum values by their description (combo, flags combo, radio panel, grid cell).
+	/// Picking enum values by their description (combo, flags combo, radio panel, grid cell).
 	/// </summary>
 	public class EnumComboBoxTests
 	{

@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J16: reporting an exception to the user.
+	/// Reporting an exception to the user.
 	/// </summary>
 	public class ExceptionHandlerDialogTests
 	{

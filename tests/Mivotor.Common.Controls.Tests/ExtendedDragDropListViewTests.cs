@@ -9,7 +9,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J33: reorder list-view rows by drag and drop.
+	/// Reorder list-view rows by drag and drop.
 	/// </summary>
 	public class ExtendedDragDropListViewTests
 	{

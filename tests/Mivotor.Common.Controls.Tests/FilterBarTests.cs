@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J18: the filter toolbar with scope buttons and a filter text box.
+	/// The filter toolbar with scope buttons and a filter text box.
 	/// </summary>
 	public class FilterBarTests
 	{

@@ -9,7 +9,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J45: cell contents, clipboard, rows and columns, and the edit, fill and move events with veto.
+	/// Cell contents, clipboard, rows and columns, and the edit, fill and move events with veto.
 	/// </summary>
 	public class FormulaOneFullSheetRendererTests
 	{

@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J48: graphical objects on a sheet: shapes and pictures, their formats, selection, clicks and removal.
+	/// Graphical objects on a sheet: shapes and pictures, their formats, selection, clicks and removal.
 	/// </summary>
 	public class FormulaOneGraphicalObjectRendererTests
 	{

@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J49: the printed page setup and the view options of a sheet.
+	/// The printed page setup and the view options of a sheet.
 	/// </summary>
 	public class FormulaOnePageSetupTests
 	{

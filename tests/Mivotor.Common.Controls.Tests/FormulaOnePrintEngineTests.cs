@@ -12,7 +12,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J50: the print engine and the printer settings text, as far as this host allows: it has no
+	/// The print engine and the printer settings text, as far as this host allows: it has no
 	/// printer (Mono then throws when a printer name is set or page settings are read) and Mono has no DEVMODE.
 	/// </summary>
 	public class FormulaOnePrintEngineTests

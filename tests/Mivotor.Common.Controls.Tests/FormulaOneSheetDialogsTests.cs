@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J51: the built-in sheet dialogs and the shift-direction dialog.
+	/// The built-in sheet dialogs and the shift-direction dialog.
 	/// </summary>
 	public class FormulaOneSheetDialogsTests
 	{

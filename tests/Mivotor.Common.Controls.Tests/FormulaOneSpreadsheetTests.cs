@@ -13,7 +13,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J44: the spreadsheet control's workbook and its sheets.
+	/// The spreadsheet control's workbook and its sheets.
 	/// </summary>
 	public class FormulaOneSpreadsheetTests
 	{
@@ -109,10 +109,10 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Single(removed);
 				Assert.Equal(1, wb.NumberOfSheets);
 
-				string path = Path.Combine(Path.GetTempPath(), "j44", "book.xls");
+				string path = Path.Combine(Path.GetTempPath(), "export", "book.xls");
 				Assert.Throws<ArgumentException>(() => wb.Export(path, WorkbookFileFormat.Excel5, null));
 				Assert.Throws<ArgumentException>(() => wb.CurrentSheet.Export(path, SheetFileFormat.Text));
-				string plain = "j44-book.xls";
+				string plain = "export-book.xls";
 				wb.CurrentSheet.Export(plain, SheetFileFormat.Excel);
 				Assert.True(File.Exists(plain));
 				File.Delete(plain);

@@ -9,7 +9,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J12: a grouping grid's column layout kept per view id, stored as XML and restored.
+	/// A grouping grid's column layout kept per view id, stored as XML and restored.
 	/// </summary>
 	public class GridParametersManagerTests
 	{

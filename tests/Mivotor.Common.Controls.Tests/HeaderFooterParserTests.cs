@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J49: the header and footer codes the page setup reads and writes.
+	/// The header and footer codes the page setup reads and writes.
 	/// </summary>
 	public class HeaderFooterParserTests
 	{

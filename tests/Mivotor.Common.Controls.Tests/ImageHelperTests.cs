@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J37: badges on icons.
+	/// Badges on icons.
 	/// </summary>
 	public class ImageHelperTests
 	{

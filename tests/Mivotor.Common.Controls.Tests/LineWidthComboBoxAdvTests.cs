@@ -6,7 +6,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J06: line widths converted between points and millimetres and chosen from a combo box.
+	/// Line widths converted between points and millimetres and chosen from a combo box.
 	/// </summary>
 	public class LineWidthComboBoxAdvTests
 	{

@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J24: combo box drawing item locations.
+	/// Combo box drawing item locations.
 	/// </summary>
 	public class LocatorComboBoxTests
 	{

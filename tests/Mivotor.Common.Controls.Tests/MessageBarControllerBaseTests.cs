@@ -6,7 +6,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J17: the message bar controller and its change notifications.
+	/// The message bar controller and its change notifications.
 	/// </summary>
 	public class MessageBarControllerBaseTests
 	{

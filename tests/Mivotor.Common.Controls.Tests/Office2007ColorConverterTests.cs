@@ -9,7 +9,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J04: colours named in the user language (Office 2007 palette, Chromeleon 6 palette, known
+	/// Colours named in the user language (Office 2007 palette, Chromeleon 6 palette, known
 	/// colours) and the colour text that pickers and grid cells read back.
 	/// </summary>
 	public class Office2007ColorConverterTests

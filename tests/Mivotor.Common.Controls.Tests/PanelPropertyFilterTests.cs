@@ -12,7 +12,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J41: designed-form controls stored and restored, and their designer properties filtered.
+	/// Designed-form controls stored and restored, and their designer properties filtered.
 	/// </summary>
 	public class PanelPropertyFilterTests
 	{

@@ -16,7 +16,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J07: named pen styles edited in a grid, in both generations (style descriptions and named
+	/// Named pen styles edited in a grid, in both generations (style descriptions and named
 	/// pen descriptions).
 	/// </summary>
 	public class PenStyleGridControlTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J22: content shown in a popup window, and the popup string list.
+	/// Content shown in a popup window, and the popup string list.
 	/// </summary>
 	public class PopupHostTests
 	{

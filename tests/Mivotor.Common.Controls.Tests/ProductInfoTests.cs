@@ -6,7 +6,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J43: the product identity.
+	/// The product identity.
 	/// </summary>
 	public class ProductInfoTests
 	{

@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J13: the multi-step progress tree.
+	/// The multi-step progress tree.
 	/// </summary>
 	public class ProgressFormTests
 	{

@@ -12,7 +12,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J14: a long operation reporting to a caller's progress dialog.
+	/// A long operation reporting to a caller's progress dialog.
 	/// </summary>
 	public class ProgressNotifierTests
 	{

@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J19: the navigator list with groups, tail buttons and an in-place filter box.
+	/// The navigator list with groups, tail buttons and an in-place filter box.
 	/// </summary>
 	public class RichListBoxTests
 	{

@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J30: data-bound toolbar items and a binding source that needs a UI context.
+	/// Data-bound toolbar items and a binding source that needs a UI context.
 	/// </summary>
 	public class SafeBindingSourceTests
 	{

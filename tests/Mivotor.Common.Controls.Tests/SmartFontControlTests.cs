@@ -10,7 +10,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J09: picking a font (size, style) and its colour in the compact font control.
+	/// Picking a font (size, style) and its colour in the compact font control.
 	/// </summary>
 	public class SmartFontControlTests
 	{

@@ -6,7 +6,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J23: the combo box whose special entries stand for stored values.
+	/// The combo box whose special entries stand for stored values.
 	/// </summary>
 	public class SpecialCaseComboBoxTests
 	{

@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J32: split button with a drop-down menu.
+	/// Split button with a drop-down menu.
 	/// </summary>
 	public class SplitButtonAdvTests
 	{

@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J26: workflow states with clickable labels.
+	/// Workflow states with clickable labels.
 	/// </summary>
 	public class StatesCtrlTests
 	{

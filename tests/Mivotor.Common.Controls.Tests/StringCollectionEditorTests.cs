@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J34: editing a list of strings one per line.
+	/// Editing a list of strings one per line.
 	/// </summary>
 	public class StringCollectionEditorTests
 	{

@@ -9,7 +9,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J31: tabbed view with an add-tab button and closable pages.
+	/// Tabbed view with an add-tab button and closable pages.
 	/// </summary>
 	public class TabControlWithPageManagementTests
 	{

@@ -5,7 +5,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J38: the thumbnail plot factory (its implementations live in assemblies absent here).
+	/// The thumbnail plot factory (its implementations live in assemblies absent here).
 	/// </summary>
 	public class ThumbnailPlotFactoryTests
 	{

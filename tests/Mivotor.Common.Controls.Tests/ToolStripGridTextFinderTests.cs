@@ -11,7 +11,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J29: find text in a grid from a toolbar box.
+	/// Find text in a grid from a toolbar box.
 	/// </summary>
 	public class ToolStripGridTextFinderTests
 	{

@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J28: radio menu items and a split button that stays checked.
+	/// Radio menu items and a split button that stays checked.
 	/// </summary>
 	public class ToolStripRadioButtonMenuItemTests
 	{

@@ -8,7 +8,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J25: wildcards picked from the button menu are inserted into the text.
+	/// Wildcards picked from the button menu are inserted into the text.
 	/// </summary>
 	public class WildcardTextBoxTests
 	{

@@ -7,7 +7,7 @@ using Xunit;
 namespace Mivotor.Common.Controls.Tests
 {
 	/// <summary>
-	/// J35: remembering and restoring a window's size and position.
+	/// Remembering and restoring a window's size and position.
 	/// </summary>
 	public class WindowPositionSettingsTests
 	{
