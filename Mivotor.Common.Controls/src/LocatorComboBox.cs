@@ -164,6 +164,15 @@ namespace Mivotor.Common.Controls
 
             int maxWidth = 0;
 
+            // The edit area keeps its background. Only list entries are filled before
+            // drawing.
+            if (!isComboEdit)
+            {
+                using (SolidBrush background = new SolidBrush(e.BackColor))
+                {
+                    e.Graphics.FillRectangle(background, e.Bounds);
+                }
+            }
             // Items must be of type T, or this cast throws.
             var rects = Locator((T)Items[e.Index]).ToArray();
             if (rects.Length > 0)
@@ -197,15 +206,6 @@ namespace Mivotor.Common.Controls
                         rect.Offset(e.Bounds.Left, e.Bounds.Top);
                         EnsureRectVisible(ref rect);
                         rectangles.Add(rect);
-                    }
-                    // The edit area keeps its background. Only list entries are filled before
-                    // drawing.
-                    if (!isComboEdit)
-                    {
-                        using (SolidBrush background = new SolidBrush(e.BackColor))
-                        {
-                            e.Graphics.FillRectangle(background, e.Bounds);
-                        }
                     }
                     var first = rectangles.First();
                     e.Graphics.DrawRectangle(FirstPen, first);

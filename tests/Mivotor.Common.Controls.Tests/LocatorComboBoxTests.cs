@@ -20,16 +20,17 @@ namespace Mivotor.Common.Controls.Tests
 			}
 
 			/// <summary>
-			/// Draws the item as a list entry on a white bitmap of the given width.
+			/// Draws the item as a list entry with the given back colour on a white bitmap of the
+			/// given width.
 			/// </summary>
-			public Bitmap DrawListItem(int index, int width)
+			public Bitmap DrawListItem(int index, int width, Color backColor)
 			{
 				Bitmap bitmap = new Bitmap(width, ItemHeight);
 				using (Graphics graphics = Graphics.FromImage(bitmap))
 				{
 					graphics.Clear(Color.White);
 					OnDrawItem(new DrawItemEventArgs(graphics, Font, new Rectangle(0, 0, width, ItemHeight), index,
-						DrawItemState.None, Color.Black, Color.White));
+						DrawItemState.None, Color.Black, backColor));
 				}
 				return bitmap;
 			}
@@ -67,7 +68,7 @@ namespace Mivotor.Common.Controls.Tests
 			{
 				combo.Items.Add("Tray A");
 				Assert.Equal(32, combo.ItemHeight);
-				using (Bitmap bitmap = combo.DrawListItem(0, 300))
+				using (Bitmap bitmap = combo.DrawListItem(0, 300, Color.White))
 				{
 					// Scale 30/10 = 3: rectangles at x 0-30, 60-90 and 120-150, 30 px high.
 					Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(0, 15).ToArgb());
@@ -82,7 +83,7 @@ namespace Mivotor.Common.Controls.Tests
 				combo.FirstPen = Pens.Red;
 				combo.LastPen = Pens.Green;
 				combo.IntermediatePen = Pens.Magenta;
-				using (Bitmap bitmap = combo.DrawListItem(0, 300))
+				using (Bitmap bitmap = combo.DrawListItem(0, 300, Color.White))
 				{
 					Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(0, 15).ToArgb());
 					Assert.Equal(Color.Magenta.ToArgb(), bitmap.GetPixel(60, 15).ToArgb());
@@ -96,10 +97,15 @@ namespace Mivotor.Common.Controls.Tests
 		{
 			DrawnCombo combo = new DrawnCombo(null);
 			combo.Items.Add("Tray A");
-			using (Bitmap bitmap = combo.DrawListItem(0, 300))
+			using (Bitmap bitmap = combo.DrawListItem(0, 300, Color.White))
 			{
 				Assert.False(Shows(bitmap, color => color.ToArgb() == Color.Blue.ToArgb(), 0, 300));
 				Assert.True(Shows(bitmap, Inked, 0, 30));
+			}
+			// A selected entry without rectangles still gets its highlight background.
+			using (Bitmap bitmap = combo.DrawListItem(0, 300, Color.Navy))
+			{
+				Assert.Equal(Color.Navy.ToArgb(), bitmap.GetPixel(299, 1).ToArgb());
 			}
 
 			combo.Check();
