@@ -52,10 +52,18 @@ namespace Mivotor.Common.Controls.Tests
 				});
 				BrushGridGroupingControlTests.ClickSettingsButton(grid);
 				Assert.Null(shown());
+				LinearGradientBrushStyle edited = Assert.IsType<LinearGradientBrushStyle>(fill.ConvertToBrushStyle());
+				Assert.Equal(LinearGradientDirection.Horizontal, edited.GradientDirection);
+				Assert.Equal(3, edited.Colors.Length);
+
+				// A gradient with no direction keeps it when OK is clicked without choosing one.
+				fill.Update(new LinearGradientBrushStyle(LinearGradientDirection.NotSpecified, new[] { Color.Red, Color.Blue }));
+				shown = BrushGridGroupingControlTests.WhenDialogShows("LinearGradientBrushStyleSettingsDialog",
+					dialog => BrushGridGroupingControlTests.Find<Button>(dialog, "buttonOk").PerformClick());
+				BrushGridGroupingControlTests.ClickSettingsButton(grid);
+				Assert.Null(shown());
+				Assert.Equal(LinearGradientDirection.NotSpecified, ((LinearGradientBrushStyle)fill.ConvertToBrushStyle()).GradientDirection);
 			}
-			LinearGradientBrushStyle edited = Assert.IsType<LinearGradientBrushStyle>(fill.ConvertToBrushStyle());
-			Assert.Equal(LinearGradientDirection.Horizontal, edited.GradientDirection);
-			Assert.Equal(3, edited.Colors.Length);
 
 			fill.BrushType = BrushType.None;
 			Assert.Equal(Color.Transparent, Assert.IsType<SolidBrushStyle>(fill.ConvertToBrushStyle()).Color);

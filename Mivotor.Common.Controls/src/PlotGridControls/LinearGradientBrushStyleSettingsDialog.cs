@@ -282,7 +282,11 @@ namespace Mivotor.Common.Controls.PlotGridControls
             m_Colors = colorList.ToArray();
 
             var converter = TypeDescriptor.GetConverter(typeof(LinearGradientDirection));
-            m_GradientDirection = (LinearGradientDirection)converter.ConvertFromString(comboBoxAdvLinearGradientDirection.SelectedItem as string);
+            // With no direction chosen, the direction stays NotSpecified.
+            if (comboBoxAdvLinearGradientDirection.SelectedItem != null)
+            {
+                m_GradientDirection = (LinearGradientDirection)converter.ConvertFromString(comboBoxAdvLinearGradientDirection.SelectedItem as string);
+            }
 
             // Set before Close so the caller reads OK.
             this.DialogResult = DialogResult.OK;
