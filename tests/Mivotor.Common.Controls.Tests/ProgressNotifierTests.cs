@@ -111,6 +111,37 @@ namespace Mivotor.Common.Controls.Tests
 		}
 
 		[Fact]
+		public void CompletionHandlerThatThrowsStillEndsTheRun()
+		{
+			ProgressNotifier notifier = new ProgressNotifier();
+			notifier.DoWork += (sender, e) => { throw new InvalidOperationException("work failed"); };
+			notifier.OperationCompleted += (sender, e) => Assert.NotNull(e.Result);
+			Assert.NotNull(Record.Exception(() => notifier.RunOperationSync(new FakeDialog())));
+			Assert.False(notifier.IsOperationRunning);
+
+			SynchronizationContext previous = SynchronizationContext.Current;
+			QueueContext context = new QueueContext();
+			SynchronizationContext.SetSynchronizationContext(context);
+			try
+			{
+				notifier.RunOperationAsync(new FakeDialog());
+				Exception thrown = null;
+				Stopwatch watch = Stopwatch.StartNew();
+				while (thrown == null && watch.ElapsedMilliseconds < 10000)
+				{
+					thrown = Record.Exception(() => context.Pump());
+					Thread.Sleep(10);
+				}
+				Assert.NotNull(thrown);
+				Assert.False(notifier.IsOperationRunning);
+			}
+			finally
+			{
+				SynchronizationContext.SetSynchronizationContext(previous);
+			}
+		}
+
+		[Fact]
 		public void RunsAsyncWithProgressCompletionAndDelayOnTheUiThread()
 		{
 			SynchronizationContext previous = SynchronizationContext.Current;

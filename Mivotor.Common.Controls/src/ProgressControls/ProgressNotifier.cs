@@ -300,15 +300,22 @@ namespace Mivotor.Common.Controls.ProgressControls
 			}
 			// Exceptions from DoWork subscribers are not rethrown; they reach OperationCompleted
 			// as its Error.
-			RaiseWorkerCompletedEvent(new RunWorkerCompletedEventArgs(args.Result, exception, args.Cancel));
-			StopAndDisposeTimer();
-			// Cleared last, so OperationCompleted handlers still see IsOperationRunning as true
-			// and cannot start another operation from within them.
-			lock (m_Lock)
+			try
 			{
-				m_IsOperationRunning = false;
+				RaiseWorkerCompletedEvent(new RunWorkerCompletedEventArgs(args.Result, exception, args.Cancel));
+			}
+			finally
+			{
+				StopAndDisposeTimer();
+				// Cleared last, so OperationCompleted handlers still see IsOperationRunning as true
+				// and cannot start another operation from within them; cleared too when a handler
+				// throws.
+				lock (m_Lock)
+				{
+					m_IsOperationRunning = false;
 
 
+				}
 			}
 		}
 
@@ -395,10 +402,16 @@ namespace Mivotor.Common.Controls.ProgressControls
 		{
 			// The timer is stopped first, so DelayExpired cannot fire after completion.
 			StopAndDisposeTimer();
-			RaiseWorkerCompletedEvent(e);
-			lock (m_Lock)
+			try
 			{
-				m_IsOperationRunning = false;
+				RaiseWorkerCompletedEvent(e);
+			}
+			finally
+			{
+				lock (m_Lock)
+				{
+					m_IsOperationRunning = false;
+				}
 			}
 		}
 
