@@ -2534,7 +2534,7 @@ namespace Mivotor.Common.Controls
             set
             {
                 // Protection is off while the format command runs. UserDefined and any other
-                // unlisted value throw NotSupportedException.
+                // unlisted value restore it and throw NotSupportedException.
                 bool protectionState = F1Book.EnableProtection;
                 F1Book.EnableProtection = false;
                 if (value == NumberFormatType.Currency)
@@ -2556,7 +2556,10 @@ namespace Mivotor.Common.Controls
                 else if (value == NumberFormatType.String)
                     this.F1Book.NumberFormat = "@"; //  not supported
                 else
+                {
+                    F1Book.EnableProtection = protectionState;
                     throw new NotSupportedException(value + " is not supported");
+                }
                 F1Book.EnableProtection = protectionState;
                 // Raised once the format is applied, for the current selection.
                 OnNumberFormatChanged(new CellRangeEventArgs(Selection));

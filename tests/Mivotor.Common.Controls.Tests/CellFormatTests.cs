@@ -106,9 +106,14 @@ namespace Mivotor.Common.Controls.Tests
 				Assert.Throws<ArgumentNullException>(() => r.SetCellBackground(g, null));
 				Assert.Throws<ArgumentNullException>(() => r.SetCellBorderFormat(null, new CellBorderFormat(CellBorderStyle.Solid, CellBorderWeight.Thin, Color.Black), CellBorder.Top));
 				Assert.Throws<NotSupportedException>(() => r.SetCellBorderFormat(g, new CellBorderFormat((CellBorderStyle)99, CellBorderWeight.Thin, Color.Black), CellBorder.Top));
+				r.SetValue(0, 0, 1.0);
 				r.Selection = g;
+				host.Sheet.Protected = true;
 				Assert.Throws<NotSupportedException>(() => r.NumberFormatType = NumberFormatType.UserDefined);
 				Assert.Equal(NumberFormatType.General, r.NumberFormatType);
+				// The refused format leaves the sheet protected, so the locked cell can't be cut.
+				host.Sheet.Cut();
+				Assert.Equal(1.0, r.GetValue(0, 0));
 			}
 		}
 	}
